@@ -1,4 +1,3 @@
-using DigitalRuby.ThunderAndLightning;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,0 +1,49 @@
+// The scene table: per scene name, the root components the scene holds and what its scene file
+// sets by hand (sprite lists, inspector listeners, objects saved inactive). The rest of each scene
+// is built by the stand-in engine's rule (stubs/UnityEngine/SceneManagement.cs).
+using System;
+using System.Linq;
+using Static;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class SceneTable
+{
+    public static void Register()
+    {
+        SceneManager.Register(Static_FixedVariable.SceneName_Login, new SceneSpec
+        {
+            Roots = new[] { typeof(LoginScript) },
+            Setup = scene =>
+            {
+                var login = scene.Get<LoginScript>();
+                ErrorDialog(login.ErrorMsgBox, login.OnSystemError_Handler, login.CloseErrorDialog);
+                login.PopupDialog.gameObject.SetActive(false);
+            }
+        });
+        SceneManager.Register(Static_FixedVariable.SceneName_Updater, new SceneSpec { Roots = new[] { typeof(UpdateScript) } });
+
+        // Scenes whose scripts come with later issues: empty until then.
+        foreach (var name in new[] { Static_FixedVariable.SceneName_GM_20D })
+            SceneManager.Register(name, new SceneSpec());
+    }
+
+    /// <summary>The error dialog as its prefab has it: hidden, with blank art, its buttons wired to the scene's handlers.</summary>
+    private static void ErrorDialog(ErrorMessageBox box, UnityEngine.Events.UnityAction<Assets.scripts.Utility.ErrorCategory> onButton, UnityEngine.Events.UnityAction onCancel)
+    {
+        box.PanelBGImages = Blank(4);
+        box.IconList = Blank(12);
+        box.BtnImages = Blank(8);
+        box.btnOk.onClick.AddListener(box.ButtonDialog_Click);
+        box.btnCancel.onClick.AddListener(box.ButtonCancel_Click);
+        box.OnButton_Click.AddListener(onButton);
+        box.OnButton_CancelClick.AddListener(onCancel);
+        box.gameObject.SetActive(false);
+    }
+
+    /// <summary>Blank placeholder sprites: the art is not part of the scripts.</summary>
+    public static Sprite[] Blank(int count)
+    {
+        return Enumerable.Range(0, count).Select(i => new Sprite("blank" + i)).ToArray();
+    }
+}

@@ -1,0 +1,83 @@
+// Stand-in for Unity's Input and PlayerPrefs. The host presses keys for one frame; PlayerPrefs
+// live in a JSON file under GAME_DATA_DIR (default: a folder in the system temp dir), so saved
+// values last between runs as they do on a device.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None, Backspace, Delete, Tab, Clear, Return, Pause, Escape, Space,
+        Keypad0, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
+        KeypadPeriod, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter, KeypadEquals,
+        UpArrow, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
+        F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        Exclaim, DoubleQuote, Hash, Dollar, Percent, Ampersand, Quote, LeftParen, RightParen, Asterisk, Plus,
+        Comma, Minus, Period, Slash, Colon, Semicolon, Less, Equals, Greater, Question, At,
+        LeftBracket, Backslash, RightBracket, Caret, Underscore, BackQuote,
+        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        RightShift, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+        Mouse0, Mouse1, Mouse2
+    }
+
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+
+        /// <summary>Presses a key for the next frame (the host's "key" command).</summary>
+        public static void PressKey(KeyCode key) { down.Add(key); held.Add(key); }
+        internal static void EndFrame() { down.Clear(); held.Clear(); }
+        internal static void Clear() { EndFrame(); }
+
+        public static bool anyKeyDown { get { return down.Count > 0; } }
+        public static bool anyKey { get { return held.Count > 0; } }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+        public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return false; }
+    }
+
+    public static class PlayerPrefs
+    {
+        private static Dictionary<string, string> values;
+
+        internal static string DataDir
+        {
+            get
+            {
+                var dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Path.GetTempPath(), "lottery-terminal-data");
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+        private static string FilePath { get { return Path.Combine(DataDir, "playerprefs.json"); } }
+
+        private static Dictionary<string, string> Values
+        {
+            get
+            {
+                if (values == null)
+                    values = File.Exists(FilePath)
+                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
+                        : new Dictionary<string, string>();
+                return values;
+            }
+        }
+        /// <summary>Forgets what was read, so the next read comes from the file again (a new run).</summary>
+        public static void Reload() { values = null; }
+
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
+        public static void SetString(string key, string value) { Values[key] = value; Save(); }
+        public static int GetInt(string key, int defaultValue = 0) { return int.TryParse(GetString(key, null), out var v) ? v : defaultValue; }
+        public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
+    }
+}

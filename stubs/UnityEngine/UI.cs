@@ -1,0 +1,155 @@
+// Stand-in for UnityEngine.UI and UnityEngine.Events: the UI components keep their state (text,
+// colour, sprite, toggle and focus) and fire their events; nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public abstract class UnityEventBase { }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        private readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+        public void RemoveAllListeners() { listeners.Clear(); }
+        public void Invoke() { foreach (var l in listeners.ToList()) l(); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
+        public void RemoveAllListeners() { listeners.Clear(); }
+        public void Invoke(T0 arg0) { foreach (var l in listeners.ToList()) l(arg0); }
+    }
+}
+
+namespace UnityEngine
+{
+    public struct Color
+    {
+        public float r, g, b, a;
+        public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public static Color white { get { return new Color(1, 1, 1); } }
+        public static Color black { get { return new Color(0, 0, 0); } }
+        public static Color red { get { return new Color(1, 0, 0); } }
+        public static Color green { get { return new Color(0, 1, 0); } }
+        public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
+        public static Color clear { get { return new Color(0, 0, 0, 0); } }
+        public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
+        public static bool operator !=(Color x, Color y) { return !(x == y); }
+        public override bool Equals(object o) { return o is Color c && this == c; }
+        public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode(); }
+        public override string ToString() { return $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})"; }
+    }
+
+    /// <summary>A blank placeholder image: art is not part of the scripts.</summary>
+    public class Sprite : Object
+    {
+        public Sprite() { }
+        public Sprite(string name) { this.name = name; }
+    }
+
+    public class AudioClip : Object { }
+
+    /// <summary>Keeps the clip and the playing flag; no sound.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public bool isPlaying { get; private set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+        public AudioClip lastOneShot { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public virtual Color color { get; set; } = Color.white;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+    }
+
+    public class Text : Graphic
+    {
+        public virtual string text { get; set; } = "";
+        public int fontSize { get; set; } = 14;
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite { get; set; }
+        public float fillAmount { get; set; } = 1f;
+    }
+
+    public struct SpriteState
+    {
+        public Sprite highlightedSprite { get; set; }
+        public Sprite pressedSprite { get; set; }
+        public Sprite selectedSprite { get; set; }
+        public Sprite disabledSprite { get; set; }
+    }
+
+    public class Selectable : Behaviour
+    {
+        /// <summary>The selected UI element (EventSystem's current selection).</summary>
+        internal static Selectable focused;
+        public bool interactable { get; set; } = true;
+        public SpriteState spriteState { get; set; }
+        public Graphic targetGraphic { get { return GetComponent<Graphic>(); } }
+        public virtual void Select() { focused = this; }
+    }
+
+    /// <summary>Comes with its Image, as the editor's UI menu makes it.</summary>
+    [RequireComponent(typeof(Image))]
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+    }
+
+    public class Toggle : Selectable
+    {
+        public class ToggleEvent : UnityEvent<bool> { }
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        private bool _isOn;
+        public bool isOn
+        {
+            get { return _isOn; }
+            set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); }
+        }
+        public void SetIsOnWithoutNotify(bool value) { _isOn = value; }
+    }
+
+    public class InputField : Selectable
+    {
+        public class OnChangeEvent : UnityEvent<string> { }
+        public class SubmitEvent : UnityEvent<string> { }
+        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+        private string _text = "";
+        public string text
+        {
+            get { return _text; }
+            set { var v = value ?? ""; if (_text == v) return; _text = v; onValueChanged.Invoke(v); }
+        }
+        public bool isFocused { get { return focused == this; } }
+        public void ActivateInputField() { Select(); }
+        public void DeactivateInputField() { if (focused == this) focused = null; }
+        /// <summary>What typing into the field and leaving it does (the host's "set" command).</summary>
+        public void Type(string value) { Select(); text = value; onEndEdit.Invoke(text); }
+    }
+}
