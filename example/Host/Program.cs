@@ -38,7 +38,10 @@ public static class Program
                     {
                         case "screen": Console.Write(Commands.Screen()); break;
                         case "set": Commands.Set(parts[1], parts.Length > 2 ? parts[2] : ""); break;
-                        case "call": Commands.Call(parts[1], parts.Length > 2 ? parts[2] : null); break;
+                        case "call":
+                            var result = Commands.Call(parts[1], parts.Length > 2 ? parts[2] : null);
+                            if (result != null) Console.WriteLine($"=> {result}");
+                            break;
                         case "key": Commands.Key(parts[1]); break;
                         case "wait": waitUntil = clock.Elapsed.TotalSeconds + double.Parse(parts[1], CultureInfo.InvariantCulture); break;
                         case "quit": UnityEngine.Application.Quit(); break;
@@ -57,6 +60,6 @@ public static class Program
             last = now;
             Thread.Sleep(15);
         }
-        Console.WriteLine("host ended");
+        Console.WriteLine(Player.QuitRequested ? "application quit" : "input ended");
     }
 }
