@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using static Static.Static_VariableDeclearation;
-using static Static.Static_Variable;
 using static Static.Static_FixedVariable;
 using Assets.scripts.Games;
 using static Static.Static_RuntimeVariable;

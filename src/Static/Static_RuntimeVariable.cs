@@ -29,6 +29,44 @@ namespace Static
 
         public static GameType SelectedGameType { get; set; }
 
+        /// <summary>
+        /// The current draw of the open game scene.
+        /// </summary>
+        public static GetGameDetails_Response Draw_Data { get; set; } = new GetGameDetails_Response();
+
+        /// <summary>
+        /// The closed draw's result; null while it is being fetched.
+        /// </summary>
+        public static GetResult_Response Result_Data { get; set; }
+
+        public static void Result_Data_clear()
+        {
+            Result_Data = new GetResult_Response();
+        }
+
+        /// <summary>
+        /// The last posted board, for the repeat button.
+        /// </summary>
+        public static List<TicketPost_Request.TicketDetails> RepeatCardData { get; set; } = new List<TicketPost_Request.TicketDetails>();
+
+        public static bool EraseModeEnabled { get; set; } = false;
+
+        /// <summary>
+        /// Future draws for advance tickets, and how many of them are selected.
+        /// </summary>
+        public static List<DrawTimeList_Response.DrawTimeList> AdvanceDrawData { get; set; } = new List<DrawTimeList_Response.DrawTimeList>();
+        public static int AdvanceSelectedCount { get; set; } = 0;
+
+        public static G100D_Variable G100D { get; set; } = new G100D_Variable();
+
+        /// <summary>
+        /// State of the multi-series boards and the last posted ticket.
+        /// </summary>
+        public class G100D_Variable
+        {
+            public int LastTicketID { get; set; }
+        }
+
         public static int DefaultChip = 1;
         public static int SelectedChip { get; set; } = 1;
     }

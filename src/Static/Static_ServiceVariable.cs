@@ -31,5 +31,16 @@ namespace Static
         public static string ServiceURL_RetailerLogin { get { return BaseURL + "api/retailer/login"; } }
         public static string ServiceURL_RetailerVersionIDUpdate { get { return BaseURL + "api/retailer/version/{0}"; } }
         public static string ServiceURL_GetCustomer { get { return BaseURL + "api/customer/list"; } }
+        public static string ServiceURL_GetGameDetails { get { return BaseURL + "api/game/details/{0}"; } }
+        public static string ServiceURL_GetResult { get { return BaseURL + "api/game/result"; } }
+        public static string ServiceURL_TicketPost { get { return BaseURL + "api/ticket/post"; } }
+        public static string ServiceURL_TicketPostAdvance { get { return BaseURL + "api/ticket/postadvance"; } }
+        public static string ServiceURL_ManualSpin { get { return BaseURL + "api/ticket/manualspin"; } }
+        public static string ServiceURL_DrawTimeList { get { return BaseURL + "api/draw/advance"; } }
+        public static string ServiceURL_TicketClaim { get { return BaseURL + "api/ticket/claim/{0}/{1}"; } }
+        public static string ServiceURL_TicketCancel { get { return BaseURL + "api/ticket/cancel/{0}"; } }
+        public static string ServiceURL_RetailerTicketInfoByID { get { return BaseURL + "api/ticket/info/{0}"; } }
+        public static string ServiceURL_RetailerTicketDetails { get { return BaseURL + "api/ticket/details/{0}"; } }
+        public static string ServiceURL_RetailerLogout { get { return BaseURL + "api/retailer/logout"; } }
     }
 }

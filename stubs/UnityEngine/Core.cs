@@ -52,9 +52,55 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.persistent = true;
         }
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T FindObjectOfType<T>(bool includeInactive) where T : Object { return FindObjectsOfType<T>(includeInactive).FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType<T>(false); }
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
-            return GameObject.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+            return GameObject.Live().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().Where(c => includeInactive || !(c is Behaviour b) || b.enabled).ToArray();
+        }
+
+        /// <summary>Copies the object's whole hierarchy: components with their fields, references
+        /// inside the copied hierarchy pointing at the copies, events new and empty.</summary>
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            var source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            var map = new Dictionary<Object, Object>();
+            bool wasLoading = StandIn.Player.Loading;
+            StandIn.Player.Loading = true;
+            GameObject copy;
+            try { copy = Copy(source, parent, map); foreach (var pair in map) CopyFields(pair.Key, pair.Value, map); }
+            finally { StandIn.Player.Loading = wasLoading; }
+            if (copy.activeInHierarchy) foreach (var g in copy.Subtree().Where(g => g.activeInHierarchy).ToList()) g.Activate();
+            return original is GameObject ? (T)(Object)copy : (T)map[original];
+        }
+        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, (original as Component)?.transform.parent ?? (original as GameObject)?.transform.parent); }
+
+        private static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(source.name) { tag = source.tag };
+            go.SetActive(source.activeSelf);
+            go.transform.SetParent(parent);
+            map[source] = go;
+            map[source.transform] = go.transform;
+            foreach (var c in source.components.Where(c => !(c is Transform)))
+                map[c] = go.GetComponent(c.GetType()) ?? go.AddComponent(c.GetType());
+            foreach (var child in source.transform.children.ToList()) Copy(child.gameObject, go.transform, map);
+            return go;
+        }
+
+        private static readonly HashSet<string> NotCopied = new HashSet<string> { "destroyed", "awoken", "started", "coroutines", "invokes", "children", "_parent", "components", "persistent", "<gameObject>k__BackingField", "<transform>k__BackingField", "_active" };
+
+        private static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
+        {
+            for (var t = from.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || NotCopied.Contains(f.Name)) continue;
+                    var v = f.GetValue(from);
+                    if (v is Object o && map.TryGetValue(o, out var mapped)) v = mapped;
+                    else if (v is Events.UnityEventBase) v = Activator.CreateInstance(v.GetType());
+                    f.SetValue(to, v);
+                }
         }
     }
 

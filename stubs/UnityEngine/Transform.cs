@@ -41,6 +41,16 @@ namespace UnityEngine
             return t;
         }
 
+        public void Rotate(float x, float y, float z) { eulerAngles = eulerAngles + new Vector3(x, y, z); }
+        public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(x, y, z); }
+        public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
+        public void SetSiblingIndex(int index)
+        {
+            if (_parent == null) return;
+            _parent.children.Remove(this);
+            _parent.children.Insert(Math.Clamp(index, 0, _parent.children.Count), this);
+        }
+
         internal string Path() { return _parent == null ? name : _parent.Path() + "/" + name; }
 
         public Vector3 position
@@ -68,6 +78,7 @@ namespace UnityEngine
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Math.Clamp(t, 0, 1); return a + (b - a) * t; }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override string ToString() { return $"({x:F2}, {y:F2})"; }

@@ -55,6 +55,9 @@ namespace UnityEngine
     /// <summary>A blank placeholder image: art is not part of the scripts.</summary>
     public class Sprite : Object
     {
+        public Texture2D texture { get; private set; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite("sprite") { texture = texture }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot); }
         public Sprite() { }
         public Sprite(string name) { this.name = name; }
     }
@@ -132,6 +135,32 @@ namespace UnityEngine.UI
             set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); }
         }
         public void SetIsOnWithoutNotify(bool value) { _isOn = value; }
+    }
+
+    public class Dropdown : Selectable
+    {
+        public class OptionData
+        {
+            public string text { get; set; }
+            public Sprite image { get; set; }
+            public OptionData() { }
+            public OptionData(string text) { this.text = text; }
+        }
+        public class DropdownEvent : UnityEvent<int> { }
+        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+        public List<OptionData> options { get; set; } = new List<OptionData>();
+        private int _value;
+        /// <summary>The selected option; with no options it stays 0.</summary>
+        public int value
+        {
+            get { return _value; }
+            set { var v = options.Count == 0 ? 0 : Math.Clamp(value, 0, options.Count - 1); if (_value == v) return; _value = v; onValueChanged.Invoke(v); }
+        }
+        public void ClearOptions() { options.Clear(); _value = 0; }
+        public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); }
+        public void AddOptions(List<OptionData> list) { options.AddRange(list); }
+        public void RefreshShownValue() { }
+        public void SetValueWithoutNotify(int v) { _value = v; }
     }
 
     public class InputField : Selectable

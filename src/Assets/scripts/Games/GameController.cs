@@ -1,5 +1,5 @@
 using Assets.scripts.Common;
-using Assets.scripts.Static;
+using Static;
 using Assets.scripts.Timer;
 using Assets.scripts.Utility;
 using Assets.scripts.Wheel;
@@ -14,16 +14,15 @@ using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using static Assets.scripts.Static.Static_ComplexVariable;
-using static Assets.scripts.Static.Static_Function;
-using static Assets.scripts.Static.Static_FixedVariable;
-using static Assets.scripts.Static.Static_RuntimeVariable;
-using static Assets.scripts.Static.Static_ServiceVariable;
-using static Assets.scripts.Static.Static_Keyboard;
-using static Assets.scripts.Static.Static_ResultList;
-using static Assets.scripts.Static.Static_SettingsVariable;
+using static Static.Static_ComplexVariable;
+using static Static.Static_Function;
+using static Static.Static_FixedVariable;
+using static Static.Static_RuntimeVariable;
+using static Static.Static_ServiceVariable;
+using static Static.Static_Keyboard;
+using static Static.Static_ResultList;
+using static Static.Static_SettingsVariable;
 using Models;
-using Assets.scripts.Common.Animators;
 using static UnityEngine.EventSystems.EventSystem;
 using UnityEngine.EventSystems;
 

@@ -1,5 +1,5 @@
 using Assets.scripts.Games;
-using Assets.scripts.Static;
+using Static;
 using Assets.scripts.Utility;
 
 using UnityEngine;

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
 using Assets.scripts.jsonObjects.socket.response.game;
-using Assets.scripts.Static;
+using Static;
 using Assets.scripts.jsonObjects.socket.response.room;
 using UnityEngine.EventSystems;
 using System;

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+
+namespace Models
+{
+    /// <summary>
+    /// The retailer's tickets.
+    /// </summary>
+    public class RetailerTicketList_Response : ResponseBase
+    {
+        public List<TicketList> datalist { get; set; }
+
+        public class TicketList
+        {
+            public int TicketID { get; set; }
+            public string Barcode { get; set; }
+            public int GameID { get; set; }
+            public string GameName { get; set; }
+            public DateTime DrawTime { get; set; }
+            public DateTime TicketTime { get; set; }
+            public decimal SalePoint { get; set; }
+        }
+    }
+}

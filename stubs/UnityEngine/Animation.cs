@@ -1,0 +1,129 @@
+// Stand-in for Unity's animation, maths, physics-2D and misc engine types: Animator remembers its
+// parameters and the states it was told to play, AnimationCurve evaluates its keys linearly,
+// Random is System.Random. No drawing.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>Remembers parameters, triggers and played states; plays nothing.</summary>
+    public class Animator : Behaviour
+    {
+        public readonly Dictionary<string, object> Parameters = new Dictionary<string, object>();
+        public readonly HashSet<string> Triggers = new HashSet<string>();
+        public string PlayedState { get; private set; }
+        public float speed { get; set; } = 1f;
+
+        public void SetBool(string name, bool value) { Parameters[name] = value; }
+        public bool GetBool(string name) { return Parameters.TryGetValue(name, out var v) && v is bool b && b; }
+        public void SetInteger(string name, int value) { Parameters[name] = value; }
+        public int GetInteger(string name) { return Parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
+        public void SetFloat(string name, float value) { Parameters[name] = value; }
+        public void SetTrigger(string name) { Triggers.Add(name); }
+        public void ResetTrigger(string name) { Triggers.Remove(name); }
+        public void Play(string stateName) { PlayedState = stateName; }
+        public void Play(string stateName, int layer) { PlayedState = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { PlayedState = stateName; }
+    }
+
+    public struct Keyframe
+    {
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    [Serializable]
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        /// <summary>A curve from (0,0) to (1,1) as the editor's default ease makes it; linear here.</summary>
+        public AnimationCurve() : this(new Keyframe(0, 0), new Keyframe(1, 1)) { }
+        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
+
+        public float Evaluate(float time)
+        {
+            if (keys == null || keys.Length == 0) return 0;
+            var k = keys.OrderBy(x => x.time).ToArray();
+            if (time <= k[0].time) return k[0].value;
+            for (int i = 1; i < k.Length; i++)
+                if (time <= k[i].time)
+                    return k[i - 1].value + (k[i].value - k[i - 1].value) * (time - k[i - 1].time) / (k[i].time - k[i - 1].time);
+            return k[k.Length - 1].value;
+        }
+    }
+
+    public static class Mathf
+    {
+        public const float PI = (float)Math.PI;
+        public static float Clamp(float v, float min, float max) { return Math.Clamp(v, min, max); }
+        public static int Clamp(int v, int min, int max) { return Math.Clamp(v, min, max); }
+        public static float Clamp01(float v) { return Math.Clamp(v, 0f, 1f); }
+        public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+        public static float Abs(float v) { return Math.Abs(v); }
+        public static int Abs(int v) { return Math.Abs(v); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
+        public static int RoundToInt(float v) { return (int)Math.Round(v); }
+        public static int FloorToInt(float v) { return (int)Math.Floor(v); }
+        public static int CeilToInt(float v) { return (int)Math.Ceiling(v); }
+        public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
+    }
+
+    public static class Random
+    {
+        private static readonly System.Random rng = new System.Random();
+        public static float value { get { return (float)rng.NextDouble(); } }
+        /// <summary>min inclusive, max exclusive, as Unity's int overload.</summary>
+        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+    }
+
+    public enum Space { World, Self }
+
+    public static class Resources
+    {
+        /// <summary>Every live object of the type, active or not.</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            return GameObject.Live().SelectMany(g => g.components).OfType<T>().ToArray();
+        }
+    }
+
+    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1920;
+        public static int height { get; set; } = 1080;
+        public static int sleepTimeout { get; set; }
+    }
+
+    public struct Rect
+    {
+        public float x, y, width, height;
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+    }
+
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+
+    /// <summary>Keeps its size only: there are no pixels to read.</summary>
+    public class Texture2D : Object
+    {
+        public int width { get; }
+        public int height { get; }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
+        public void Apply() { }
+    }
+
+    public class Collider2D : Behaviour { public bool isTrigger { get; set; } }
+    public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } public Vector2 offset { get; set; } }
+    public class Collision2D { public GameObject gameObject { get; internal set; } public Collider2D collider { get; internal set; } }
+
+    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
+}
