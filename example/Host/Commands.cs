@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.EventSystems;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 
@@ -21,11 +22,14 @@ public static class Commands
             if (obj.GetComponent<popupScript>() != null || obj.GetComponent<ErrorMessageBox>() != null)
                 sb.AppendLine($"{path} [popup]");
             var text = obj.GetComponent<Text>();
-            if (text != null) sb.AppendLine($"{path}: {OneLine(text.text)}");
+            if (text != null && !string.IsNullOrEmpty(text.text)) sb.AppendLine($"{path}: {OneLine(text.text)}");
             var input = obj.GetComponent<InputField>();
             if (input != null) sb.AppendLine($"{path} [input]: {OneLine(input.text)}");
             var toggle = obj.GetComponent<Toggle>();
             if (toggle != null) sb.AppendLine($"{path} [toggle]: {(toggle.isOn ? "on" : "off")}");
+            var dropdown = obj.GetComponent<Dropdown>();
+            if (dropdown != null)
+                sb.AppendLine($"{path} [dropdown]: {(dropdown.options.Count > 0 ? dropdown.options[dropdown.value].text : "")} ({dropdown.options.Count} options)");
         }
         return sb.ToString();
     }
@@ -62,6 +66,32 @@ public static class Commands
     {
         if (type.IsEnum) return Enum.Parse(type, value, true);
         return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>A pointer click on the object at the path: left (default), right, or long (held
+    /// for longer than a long press takes).</summary>
+    public static void Click(string path, string kind)
+    {
+        var obj = Player.FindPath(path) ?? throw new ArgumentException($"no object at {path}");
+        var e = new PointerEventData(EventSystem.current)
+        {
+            button = kind == "right" ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left,
+            pointerPress = obj
+        };
+        foreach (var h in obj.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
+        if (kind == "long") Player.RunUntil(() => false, 0.05f, 14);
+        foreach (var h in obj.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
+        foreach (var h in obj.GetComponents<IPointerClickHandler>()) h.OnPointerClick(e);
+    }
+
+    /// <summary>Opens a game type's scene as a game lobby would: the selected game and the shared
+    /// request's game type follow it.</summary>
+    public static void Game(string name)
+    {
+        var type = (Static.GameType)Enum.Parse(typeof(Static.GameType), name, true);
+        Static.Static_RuntimeVariable.SelectedGameType = type;
+        Static.Static_RuntimeVariable.Common_Request.GameTypeID = (int)type;
+        SceneManager.LoadScene(Static.Static_FixedVariable.SceneNameByGameTypeID((int)type));
     }
 
     public static void Key(string name) { Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true)); }

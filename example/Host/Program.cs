@@ -43,9 +43,11 @@ public static class Program
                             if (result != null) Console.WriteLine($"=> {result}");
                             break;
                         case "key": Commands.Key(parts[1]); break;
+                        case "click": Commands.Click(parts[1], parts.Length > 2 ? parts[2] : "left"); break;
+                        case "game": Commands.Game(parts[1]); break;
                         case "wait": waitUntil = clock.Elapsed.TotalSeconds + double.Parse(parts[1], CultureInfo.InvariantCulture); break;
                         case "quit": UnityEngine.Application.Quit(); break;
-                        default: Console.WriteLine($"unknown command: {parts[0]} (screen, set, call, key, wait, quit)"); break;
+                        default: Console.WriteLine($"unknown command: {parts[0]} (screen, set, call, click, game, key, wait, quit)"); break;
                     }
                 }
                 catch (Exception e)

@@ -23,13 +23,18 @@ public static class SceneTable
         });
         SceneManager.Register(Static_FixedVariable.SceneName_Updater, new SceneSpec { Roots = new[] { typeof(UpdateScript) } });
 
+        GameScenes.Register();
+
         // Scenes whose scripts come with later issues: empty until then.
-        foreach (var name in new[] { Static_FixedVariable.SceneName_GM_20D })
+        foreach (var name in new[] { Static_FixedVariable.SceneName_GM_20D, Static_FixedVariable.SceneName_GM_100D, Static_FixedVariable.SceneName_GM_P3,
+            Static_FixedVariable.SceneNameByGameTypeID((int)GameType.G2D), Static_FixedVariable.SceneNameByGameTypeID((int)GameType.G4D),
+            Static_FixedVariable.scene_Reports, Static_FixedVariable.scene_Results, Static_FixedVariable.scene_History, Static_FixedVariable.scene_Password,
+            Static_FixedVariable.SceneName_LogReport, Static_FixedVariable.SceneName_TicketDetails, Static_FixedVariable.SceneName_GameSelection })
             SceneManager.Register(name, new SceneSpec());
     }
 
     /// <summary>The error dialog as its prefab has it: hidden, with blank art, its buttons wired to the scene's handlers.</summary>
-    private static void ErrorDialog(ErrorMessageBox box, UnityEngine.Events.UnityAction<Assets.scripts.Utility.ErrorCategory> onButton, UnityEngine.Events.UnityAction onCancel)
+    public static void ErrorDialog(ErrorMessageBox box, UnityEngine.Events.UnityAction<Assets.scripts.Utility.ErrorCategory> onButton, UnityEngine.Events.UnityAction onCancel)
     {
         box.PanelBGImages = Blank(4);
         box.IconList = Blank(12);

@@ -72,6 +72,35 @@ namespace GameServer
             });
         }
 
+        private static object OldResult(ServerState s, int drawID)
+        {
+            return new { Result = s.ResultOf(drawID), Multiply = "N", DrawName = Rules.DrawName(drawID), DrawTime = s.DrawTimeOf(drawID) };
+        }
+
+        /// <summary>Posts one ticket for a draw: the draw must be open and the balance enough.</summary>
+        private static Ticket Post(ServerState s, Retailer r, JObject req, int gameTypeID, int drawID)
+        {
+            var t = new Ticket
+            {
+                TicketID = s.Tickets.Count + 1, RetailerID = r.ID, GameTypeID = gameTypeID, GameID = drawID,
+                DrawTime = s.DrawTimeOf(drawID), TicketTime = s.Now, Total = (decimal?)req["TotalAmount"] ?? 0,
+                MobileNo = (string)req["MobileNo"], Details = ((JArray)req["Details"] ?? new JArray()).Cast<JObject>().ToList()
+            };
+            t.Barcode = (100000000 + t.TicketID * 7919 % 90000000).ToString() + t.TicketID.ToString("D4");
+            r.Balance -= t.Total;
+            s.Tickets.Add(t);
+            return t;
+        }
+
+        /// <summary>Settles a closed draw's ticket: winnings are worked out, and paid at once when auto-claim is on.</summary>
+        private static decimal Settle(ServerState s, Retailer r, Ticket t, bool autoClaim)
+        {
+            var result = s.ResultOf(t.GameID);
+            t.WinPoint = t.Details.Sum(d => Rules.Pay(t.GameTypeID, (int?)d["ChanceID"] ?? 1, (string)d["Item"], (decimal?)d["Point"] ?? 0, result));
+            if (autoClaim && !t.Claimed && !t.Cancelled && t.WinPoint > 0) { t.Claimed = true; r.Balance += t.WinPoint; }
+            return t.Cancelled ? 0 : t.WinPoint;
+        }
+
         private static void Map(WebApplication app, ServerState s)
         {
             app.MapMethods("/api/app/version/{id}", new[] { "GET", "POST" }, Open(s, (req, ctx) =>
@@ -109,6 +138,54 @@ namespace GameServer
                     return No("Please update the application");
                 r.VersionID = version;
                 return Json(new { ID = version, Status = true, Message = "Version updated" });
+            }));
+
+            app.MapMethods("/api/game/details/{first}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                int type = (int?)req["GameTypeID"] ?? 0;
+                var open = s.OpenDraw(type);
+                var old = s.DayDraws(type, s.Now).Where(d => d.time <= s.Now).OrderByDescending(d => d.time).Take(10)
+                    .Select(d => OldResult(s, d.id)).ToList();
+                return Json(new
+                {
+                    ID = 0, Status = true, Message = "", GameID = open.id, GameTypeID = type, GameName = Rules.GameName(type),
+                    DrawName = Rules.DrawName(open.id), DrawTime = open.time, CurrentTime = s.Now, OldResultList = old
+                });
+            }));
+
+            app.MapMethods("/api/game/result", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                int drawID = (int?)req["GameID"] ?? 0;
+                var result = s.ResultOf(drawID);
+                if (result == null) return No("Result not declared yet");
+                var win = s.Tickets.Where(t => t.RetailerID == r.ID && t.GameID == drawID).ToList().Sum(t => Settle(s, r, t, r.AutoClaim));
+                return Json(new { ID = 0, Status = true, Message = "", GameID = drawID, Result = result, JackpotMultiply = "N", Balance = r.Balance, WinPoint = (long)win });
+            }));
+
+            app.MapPost("/api/ticket/post", Auth(s, (req, r, ctx) =>
+            {
+                int type = (int?)req["GameTypeID"] ?? 0, drawID = (int?)req["GameID"] ?? 0;
+                decimal total = (decimal?)req["TotalAmount"] ?? 0;
+                if (drawID / 1000000 != type || s.DrawTimeOf(drawID) <= s.Now) return No("Draw is closed");
+                if (total <= 0) return No("Nothing to post");
+                if (total > r.Balance) return No("Insufficient balance");
+                var t = Post(s, r, req, type, drawID);
+                return Json(new { ID = t.TicketID, Status = true, Message = "Ticket posted", r.Balance, t.Barcode, t.TicketID, t.TicketTime });
+            }));
+
+            app.MapPost("/api/ticket/manualspin", Auth(s, (req, r, ctx) =>
+            {
+                int type = (int?)req["GameTypeID"] ?? 0;
+                decimal total = (decimal?)req["TotalAmount"] ?? 0;
+                if (total <= 0) return No("Nothing to post");
+                if (total > r.Balance) return No("Insufficient balance");
+                // A manual spin is its own draw, drawn at once.
+                int drawID = type * 1000000 + 999;
+                s.Results.Remove(drawID);
+                var t = Post(s, r, req, type, drawID);
+                s.Results[drawID] = Rules.Draw(type, s.Rng);
+                var win = Settle(s, r, t, true);
+                return Json(new { ID = t.TicketID, Status = true, Message = "", GameID = drawID, Result = s.Results[drawID], JackpotMultiply = "N", r.Balance, WinPoint = (long)win });
             }));
 
             app.MapMethods("/api/customer/list", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>

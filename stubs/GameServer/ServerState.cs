@@ -24,6 +24,16 @@ namespace GameServer
         public bool IsVerified, IsActive;
     }
 
+    public class Ticket
+    {
+        public int TicketID, RetailerID, GameTypeID, GameID;
+        public string Barcode, MobileNo;
+        public DateTime DrawTime, TicketTime;
+        public decimal Total, WinPoint;
+        public bool Claimed, Cancelled;
+        public List<JObject> Details = new List<JObject>();
+    }
+
     public class ServerState
     {
         public string AccessCode;
@@ -38,7 +48,13 @@ namespace GameServer
         [JsonIgnore] public readonly Dictionary<string, int> Sessions = new Dictionary<string, int>();
         /// <summary>Shift of the server clock, so a test can move time on.</summary>
         [JsonIgnore] public TimeSpan ClockOffset = TimeSpan.Zero;
-        [JsonIgnore] public DateTime Now { get { return DateTime.SpecifyKind(DateTime.Now + ClockOffset, DateTimeKind.Unspecified); } }
+        /// <summary>The server clock; a test sets it to follow the client's engine time.</summary>
+        [JsonIgnore] public Func<DateTime> Clock = () => DateTime.Now;
+        [JsonIgnore] public DateTime Now { get { return DateTime.SpecifyKind(Clock() + ClockOffset, DateTimeKind.Unspecified); } }
+        [JsonIgnore] public readonly List<Ticket> Tickets = new List<Ticket>();
+        /// <summary>Drawn results by draw ID.</summary>
+        [JsonIgnore] public readonly Dictionary<int, string> Results = new Dictionary<int, string>();
+        [JsonIgnore] public readonly Random Rng = new Random();
 
         /// <summary>Game types the draws run for (the client's game type IDs).</summary>
         public static readonly int[] GameTypeIDs = Enumerable.Range(1, 23).Concat(new[] { 34, 40, 41, 42 }).ToArray();
@@ -63,6 +79,29 @@ namespace GameServer
             var last = day.Date == Now.Date ? Now.AddSeconds(DrawIntervalSeconds * 10) : start.AddDays(1);
             for (var t = start.AddSeconds(DrawIntervalSeconds); t <= last && t < start.AddDays(1).AddSeconds(1); t = t.AddSeconds(DrawIntervalSeconds))
                 yield return (DrawID(gameTypeID, t), t);
+        }
+
+        public DateTime DrawTimeOf(int drawID)
+        {
+            var slot = drawID % 1000;
+            var day = new DateTime(Now.Year, 1, 1).AddDays((drawID / 1000) % 1000 - 1);
+            return day.AddSeconds(slot * DrawIntervalSeconds);
+        }
+
+        /// <summary>The first draw of the game type still open for bets.</summary>
+        public (int id, DateTime time) OpenDraw(int gameTypeID)
+        {
+            var t = Now.Date.AddSeconds(((int)(Now.TimeOfDay.TotalSeconds / DrawIntervalSeconds) + 1) * DrawIntervalSeconds);
+            return (DrawID(gameTypeID, t), t);
+        }
+
+        /// <summary>The draw's result, drawn at random from the game's result list once the draw
+        /// has closed; null while it is open.</summary>
+        public string ResultOf(int drawID)
+        {
+            if (Results.TryGetValue(drawID, out var r)) return r;
+            if (DrawTimeOf(drawID) > Now) return null;
+            return Results[drawID] = Rules.Draw(drawID / 1000000, Rng);
         }
 
         public Retailer RetailerBySession(string token, int retailerID)

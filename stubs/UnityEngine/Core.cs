@@ -118,7 +118,7 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            transform = new Transform();
+            transform = new RectTransform();   // a UI game: every object is laid out on the canvas
             Attach(transform);
             all.Add(this);
             foreach (var t in components) AddComponent(t);
@@ -168,7 +168,7 @@ namespace UnityEngine
                 if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
-            if (c is Behaviour b && activeInHierarchy) b.Wake();
+            if (c is Behaviour b && activeInHierarchy && !Player.Loading) b.Wake();
             return c;
         }
         internal void RemoveComponent(Component c)

@@ -7,7 +7,8 @@
 //         field, holding a component of that type (and what it requires) - except that a field
 //         whose type is a project script already present in the scene gets that instance;
 //       * a UnityEvent field gets an empty event; a list or array field an empty one (Unity never
-//         leaves a serialized list null); a string field "";
+//         leaves a serialized list null); a string field ""; a [Serializable] class (such as
+//         AnimationCurve, a linear 0-to-1 curve here) a new instance;
 //     and the new components are filled by the same rule;
 //   - lists, arrays and anything else a scene sets by hand (cards, sprites, listeners wired in the
 //     inspector, objects saved inactive) are set by the scene's Setup step;
@@ -133,6 +134,7 @@ namespace UnityEngine.SceneManagement
                     else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
                     else if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
                 }
             }
         }

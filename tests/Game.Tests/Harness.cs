@@ -27,9 +27,44 @@ public abstract class Harness : IDisposable
         Environment.SetEnvironmentVariable("GAME_SERVICE_URL", app.Urls.First() + "/");
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         Environment.SetEnvironmentVariable("GAME_LOG", Environment.GetEnvironmentVariable("TEST_LOG") ?? "off");
+        Environment.SetEnvironmentVariable("GAME_PRINTER_OUT", Path.Combine(dataDir, "printer-out.txt"));
         Player.Reset();
         PlayerPrefs.Reload();
         SceneTable.Register();
+        // The server's draw clock follows the engine's, so a draw cycle takes no wall time.
+        var start = DateTime.Now;
+        Server.Clock = () => start + TimeSpan.FromSeconds(Time.time);
+    }
+
+    /// <summary>What the printer stand-in has printed so far.</summary>
+    protected string Printed()
+    {
+        var path = Environment.GetEnvironmentVariable("GAME_PRINTER_OUT");
+        return File.Exists(path) ? File.ReadAllText(path) : "";
+    }
+
+    /// <summary>Signs the seeded retailer in through the login scene.</summary>
+    protected static void SignIn()
+    {
+        Load(Static.Static_FixedVariable.SceneName_Login);
+        Player.Step(0.05f);
+        Until(() => !Static.Static_RuntimeVariable.LockUserInput, "the version check");
+        Commands.Set("LoginScript/TextEmail", "R1001");
+        Commands.Set("LoginScript/TextPassword", "pass1234");
+        UnityEngine.Object.FindObjectOfType<LoginScript>().LoginValidate();
+        Until(() => SceneManager.GetActiveScene().name == Static.Static_FixedVariable.SceneName_GM_20D, "the first game scene");
+        Until(() => Static.Static_RuntimeVariable.CustomerList.Count > 0, "the customer list");
+    }
+
+    /// <summary>Signs in and opens a game type's scene, waiting for its draw details.</summary>
+    protected static Assets.scripts.Games.GameController OpenGame(Static.GameType type)
+    {
+        SignIn();
+        Commands.Game(type.ToString());
+        Player.Step(0.05f);
+        Until(() => Static.Static_RuntimeVariable.Draw_Data.GameTypeID == (int)type, "the draw details");
+        Player.Step(0.05f);
+        return UnityEngine.Object.FindObjectOfType<Assets.scripts.Games.GameController>();
     }
 
     public void Dispose()

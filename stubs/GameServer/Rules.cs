@@ -1,0 +1,54 @@
+// Stand-in game server: how results are drawn and bets are paid, from the games' result lists.
+using System;
+using System.Linq;
+using Static;
+
+namespace GameServer
+{
+    public static class Rules
+    {
+        /// <summary>The number of a game's top chance: three digits, two digits or one item.</summary>
+        private static int TopChance(GameType type)
+        {
+            return type == GameType.Triple_Chance || type == GameType.TripleTwist ? 3 : type == GameType.DoubleTwist ? 2 : 1;
+        }
+
+        /// <summary>A result at random from the game's list: a patti for G220, a card and its side
+        /// for the lucky card game.</summary>
+        public static string Draw(int gameTypeID, Random rng)
+        {
+            var type = (GameType)gameTypeID;
+            if (type == GameType.G220) return rng.Next(1000).ToString("000");
+            if (type == GameType.LCard) return Static_ResultList.ResultList_LCARD[rng.Next(Static_ResultList.ResultList_LCARD.Count)];
+            var list = Static_ResultList.ResultListByGameType(type, TopChance(type));
+            return list.Count == 0 ? rng.Next(10).ToString() : list[rng.Next(list.Count)];
+        }
+
+        /// <summary>A line wins as the client's board shows it (Static_Function.SearchWinningCards)
+        /// and pays its points times the number of items of its chance.</summary>
+        public static decimal Pay(int gameTypeID, int chance, string item, decimal point, string result)
+        {
+            var type = (GameType)gameTypeID;
+            if (string.IsNullOrEmpty(result) || item == null) return 0;
+            bool win;
+            switch (type)
+            {
+                case GameType.Triple_Chance:
+                case GameType.TripleTwist:
+                case GameType.DoubleTwist:
+                    win = item.Length <= result.Length && result.EndsWith(item); break;
+                case GameType.LCard: win = result.StartsWith(item + "_"); break;
+                case GameType.G220: win = Static_Function.GetFigureFromPatti(result) == item; break;
+                default: win = item == result; break;
+            }
+            if (!win) return 0;
+            int count = Static_ResultList.ResultListByGameType(type, Math.Max(1, chance)).Count;
+            return point * Math.Max(count, 2);
+        }
+
+        public static string GameName(int gameTypeID) { return ((GameType)gameTypeID).ToString().Replace('_', ' '); }
+
+        /// <summary>Draws are named A to J in turn.</summary>
+        public static string DrawName(int drawID) { return ((char)('A' + drawID % 10)).ToString(); }
+    }
+}
