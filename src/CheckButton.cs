@@ -1,12 +1,15 @@
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// A button that stays pressed: each click flips IsChecked.
+/// A button that stays pressed: each click flips IsChecked, and every change raises
+/// CheckedChanged.
 /// </summary>
 public class CheckButton : MonoBehaviour
 {
     [SerializeField] public Image imgChecked;
+    [SerializeField] public UnityEvent CheckedChanged;
 
     private bool isChecked;
 
@@ -18,6 +21,7 @@ public class CheckButton : MonoBehaviour
             isChecked = value;
             if (imgChecked != null)
                 imgChecked.enabled = value;
+            CheckedChanged.Invoke();
         }
     }
 

@@ -29,10 +29,15 @@ public abstract class Harness : IDisposable
         Environment.SetEnvironmentVariable("GAME_LOG", Environment.GetEnvironmentVariable("TEST_LOG") ?? "off");
         Environment.SetEnvironmentVariable("GAME_PRINTER_OUT", Path.Combine(dataDir, "printer-out.txt"));
         Player.Reset();
+        // A fresh run: the program's static state starts over.
+        foreach (var t in typeof(Static.Static_RuntimeVariable).Assembly.GetTypes().Where(t => t.Namespace == "Static" && t.IsAbstract && t.IsSealed))
+            t.TypeInitializer?.Invoke(null, null);
         PlayerPrefs.Reload();
         SceneTable.Register();
         // The server's draw clock follows the engine's, so a draw cycle takes no wall time.
-        var start = DateTime.Now;
+        // It starts just after a draw, so a test opens a game with the whole betting time ahead.
+        var now = DateTime.Now;
+        var start = now.Date.AddSeconds(Math.Floor(now.TimeOfDay.TotalSeconds / Server.DrawIntervalSeconds) * Server.DrawIntervalSeconds + 1);
         Server.Clock = () => start + TimeSpan.FromSeconds(Time.time);
     }
 
@@ -77,7 +82,7 @@ public abstract class Harness : IDisposable
 
     protected static void Until(Func<bool> condition, string what)
     {
-        Assert.True(Player.RunUntil(condition), "timed out waiting for " + what);
+        Assert.True(Player.RunUntil(condition, 0.05f, 6000), "timed out waiting for " + what);
     }
 
     /// <summary>Runs frames for the given seconds of engine time.</summary>

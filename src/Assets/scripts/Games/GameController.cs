@@ -1175,12 +1175,17 @@ namespace Assets.scripts.Games
             LockUserInput = false;
             if (lightBulb != null)
                 lightBulb?.SetBool("Play", false);
+            // A spin that completes without a result keeps the balance and goes on to the next draw.
+            if (Result_Data == null || string.IsNullOrEmpty(Result_Data.Result))
+            {
+                StartCoroutine(HideResultWindow());
+                return;
+            }
             if (_BallSphere != null)
             {
                 _BallSphere.StopSpin(Result_Data.Result, Result_Data.JackpotMultiply);
             }
 
-            // Result_Data must be set by now. A spin that completes without a result throws here.
             Retailer_Data.Balance = (decimal)Result_Data.Balance;
             _HealthBar.RefreshBalance();
             if (_EraseButton != null)
