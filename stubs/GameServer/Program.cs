@@ -144,8 +144,7 @@ namespace GameServer
             {
                 int type = (int?)req["GameTypeID"] ?? 0;
                 var open = s.OpenDraw(type);
-                var old = s.DayDraws(type, s.Now).Where(d => d.time <= s.Now).OrderByDescending(d => d.time).Take(10)
-                    .Select(d => OldResult(s, d.id)).ToList();
+                var old = Enumerable.Range(1, 10).Select(k => OldResult(s, s.DrawID(type, open.time.AddSeconds(-k * s.DrawIntervalSeconds)))).ToList();
                 return Json(new
                 {
                     ID = 0, Status = true, Message = "", GameID = open.id, GameTypeID = type, GameName = Rules.GameName(type),

@@ -20,6 +20,12 @@ public abstract class Harness : IDisposable
     private readonly WebApplication app;
     private readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>The static state the program starts with (each of its objects made anew per test).</summary>
+    private static readonly (System.Reflection.FieldInfo, object)[] FirstValues =
+        new[] { typeof(Static.Static_RuntimeVariable), typeof(Static.Static_ComplexVariable), typeof(Static.Static_PrinterVariable), typeof(Static.Static_FixedVariable) }
+        .SelectMany(t => t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
+
     protected Harness()
     {
         app = GameServerApp.Build(Server, 0);
@@ -29,9 +35,9 @@ public abstract class Harness : IDisposable
         Environment.SetEnvironmentVariable("GAME_LOG", Environment.GetEnvironmentVariable("TEST_LOG") ?? "off");
         Environment.SetEnvironmentVariable("GAME_PRINTER_OUT", Path.Combine(dataDir, "printer-out.txt"));
         Player.Reset();
-        // A fresh run: the program's static state starts over.
-        foreach (var t in typeof(Static.Static_RuntimeVariable).Assembly.GetTypes().Where(t => t.Namespace == "Static" && t.IsAbstract && t.IsSealed))
-            t.TypeInitializer?.Invoke(null, null);
+        // A fresh run: the program's state starts over.
+        foreach (var (field, value) in FirstValues)
+            field.SetValue(null, value == null || value is string || value.GetType().IsValueType ? value : Activator.CreateInstance(value.GetType()));
         PlayerPrefs.Reload();
         SceneTable.Register();
         // The server's draw clock follows the engine's, so a draw cycle takes no wall time.
