@@ -1,5 +1,3 @@
-using frame8.Logic.Misc.Visual.UI;
-using frame8.Logic.Misc.Visual.UI.MonoBehaviours;
 using Models;
 using Newtonsoft.Json;
 using System;

@@ -7,9 +7,9 @@ namespace Models
     /// </summary>
     public class RetailerTicketDetails_Response : ResponseBase
     {
-        public List<TicketDetails> datalist { get; set; }
+        public List<RetailerTicketDetails> datalist { get; set; }
 
-        public class TicketDetails
+        public class RetailerTicketDetails
         {
             public string Item { get; set; }
             public decimal Point { get; set; }

@@ -8,9 +8,9 @@ namespace Models
     /// </summary>
     public class RetailerTicketList_Response : ResponseBase
     {
-        public List<TicketList> datalist { get; set; }
+        public List<RetailerTicketList> datalist { get; set; }
 
-        public class TicketList
+        public class RetailerTicketList
         {
             public int TicketID { get; set; }
             public string Barcode { get; set; }

@@ -21,6 +21,7 @@ namespace Static
         public static string SceneName_GameSelection = "GameSelection";
         public static string SceneName_TicketDetails = "TicketDetails";
         public static string SceneName_LogReport = "LogReport";
+        public static string SceneName_Settings = "Settings";
         public static string scene_Reports = "Reports";
         public static string scene_Results = "Results";
         public static string scene_History = "History";
@@ -69,6 +70,7 @@ namespace Static
         public static string Message_TicketDetailsError = "Unable to load the ticket details";
         public static string Message_SingleItemAllowed = "Only one item may be played";
         public static string Message_PrinterNotSelected = "Printer not selected";
+        public static string Message_InputBarcode = "Please enter or scan the barcode";
 
         public static string Error_Code_NetworkIssue = "Network issue";
         public static string Error_Code_RequiredInput = "Please fill all required fields";

@@ -77,6 +77,14 @@ namespace GameServer
             return new { Result = s.ResultOf(drawID), Multiply = "N", DrawName = Rules.DrawName(drawID), DrawTime = s.DrawTimeOf(drawID) };
         }
 
+        private static object TicketRow(Ticket t)
+        {
+            return new
+            {
+                t.TicketID, t.Barcode, t.GameID, GameName = Rules.GameName(t.GameTypeID), t.DrawTime, t.TicketTime, SalePoint = t.Total
+            };
+        }
+
         /// <summary>Posts one ticket for a draw: the draw must be open and the balance enough.</summary>
         private static Ticket Post(ServerState s, Retailer r, JObject req, int gameTypeID, int drawID)
         {
@@ -185,6 +193,87 @@ namespace GameServer
                 s.Results[drawID] = Rules.Draw(type, s.Rng);
                 var win = Settle(s, r, t, true);
                 return Json(new { ID = t.TicketID, Status = true, Message = "", GameID = drawID, Result = s.Results[drawID], JackpotMultiply = "N", r.Balance, WinPoint = (long)win });
+            }));
+
+            app.MapPost("/api/ticket/postadvance", Auth(s, (req, r, ctx) =>
+            {
+                int type = (int?)req["GameTypeID"] ?? 0;
+                var draws = ((JArray)req["GameIDLists"] ?? new JArray()).Select(d => (int?)d["ID"] ?? 0).ToList();
+                decimal total = ((decimal?)req["TotalAmount"] ?? 0) * draws.Count;
+                if (draws.Count == 0 || total <= 0) return No("Nothing to post");
+                if (draws.Any(d => d / 1000000 != type || s.DrawTimeOf(d) <= s.Now)) return No("Draw is closed");
+                if (total > r.Balance) return No("Insufficient balance");
+                var tickets = draws.Select(d => Post(s, r, req, type, d)).ToList();
+                return Json(new
+                {
+                    ID = 0, Status = true, Message = "Tickets posted", r.Balance, Barcode = "", TicketID = 0, TicketTime = s.Now,
+                    BarcodeList = tickets.Select(t => t.Barcode), TicketIDList = tickets.Select(t => t.TicketID)
+                });
+            }));
+
+            app.MapMethods("/api/draw/advance", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                var list = ServerState.GameTypeIDs.SelectMany(g => Enumerable.Range(0, 30).Select(k =>
+                {
+                    var t = s.OpenDraw(g).time.AddSeconds(k * s.DrawIntervalSeconds);
+                    return new { GameID = s.DrawID(g, t), GameTypeID = g, DrawTime = t };
+                })).ToList();
+                return Json(new { ID = 0, Status = true, Message = "", Datalist = list });
+            }));
+
+            app.MapMethods("/api/ticket/claim/{barcode}/{auto}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                var t = s.Tickets.FirstOrDefault(x => x.RetailerID == r.ID && x.Barcode == (string)ctx.Request.RouteValues["barcode"]);
+                if (t == null) return No("Ticket not found");
+                if (t.Cancelled) return No("Ticket is cancelled");
+                if (t.Claimed) return No("Ticket already claimed");
+                if (s.ResultOf(t.GameID) == null) return No("Result not declared yet");
+                var win = Settle(s, r, t, false);
+                if (win <= 0) return No("Better luck next time");
+                t.Claimed = true;
+                r.Balance += win;
+                return Json(new
+                {
+                    ID = t.TicketID, Status = true, Message = $"Claimed {(long)win} points", r.Balance, t.GameID, DrawName = Rules.GameName(t.GameTypeID),
+                    t.DrawTime, PlayAmt = t.Total, ClaimAmt = (long)win, ClaimTime = s.Now
+                });
+            }));
+
+            app.MapMethods("/api/ticket/cancel/{barcode}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                var t = s.Tickets.FirstOrDefault(x => x.RetailerID == r.ID && x.Barcode == (string)ctx.Request.RouteValues["barcode"]);
+                if (t == null) return No("Ticket not found");
+                if (t.Cancelled || t.Claimed) return No("Ticket cannot be cancelled");
+                if (t.DrawTime <= s.Now) return No("Draw is closed, the ticket cannot be cancelled");
+                t.Cancelled = true;
+                r.Balance += t.Total;
+                return Json(new
+                {
+                    ID = t.TicketID, Status = true, Message = "Ticket cancelled", r.Balance, t.GameID, DrawName = Rules.GameName(t.GameTypeID),
+                    t.DrawTime, PlayAmt = t.Total, CancelTime = s.Now
+                });
+            }));
+
+            app.MapMethods("/api/ticket/info/{id}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                int.TryParse((string)ctx.Request.RouteValues["id"], out var id);
+                var t = s.Tickets.FirstOrDefault(x => x.RetailerID == r.ID && x.TicketID == id);
+                if (t == null) return No("Ticket not found");
+                return Json(new { ID = 0, Status = true, Message = "", datalist = new[] { TicketRow(t) } });
+            }));
+
+            app.MapMethods("/api/ticket/details/{id}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                int.TryParse((string)ctx.Request.RouteValues["id"], out var id);
+                var t = s.Tickets.FirstOrDefault(x => x.RetailerID == r.ID && x.TicketID == id);
+                if (t == null) return No("Ticket not found");
+                return Json(new { ID = 0, Status = true, Message = "", datalist = t.Details.Select(d => new { Item = (string)d["Item"], Point = (decimal?)d["Point"] ?? 0 }) });
+            }));
+
+            app.MapMethods("/api/retailer/logout", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                s.Sessions.Remove((string)req["AuthToken"]);
+                return Json(new { ID = 0, Status = true, Message = "Logged out" });
             }));
 
             app.MapMethods("/api/customer/list", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>

@@ -62,22 +62,26 @@ namespace Com.TheFallenGames.OSA.CustomAdapters.GridView
 
         protected virtual void Start() { IsInitialized = true; }
 
+        /// <summary>Keeps the cells it has for the first items (as the asset recycles them), makes
+        /// cells for the rest and drops the cells left over; then every cell shows its item.</summary>
         public virtual void ResetItems(int count)
         {
-            foreach (var h in holders) Destroy(h.root.gameObject);
-            holders.Clear();
+            while (holders.Count > count)
+            {
+                Destroy(holders[holders.Count - 1].root.gameObject);
+                holders.RemoveAt(holders.Count - 1);
+            }
             var content = (Transform)_Params.Content ?? transform;
-            for (int i = 0; i < count; i++)
+            for (int i = holders.Count; i < count; i++)
             {
                 var cell = (RectTransform)Instantiate(_Params.CellPrefab, content);
                 cell.gameObject.SetActive(true);
                 var vh = new TCellVH { root = cell, ItemIndex = i };
                 vh.CollectViews();
-                var group = new CellGroupViewsHolder<TCellVH> { root = cell, ItemIndex = i, ContainingCellViewsHolders = new[] { vh } };
                 holders.Add(vh);
-                OnCellViewsHolderCreated(vh, group);
-                UpdateCellViewsHolder(vh);
+                OnCellViewsHolderCreated(vh, new CellGroupViewsHolder<TCellVH> { root = cell, ItemIndex = i, ContainingCellViewsHolders = new[] { vh } });
             }
+            Refresh();
         }
 
         /// <summary>Redraws every cell from its data.</summary>

@@ -150,7 +150,7 @@ public class GameTests : Harness
         dropdown.ClearOptions();
         gc.ButtonClick_Bet();
         Assert.Equal(Static_FixedVariable.Message_MobileRequired, popup.text);
-        Assert.Equal(0, Server.Tickets.Count);
+        Assert.Empty(Server.Tickets);
 
         Until(() => !gc._HealthBar.AllowBet(), "bets to close");
         Static_RuntimeVariable.LockUserInput = false;

@@ -1506,6 +1506,8 @@ namespace Assets.scripts.Games
         {
             if (LockUserInput)
                 return;
+
+            SceneManager.LoadScene(SceneName_Settings);
         }
 
         public void ToolsBtnClick_Log()
