@@ -304,7 +304,7 @@ public class HorseRace : MonoBehaviour
 
                 // Each frame eases from the horse's current coordinate towards its target x over
                 // EndSpinTime.
-                stopPosition[i] = new Vector2(Mathf.Lerp(HorseList[i].transform.localPosition.y , stopPositionTemp[i].x, (timer / EndSpinTime)), HorseList[i].transform.localPosition.y);
+                stopPosition[i] = new Vector2(Mathf.Lerp(HorseList[i].transform.localPosition.x , stopPositionTemp[i].x, (timer / EndSpinTime)), HorseList[i].transform.localPosition.y);
 
                 HorseList[i].transform.localPosition = Vector2.Lerp(HorseList[i].transform.localPosition, stopPosition[i], horseAnimationCurves[i].Evaluate((timer / Totaltime)));
             }
@@ -324,11 +324,14 @@ public class HorseRace : MonoBehaviour
         HorseList.ForEach(x => x.Idle());
 
         // Result has to be a 1-based number that matches the order of HorseHeadImg. "3", for
-        // example, picks index 2.
-        WinHorseImg.sprite = HorseHeadImg[System.Convert.ToInt16(Result) - 1];
-        WinHorseName.text = GetHorseNameByResult(Result);
-        WinHorseCode.text = Result;
-        WinnerPanel.SetActive(true);
+        // example, picks index 2. Without a result there is no winner to show.
+        if (!string.IsNullOrEmpty(Result))
+        {
+            WinHorseImg.sprite = HorseHeadImg[System.Convert.ToInt16(Result) - 1];
+            WinHorseName.text = GetHorseNameByResult(Result);
+            WinHorseCode.text = Result;
+            WinnerPanel.SetActive(true);
+        }
         StartCoroutine(HideWindow());
     }
 

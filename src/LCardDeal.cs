@@ -70,6 +70,7 @@ public class LCardDeal : MonoBehaviour
         if (string.IsNullOrEmpty(Result))
         {
             EventCompleteListener.Event_OnNoResultFoundError();
+            EventCompleteListener.Event_OnResultSpinCompleted();
             yield break;
         }
         var stopPosition = 51;

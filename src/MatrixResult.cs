@@ -31,9 +31,10 @@ public class MatrixResult : MonoBehaviour
             yield return new WaitForSeconds(.1f);
         }
         EventCompleteListener.Event_OnPreSpinCompleted();
-        if (Static.Static_RuntimeVariable.Result_Data == null)
+        if (Static.Static_RuntimeVariable.Result_Data == null || string.IsNullOrEmpty(Static.Static_RuntimeVariable.Result_Data.Result))
         {
             EventCompleteListener.Event_OnNoResultFoundError();
+            EventCompleteListener.Event_OnResultSpinCompleted();
             yield break;
         }
 

@@ -38,10 +38,11 @@ public class MatrixResult1D : MonoBehaviour
         yield return new WaitForSeconds(.1f);
         }
         EventCompleteListener.Event_OnPreSpinCompleted();
-        // With no result, only the error event fires, so completion is never raised.
-        if (Static.Static_RuntimeVariable.Result_Data == null)
+        // With no result, the error event fires and completion follows at once.
+        if (Static.Static_RuntimeVariable.Result_Data == null || string.IsNullOrEmpty(Static.Static_RuntimeVariable.Result_Data.Result))
         {
             EventCompleteListener.Event_OnNoResultFoundError();
+            EventCompleteListener.Event_OnResultSpinCompleted();
             yield break;
         }
 

@@ -77,8 +77,9 @@ namespace UnityEngine
     {
         private static readonly System.Random rng = new System.Random();
         public static float value { get { return (float)rng.NextDouble(); } }
-        /// <summary>min inclusive, max exclusive, as Unity's int overload.</summary>
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        /// <summary>min inclusive, max exclusive, as Unity's int overload; bounds given the other
+        /// way round are taken in order.</summary>
+        public static int Range(int min, int max) { return max == min ? min : max < min ? rng.Next(max + 1, min + 1) : rng.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
     }
 

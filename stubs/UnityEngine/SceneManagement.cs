@@ -1,6 +1,7 @@
 // Stand-in for Unity's SceneManager. Scenes are not written: the host registers, per scene name,
 // which root components the scene holds, and the scene is built from them by this rule:
-//   - each root component gets a root GameObject named after its type;
+//   - each root component gets a root GameObject named after its type, all before any field is
+//     filled;
 //   - each serialized field (public, or private with [SerializeField]) of a project script or
 //     plug-in component that is still null is filled as the editor would have it filled:
 //       * a GameObject, Transform or component field gets a new child object named after the
@@ -92,8 +93,9 @@ namespace UnityEngine.SceneManagement
                 {
                     var go = new GameObject(t.Name);
                     objects.roots.Add(go);
-                    Fill(go.AddComponent(t));
+                    go.AddComponent(t);
                 }
+                foreach (var c in objects.roots.SelectMany(r => r.components).ToList()) Fill(c);
                 spec.Setup?.Invoke(objects);
             }
             finally { Player.Loading = false; }

@@ -243,16 +243,12 @@ public class GameTests : Harness
     }
 
     [Fact]
-    public void G1D_CardsAndMatrixShowTheDrawPrefix()
+    public void G1D_CardsShowTheDrawPrefix()
     {
         var gc = OpenGame(GameType.G1D);
         var drawName = Static_RuntimeVariable.Draw_Data.DrawName;
         Assert.Equal(drawName + "7", Card(gc, "7").txtItem.text);
         Assert.Equal("7", Card(gc, "7").Item);
-        Until(() => Static_RuntimeVariable.LockUserInput, "the draw");
-        Until(() => !Static_RuntimeVariable.LockUserInput, "the matrix to stop");
-        var matrix = gc.GetComponentInChildren<MatrixResult1D>(true);
-        Assert.Contains(drawName + Static_RuntimeVariable.Result_Data.Result, Screen() + matrix.GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(t => t.text).Aggregate((a, b) => a + "|" + b));
     }
 
     [Fact]

@@ -32,7 +32,8 @@ public abstract class Harness : IDisposable
         app.StartAsync().Wait();
         Environment.SetEnvironmentVariable("GAME_SERVICE_URL", app.Urls.First() + "/");
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-        Environment.SetEnvironmentVariable("GAME_LOG", Environment.GetEnvironmentVariable("TEST_LOG") ?? "off");
+        Environment.SetEnvironmentVariable("GAME_LOG", Environment.GetEnvironmentVariable("TEST_LOG") == null ? "off" : "on");
+        if (Environment.GetEnvironmentVariable("TEST_LOG") != null) Console.SetError(new StreamWriter(Environment.GetEnvironmentVariable("TEST_LOG"), true) { AutoFlush = true });
         Environment.SetEnvironmentVariable("GAME_PRINTER_OUT", Path.Combine(dataDir, "printer-out.txt"));
         Player.Reset();
         // A fresh run: the program's state starts over.

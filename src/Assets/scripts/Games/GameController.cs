@@ -1296,6 +1296,11 @@ namespace Assets.scripts.Games
             if (_ResultWheel != null)
             {
                 _ResultWheel.Result = Result_Data.Result;
+                _ResultWheel.Drawtime = Draw_Data.DrawTime;
+            }
+            if (HorseRaceWindow != null)
+            {
+                HorseRaceWindow.Result = Result_Data.Result;
             }
             if (SelectedGameType == GameType.G100D)
             {
@@ -1429,6 +1434,10 @@ namespace Assets.scripts.Games
             {
                 MatrixResultWindow.gameObject.SetActive(true);
                 MatrixResultWindow.StartMatrix_Random();
+            }
+            if (HorseRaceWindow != null)
+            {
+                HorseRaceWindow.StartRace();
             }
 
             if (txtRetailerName != null)
