@@ -5,6 +5,7 @@ using System.Linq;
 using Assets.scripts.Print;
 using Assets.scripts.Utility;
 using Models;
+using Assets.scripts.Models;
 using Newtonsoft.Json;
 using Static;
 using TMPro;
@@ -87,7 +88,7 @@ public class GameSett : MonoBehaviour
         if (!string.IsNullOrEmpty(printerAddress))
         {
             _printerNameList = new Dictionary<string, string>();
-            _printerNameList.Add(printerName, printerAddress);
+            _printerNameList.Add(printerAddress, printerName);
             var data = new List<TMP_Dropdown.OptionData>();
             data.Add(new TMP_Dropdown.OptionData() { text = printerName });
             printerDropdown.options = data;

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.scripts.Utility;
 using Models;
+using Assets.scripts.Models;
 using Newtonsoft.Json;
 
 using System;

@@ -23,14 +23,37 @@ public static class SceneTable
         });
         SceneManager.Register(Static_FixedVariable.SceneName_Updater, new SceneSpec { Roots = new[] { typeof(UpdateScript) } });
 
+        SceneManager.Register(Static_FixedVariable.SceneName_Settings, new SceneSpec
+        {
+            Roots = new[] { typeof(Assets.scripts.Print.PrintHandler), typeof(GameSett), typeof(BluetoothToggle) },
+            Setup = scene =>
+            {
+                var sett = scene.Get<GameSett>();
+                // Each switch of the settings is its own, not the Bluetooth one.
+                foreach (var f in typeof(GameSett).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Where(f => f.FieldType == typeof(ToggleButton)))
+                    f.SetValue(sett, scene.Add<ToggleButton>(sett.transform, f.Name));
+                var dialog = (ErrorMessageBox)typeof(GameSett).GetField("_ErrorDialog", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sett);
+                ErrorDialog(dialog, c => dialog.CloseError(), dialog.CloseError);
+                scene.Get<popupScript>().gameObject.SetActive(false);
+            }
+        });
+        SceneManager.Register(Static_FixedVariable.scene_Password, new SceneSpec
+        {
+            Roots = new[] { typeof(PasswordChangeScript) },
+            Setup = scene =>
+            {
+                var password = scene.Get<PasswordChangeScript>();
+                ErrorDialog(password._ErrorDialog, c => password._ErrorDialog.CloseError(), password._ErrorDialog.CloseError);
+                password._PopupMessageBox.gameObject.SetActive(false);
+            }
+        });
         GameScenes.Register();
 
         // Scenes whose scripts come with later issues: empty until then.
         foreach (var name in new[] { Static_FixedVariable.SceneName_GM_20D, Static_FixedVariable.SceneName_GM_100D, Static_FixedVariable.SceneName_GM_P3,
             Static_FixedVariable.SceneNameByGameTypeID((int)GameType.G2D), Static_FixedVariable.SceneNameByGameTypeID((int)GameType.G4D),
-            Static_FixedVariable.scene_Reports, Static_FixedVariable.scene_Results, Static_FixedVariable.scene_History, Static_FixedVariable.scene_Password,
-            Static_FixedVariable.SceneName_LogReport, Static_FixedVariable.SceneName_TicketDetails, Static_FixedVariable.SceneName_GameSelection,
-            Static_FixedVariable.SceneName_Settings })
+            Static_FixedVariable.scene_Reports, Static_FixedVariable.scene_Results, Static_FixedVariable.scene_History,
+            Static_FixedVariable.SceneName_LogReport, Static_FixedVariable.SceneName_TicketDetails, Static_FixedVariable.SceneName_GameSelection })
             SceneManager.Register(name, new SceneSpec());
     }
 

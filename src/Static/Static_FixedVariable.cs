@@ -70,11 +70,15 @@ namespace Static
         public static string Message_TicketDetailsError = "Unable to load the ticket details";
         public static string Message_SingleItemAllowed = "Only one item may be played";
         public static string Message_PrinterNotSelected = "Printer not selected";
+        public static string Message_PasswordBlank = "Please fill in all password fields";
+        public static string Message_PasswordNotMatch = "The new passwords do not match";
+        public static string Message_PasswordMinRequire = "The new password needs at least 5 characters";
         public static string Message_InputBarcode = "Please enter or scan the barcode";
 
         public static string Error_Code_NetworkIssue = "Network issue";
         public static string Error_Code_RequiredInput = "Please fill all required fields";
         public static string Error_Code_UpdaterMissing = "Updater not found";
+        public static string Error_Code_InternalSystemError = "Internal system error";
         public static string Error_Code_UnableToGetDrawDetails = "Unable to get the draw details";
     }
 }

@@ -52,6 +52,12 @@ namespace Static
         public static bool EraseModeEnabled { get; set; } = false;
 
         /// <summary>
+        /// Whether the password and settings screens were opened from the game lobby.
+        /// </summary>
+        public static bool ChangePassFromLobby { get; set; } = false;
+        public static bool SettingsFromLobby { get; set; } = false;
+
+        /// <summary>
         /// Future draws for advance tickets, and how many of them are selected.
         /// </summary>
         public static List<DrawTimeList_Response.DrawTimeList> AdvanceDrawData { get; set; } = new List<DrawTimeList_Response.DrawTimeList>();

@@ -270,6 +270,25 @@ namespace GameServer
                 return Json(new { ID = 0, Status = true, Message = "", datalist = t.Details.Select(d => new { Item = (string)d["Item"], Point = (decimal?)d["Point"] ?? 0 }) });
             }));
 
+            app.MapMethods("/api/retailer/password/{old}/{new}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                if ((string)ctx.Request.RouteValues["old"] != r.Password) return No("Old password is wrong");
+                r.Password = (string)ctx.Request.RouteValues["new"];
+                return Json(new { ID = r.ID, Status = true, Message = "Password changed" });
+            }));
+
+            app.MapMethods("/api/retailer/settings/{ticket}/{cancel}/{claim}/{autoClaim}/{autoBet}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                bool Flag(string name) { return bool.TryParse((string)ctx.Request.RouteValues[name], out var v) && v; }
+                r.IsPrintTicket = Flag("ticket");
+                r.IsPrintCancel = Flag("cancel");
+                r.IsPrintClaim = Flag("claim");
+                r.AutoClaim = Flag("autoClaim");
+                r.AutoBet = Flag("autoBet");
+                r.ShowAllDraw = (bool?)req["ShowAllDraw"] ?? false;
+                return Json(new { ID = r.ID, Status = true, Message = "Settings saved" });
+            }));
+
             app.MapMethods("/api/retailer/logout", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
             {
                 s.Sessions.Remove((string)req["AuthToken"]);

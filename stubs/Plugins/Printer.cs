@@ -1,7 +1,8 @@
 // Stand-in for the Android printer plug-in (AndroidPrintWrapper, PrintItems, PrinterEvent): each
 // slip is formatted as plain text from the values it is given and written to standard output and
 // to the printer output file (setting GAME_PRINTER_OUT, default printer-out.txt in the data
-// folder). The stand-in printer is always there and connects at once.
+// folder). The stand-in printer is always there and connects at once; the printer chosen in the
+// settings is kept where the game reads it (ZPlayerPrefs PrinterAddress and PrinterName).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,7 +55,11 @@ public class AndroidPrintWrapper
 
     public Dictionary<string, string> PrinterList() { return new Dictionary<string, string> { { StandInAddress, StandInName } }; }
 
-    public void SavePrinterAddress(string printerAddress, string printerName) { }
+    public void SavePrinterAddress(string printerAddress, string printerName)
+    {
+        ZPlayerPrefs.SetString("PrinterAddress", printerAddress);
+        ZPlayerPrefs.SetString("PrinterName", printerName);
+    }
 
     private static void Print(string title, IEnumerable<string> lines)
     {
