@@ -6,7 +6,6 @@ using Models;
 using Newtonsoft.Json;
 using ErrorCategory = Assets.scripts.Utility.ErrorCategory;
 using ErrorSeverity = Assets.scripts.Utility.ErrorSeverity;
-using SimpleJSON;
 using UnityEngine.Networking;
 using Debug = UnityEngine.Debug;
 using UnityEngine.SceneManagement;

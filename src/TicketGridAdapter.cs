@@ -6,7 +6,7 @@ using Com.TheFallenGames.OSA.CustomAdapters.GridView;
 using Com.TheFallenGames.OSA.DataHelpers;
 using frame8.Logic.Misc.Other.Extensions;
 using Static;
-using Models.RetailerTicketList_Response;
+using static Models.RetailerTicketList_Response;
 using UnityEngine.Events;
 
 /// <summary>

@@ -48,12 +48,12 @@ public static class SceneTable
             }
         });
         GameScenes.Register();
+        ReportScenes.Register();
 
         // Scenes whose scripts come with later issues: empty until then.
         foreach (var name in new[] { Static_FixedVariable.SceneName_GM_20D, Static_FixedVariable.SceneName_GM_100D, Static_FixedVariable.SceneName_GM_P3,
             Static_FixedVariable.SceneNameByGameTypeID((int)GameType.G2D), Static_FixedVariable.SceneNameByGameTypeID((int)GameType.G4D),
-            Static_FixedVariable.scene_Reports, Static_FixedVariable.scene_Results, Static_FixedVariable.scene_History,
-            Static_FixedVariable.SceneName_LogReport, Static_FixedVariable.SceneName_TicketDetails, Static_FixedVariable.SceneName_GameSelection })
+            Static_FixedVariable.SceneName_GameSelection })
             SceneManager.Register(name, new SceneSpec());
     }
 

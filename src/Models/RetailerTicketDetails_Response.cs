@@ -13,6 +13,9 @@ namespace Models
         {
             public string Item { get; set; }
             public decimal Point { get; set; }
+            public decimal Qnty { get; set; }
+            public int ChanceID { get; set; }
+            public string PlayType { get; set; }
         }
     }
 }

@@ -19,6 +19,11 @@ namespace Models
             public DateTime DrawTime { get; set; }
             public DateTime TicketTime { get; set; }
             public decimal SalePoint { get; set; }
+            public decimal WinPoint { get; set; }
+            public decimal ClaimPoint { get; set; }
+            public string DrawName { get; set; }
+            public string Result { get; set; }
+            public string JackpotMultiply { get; set; }
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Models
             public int ChanceID { get; set; }
             public string Item { get; set; }
             public decimal Point { get; set; }
-            public int Qnty { get; set; }
+            public decimal Qnty { get; set; }
         }
 
         public class GameIDList

@@ -20,11 +20,11 @@ namespace Static
         public static string SceneName_GM_P3 = "GM_P3";
         public static string SceneName_GameSelection = "GameSelection";
         public static string SceneName_TicketDetails = "TicketDetails";
-        public static string SceneName_LogReport = "LogReport";
+        public static string SceneName_LogReport = "PointLog";
         public static string SceneName_Settings = "Settings";
         public static string scene_Reports = "Reports";
         public static string scene_Results = "Results";
-        public static string scene_History = "History";
+        public static string scene_History = "TicketDetails";
         public static string scene_Password = "Password";
 
         /// <summary>
@@ -73,6 +73,9 @@ namespace Static
         public static string Message_PasswordBlank = "Please fill in all password fields";
         public static string Message_PasswordNotMatch = "The new passwords do not match";
         public static string Message_PasswordMinRequire = "The new password needs at least 5 characters";
+        public static string Message_UnableToCollectReport = "Unable to collect the report";
+        public static string Message_TicketDataLoad = "Unable to load the data";
+        public static string Message_PointLogLoad = "Unable to load the point log";
         public static string Message_InputBarcode = "Please enter or scan the barcode";
 
         public static string Error_Code_NetworkIssue = "Network issue";

@@ -50,6 +50,29 @@ namespace Static
         }
 
         /// <summary>
+        /// A series item ("0412": series 04, number 12) as a slip shows it: "04-12".
+        /// </summary>
+        public static string G2DPrintItemChange(string item)
+        {
+            if (item == null || item.Length < 3)
+                return item;
+            return item.Substring(0, item.Length - 2) + "-" + item.Substring(item.Length - 2);
+        }
+
+        public static string G4DPrintItemChange(string item)
+        {
+            return G2DPrintItemChange(item);
+        }
+
+        /// <summary>
+        /// A Pick-3 item with the name of its play type.
+        /// </summary>
+        public static string Pick3PrintItemChange(string item, int chanceID)
+        {
+            return item + " " + (Assets.scripts.enums.EnumCardTypeP3)chanceID;
+        }
+
+        /// <summary>
         /// The figure of a three-digit patti: the last digit of the sum of its digits. Anything
         /// that is not digits gives an empty figure.
         /// </summary>

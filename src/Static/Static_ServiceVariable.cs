@@ -43,6 +43,11 @@ namespace Static
         public static string ServiceURL_RetailerTicketDetails { get { return BaseURL + "api/ticket/details/{0}"; } }
         public static string ServiceURL_RetailerPasswordChange { get { return BaseURL + "api/retailer/password/{0}/{1}"; } }
         public static string ServiceURL_RetailerSettUpdate { get { return BaseURL + "api/retailer/settings/{0}/{1}/{2}/{3}/{4}"; } }
+        public static string ServiceURL_RetailerSaleReport { get { return BaseURL + "api/report/sale/{0}/{1}"; } }
+        public static string ServiceURL_PointLogList { get { return BaseURL + "api/report/pointlog/{0}"; } }
+        public static string ServiceURL_ResultList { get { return BaseURL + "api/game/results/{0}"; } }
+        public static string ServiceURL_RetailerTicketList { get { return BaseURL + "api/ticket/list/{0}/{1}"; } }
+        public static string ServiceURL_TicketClaimAll { get { return BaseURL + "api/ticket/claimall"; } }
         public static string ServiceURL_RetailerLogout { get { return BaseURL + "api/retailer/logout"; } }
     }
 }

@@ -41,9 +41,22 @@ namespace GameServer
             return string.IsNullOrWhiteSpace(text) ? new JObject() : JObject.Parse(text);
         }
 
+        /// <summary>Whole amounts go out as whole numbers, as the server's database gives them.</summary>
+        private class WholeDecimals : JsonConverter<decimal>
+        {
+            public override void WriteJson(JsonWriter writer, decimal value, JsonSerializer serializer)
+            {
+                if (value == decimal.Truncate(value)) writer.WriteValue((long)value); else writer.WriteValue(value);
+            }
+            public override decimal ReadJson(JsonReader reader, Type objectType, decimal existingValue, bool hasExistingValue, JsonSerializer serializer)
+            {
+                return Convert.ToDecimal(reader.Value);
+            }
+        }
+
         private static IResult Json(object o)
         {
-            return Results.Text(JsonConvert.SerializeObject(o), "application/json");
+            return Results.Text(JsonConvert.SerializeObject(o, new WholeDecimals()), "application/json");
         }
 
         private static IResult No(string message) { return Json(new { ID = 0, Status = false, Message = message }); }
@@ -95,8 +108,8 @@ namespace GameServer
                 MobileNo = (string)req["MobileNo"], Details = ((JArray)req["Details"] ?? new JArray()).Cast<JObject>().ToList()
             };
             t.Barcode = (100000000 + t.TicketID * 7919 % 90000000).ToString() + t.TicketID.ToString("D4");
-            r.Balance -= t.Total;
             s.Tickets.Add(t);
+            s.Book(r, t, -t.Total, "Ticket Bet");
             return t;
         }
 
@@ -105,8 +118,21 @@ namespace GameServer
         {
             var result = s.ResultOf(t.GameID);
             t.WinPoint = t.Details.Sum(d => Rules.Pay(t.GameTypeID, (int?)d["ChanceID"] ?? 1, (string)d["Item"], (decimal?)d["Point"] ?? 0, result));
-            if (autoClaim && !t.Claimed && !t.Cancelled && t.WinPoint > 0) { t.Claimed = true; r.Balance += t.WinPoint; }
+            if (autoClaim && !t.Claimed && !t.Cancelled && t.WinPoint > 0) Claim(s, r, t);
             return t.Cancelled ? 0 : t.WinPoint;
+        }
+
+        private static void Claim(ServerState s, Retailer r, Ticket t)
+        {
+            t.Claimed = true;
+            t.ClaimTime = s.Now;
+            s.Book(r, t, t.WinPoint, "Ticket Claim");
+        }
+
+        private static DateTime Day(HttpContext ctx, string name)
+        {
+            DateTime.TryParse((string)ctx.Request.RouteValues[name], out var day);
+            return day.Date;
         }
 
         private static void Map(WebApplication app, ServerState s)
@@ -166,7 +192,7 @@ namespace GameServer
                 var result = s.ResultOf(drawID);
                 if (result == null) return No("Result not declared yet");
                 var win = s.Tickets.Where(t => t.RetailerID == r.ID && t.GameID == drawID).ToList().Sum(t => Settle(s, r, t, r.AutoClaim));
-                return Json(new { ID = 0, Status = true, Message = "", GameID = drawID, Result = result, JackpotMultiply = "N", Balance = r.Balance, WinPoint = (long)win });
+                return Json(new { ID = 0, Status = true, Message = "", GameID = drawID, Result = result, JackpotMultiply = "N", Balance = r.Balance, WinPoint = win });
             }));
 
             app.MapPost("/api/ticket/post", Auth(s, (req, r, ctx) =>
@@ -192,7 +218,7 @@ namespace GameServer
                 var t = Post(s, r, req, type, drawID);
                 s.Results[drawID] = Rules.Draw(type, s.Rng);
                 var win = Settle(s, r, t, true);
-                return Json(new { ID = t.TicketID, Status = true, Message = "", GameID = drawID, Result = s.Results[drawID], JackpotMultiply = "N", r.Balance, WinPoint = (long)win });
+                return Json(new { ID = t.TicketID, Status = true, Message = "", GameID = drawID, Result = s.Results[drawID], JackpotMultiply = "N", r.Balance, WinPoint = win });
             }));
 
             app.MapPost("/api/ticket/postadvance", Auth(s, (req, r, ctx) =>
@@ -230,8 +256,7 @@ namespace GameServer
                 if (s.ResultOf(t.GameID) == null) return No("Result not declared yet");
                 var win = Settle(s, r, t, false);
                 if (win <= 0) return No("Better luck next time");
-                t.Claimed = true;
-                r.Balance += win;
+                Claim(s, r, t);
                 return Json(new
                 {
                     ID = t.TicketID, Status = true, Message = $"Claimed {(long)win} points", r.Balance, t.GameID, DrawName = Rules.GameName(t.GameTypeID),
@@ -246,7 +271,7 @@ namespace GameServer
                 if (t.Cancelled || t.Claimed) return No("Ticket cannot be cancelled");
                 if (t.DrawTime <= s.Now) return No("Draw is closed, the ticket cannot be cancelled");
                 t.Cancelled = true;
-                r.Balance += t.Total;
+                s.Book(r, t, t.Total, "Ticket Cancel");
                 return Json(new
                 {
                     ID = t.TicketID, Status = true, Message = "Ticket cancelled", r.Balance, t.GameID, DrawName = Rules.GameName(t.GameTypeID),
@@ -287,6 +312,62 @@ namespace GameServer
                 r.AutoBet = Flag("autoBet");
                 r.ShowAllDraw = (bool?)req["ShowAllDraw"] ?? false;
                 return Json(new { ID = r.ID, Status = true, Message = "Settings saved" });
+            }));
+
+            app.MapMethods("/api/ticket/claimall", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                var won = s.Tickets.Where(t => t.RetailerID == r.ID && !t.Claimed && !t.Cancelled && s.ResultOf(t.GameID) != null && Settle(s, r, t, false) > 0).ToList();
+                won.ForEach(t => Claim(s, r, t));
+                return Json(new { ID = 0, Status = true, Message = $"Claimed {won.Count} tickets, {(long)won.Sum(t => t.WinPoint)} points", r.Balance });
+            }));
+
+            app.MapMethods("/api/ticket/list/{day}/{unclaimed}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                var day = Day(ctx, "day");
+                bool.TryParse((string)ctx.Request.RouteValues["unclaimed"], out var unclaimedOnly);
+                var list = s.Tickets.Where(t => t.RetailerID == r.ID && t.TicketTime.Date == day && !(unclaimedOnly && t.Claimed)).ToList().Select(t =>
+                {
+                    var result = s.ResultOf(t.GameID);
+                    var win = result == null ? 0 : Settle(s, r, t, false);
+                    return new
+                    {
+                        t.TicketID, t.Barcode, t.GameID, GameName = Rules.GameName(t.GameTypeID), t.DrawTime, t.TicketTime, SalePoint = t.Total,
+                        WinPoint = (long)win, ClaimPoint = t.Claimed ? (long)t.WinPoint : 0, DrawName = Rules.DrawName(t.GameID),
+                        Result = t.Cancelled ? "Cancelled" : result ?? "", JackpotMultiply = "N"
+                    };
+                });
+                return Json(new { ID = 0, Status = true, Message = "", datalist = list });
+            }));
+
+            app.MapMethods("/api/game/results/{day}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                int type = (int?)req["GameTypeID"] ?? 0;
+                var list = s.DayDraws(type, Day(ctx, "day")).Where(d => d.time <= s.Now)
+                    .Select(d => new { GameID = d.id, DrawName = Rules.DrawName(d.id), DrawTime = d.time, Result = s.ResultOf(d.id), JackpotMultiply = "N" });
+                return Json(new { ID = 0, Status = true, Message = "", datalist = list });
+            }));
+
+            app.MapMethods("/api/report/pointlog/{day}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                var day = Day(ctx, "day");
+                var list = s.Ledger.Where(e => e.RetailerID == r.ID && e.DnT.Date == day).Select(e => new
+                {
+                    e.Ticket.TicketID, e.Ticket.Barcode, e.Ticket.DrawTime, GameName = Rules.GameName(e.Ticket.GameTypeID),
+                    e.PrevBal, e.AddPoint, e.MinusPoint, e.NewBal, e.DnT, e.TicketAdjType
+                });
+                return Json(new { ID = 0, Status = true, Message = "", datalist = list });
+            }));
+
+            app.MapMethods("/api/report/sale/{from}/{to}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                DateTime from = Day(ctx, "from"), to = Day(ctx, "to");
+                var days = s.Ledger.Where(e => e.RetailerID == r.ID && e.DnT.Date >= from && e.DnT.Date <= to).GroupBy(e => e.DnT.Date).OrderBy(g => g.Key).Select(g =>
+                {
+                    var sale = g.Where(e => e.TicketAdjType == "Ticket Bet").Sum(e => e.MinusPoint) - g.Where(e => e.TicketAdjType == "Ticket Cancel").Sum(e => e.AddPoint);
+                    var claim = g.Where(e => e.TicketAdjType == "Ticket Claim").Sum(e => e.AddPoint);
+                    return new { Date = g.Key, SalePoint = sale, ClaimPoint = claim, EndsPoint = sale - claim, Commi = 0m, BONUS = 0m, NTP = sale - claim };
+                });
+                return Json(new { ID = 0, Status = true, Message = "", datalist = days });
             }));
 
             app.MapMethods("/api/retailer/logout", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>

@@ -28,10 +28,20 @@ namespace GameServer
     {
         public int TicketID, RetailerID, GameTypeID, GameID;
         public string Barcode, MobileNo;
-        public DateTime DrawTime, TicketTime;
+        public DateTime DrawTime, TicketTime, ClaimTime;
         public decimal Total, WinPoint;
         public bool Claimed, Cancelled;
         public List<JObject> Details = new List<JObject>();
+    }
+
+    /// <summary>A change of a retailer's balance.</summary>
+    public class LedgerEntry
+    {
+        public int RetailerID;
+        public Ticket Ticket;
+        public decimal PrevBal, AddPoint, MinusPoint, NewBal;
+        public DateTime DnT;
+        public string TicketAdjType;
     }
 
     public class ServerState
@@ -52,6 +62,17 @@ namespace GameServer
         [JsonIgnore] public Func<DateTime> Clock = () => DateTime.Now;
         [JsonIgnore] public DateTime Now { get { return DateTime.SpecifyKind(Clock() + ClockOffset, DateTimeKind.Unspecified); } }
         [JsonIgnore] public readonly List<Ticket> Tickets = new List<Ticket>();
+        [JsonIgnore] public readonly List<LedgerEntry> Ledger = new List<LedgerEntry>();
+
+        /// <summary>Changes the balance for a ticket and records it in the ledger.</summary>
+        public void Book(Retailer r, Ticket t, decimal amount, string type)
+        {
+            var entry = new LedgerEntry { RetailerID = r.ID, Ticket = t, PrevBal = r.Balance, DnT = Now, TicketAdjType = type };
+            r.Balance += amount;
+            if (amount >= 0) entry.AddPoint = amount; else entry.MinusPoint = -amount;
+            entry.NewBal = r.Balance;
+            Ledger.Add(entry);
+        }
         /// <summary>Drawn results by draw ID.</summary>
         [JsonIgnore] public readonly Dictionary<int, string> Results = new Dictionary<int, string>();
         [JsonIgnore] public readonly Random Rng = new Random();

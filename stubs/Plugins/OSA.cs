@@ -31,8 +31,13 @@ namespace Com.TheFallenGames.OSA.CustomAdapters.GridView
     [Serializable]
     public class GridParams : BaseParams
     {
-        /// <summary>The cell copied for each item.</summary>
-        public RectTransform CellPrefab;
+        [Serializable]
+        public class GridConfig
+        {
+            /// <summary>The cell copied for each item.</summary>
+            public RectTransform CellPrefab;
+        }
+        public GridConfig Grid = new GridConfig();
         /// <summary>Where the cells go.</summary>
         public RectTransform Content;
     }
@@ -74,7 +79,8 @@ namespace Com.TheFallenGames.OSA.CustomAdapters.GridView
             var content = (Transform)_Params.Content ?? transform;
             for (int i = holders.Count; i < count; i++)
             {
-                var cell = (RectTransform)Instantiate(_Params.CellPrefab, content);
+                var cell = (RectTransform)Instantiate(_Params.Grid.CellPrefab, content);
+                cell.name = _Params.Grid.CellPrefab.name + i;
                 cell.gameObject.SetActive(true);
                 var vh = new TCellVH { root = cell, ItemIndex = i };
                 vh.CollectViews();
@@ -82,6 +88,14 @@ namespace Com.TheFallenGames.OSA.CustomAdapters.GridView
                 OnCellViewsHolderCreated(vh, new CellGroupViewsHolder<TCellVH> { root = cell, ItemIndex = i, ContainingCellViewsHolders = new[] { vh } });
             }
             Refresh();
+        }
+
+        /// <summary>Starts over with the cell prefab the parameters name now.</summary>
+        public virtual void Init()
+        {
+            int count = holders.Count;
+            ResetItems(0);
+            ResetItems(count);
         }
 
         /// <summary>Redraws every cell from its data.</summary>
@@ -100,12 +114,12 @@ namespace Com.TheFallenGames.OSA.DataHelpers
         private readonly IOSA adapter;
         public List<T> List { get; } = new List<T>();
 
-        public SimpleDataHelper(IOSA adapter) { this.adapter = adapter; }
+        public SimpleDataHelper(IOSA adapter, bool keepVelocityOnCountChange = true) { this.adapter = adapter; }
 
         public int Count { get { return List.Count; } }
         public T this[int index] { get { return List[index]; } }
 
-        public void NotifyListChangedExternally() { adapter.ResetItems(List.Count); }
+        public void NotifyListChangedExternally(bool keepVelocity = true) { adapter.ResetItems(List.Count); }
         public void ResetItems(IList<T> items) { List.Clear(); List.AddRange(items); NotifyListChangedExternally(); }
 
         public IEnumerator<T> GetEnumerator() { return List.GetEnumerator(); }
@@ -122,6 +136,11 @@ namespace frame8.Logic.Misc.Other.Extensions
         {
             var child = transform.Find(path);
             return child == null ? null : child.GetComponent<T>();
+        }
+
+        public static T GetComponentAtPath<T>(this Transform transform, string path, out T component) where T : Component
+        {
+            return component = transform.GetComponentAtPath<T>(path);
         }
     }
 }

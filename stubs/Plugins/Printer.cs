@@ -72,7 +72,7 @@ public class AndroidPrintWrapper
     }
 
     public void PrintTicket(string brandName, string retailerCode, string drawName, int gameID, DateTime drawTime, DateTime ticketTime,
-        decimal totalPoint, List<PrintItems> details, string barcode, string logo, bool duplicate, int totalQuantity, bool doubleRow)
+        decimal totalPoint, List<PrintItems> details, string barcode, string logo, bool duplicate, decimal totalQuantity, bool doubleRow)
     {
         var lines = new List<string> { brandName, $"Retailer: {retailerCode}", $"Game: {drawName}", $"Draw: {gameID} {drawTime:dd-MM-yyyy hh:mm tt}", $"Ticket time: {ticketTime:dd-MM-yyyy hh:mm:ss tt}" };
         if (duplicate) lines.Add("DUPLICATE");

@@ -44,6 +44,7 @@ namespace UnityEngine.SceneManagement
     public class SceneObjects
     {
         internal readonly List<GameObject> roots = new List<GameObject>();
+        public IEnumerable<GameObject> Roots { get { return roots; } }
         public T Get<T>() where T : Component { return roots.SelectMany(r => r.GetComponentsInChildren<T>(true)).First(); }
         public GameObject Find(string path)
         {
@@ -53,6 +54,7 @@ namespace UnityEngine.SceneManagement
         }
         /// <summary>Adds a child object with a component, filled by the scene rule.</summary>
         public T Add<T>(Transform parent, string name) where T : Component { return (T)SceneManager.NewChild(parent, name, typeof(T)); }
+        public Component Add(Transform parent, string name, Type type) { return SceneManager.NewChild(parent, name, type); }
     }
 
     public static class SceneManager

@@ -52,6 +52,13 @@ namespace UnityEngine
         public override string ToString() { return $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})"; }
     }
 
+    public struct Color32
+    {
+        public byte r, g, b, a;
+        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+    }
+
     /// <summary>A blank placeholder image: art is not part of the scripts.</summary>
     public class Sprite : Object
     {
@@ -118,10 +125,11 @@ namespace UnityEngine.UI
 
     /// <summary>Comes with its Image, as the editor's UI menu makes it.</summary>
     [RequireComponent(typeof(Image))]
-    public class Button : Selectable
+    public class Button : Selectable, EventSystems.IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public void OnPointerClick(EventSystems.PointerEventData eventData) { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
     }
 
     public class Toggle : Selectable
