@@ -63,6 +63,11 @@ namespace Static
         public static List<DrawTimeList_Response.DrawTimeList> AdvanceDrawData { get; set; } = new List<DrawTimeList_Response.DrawTimeList>();
         public static int AdvanceSelectedCount { get; set; } = 0;
 
+        /// <summary>
+        /// The Pick-3 result table the result preview looks results up in.
+        /// </summary>
+        public static List<Pick3Result_Response.Pick3Result> P3ResultSchema { get; set; } = new List<Pick3Result_Response.Pick3Result>();
+
         public static G100D_Variable G100D { get; set; } = new G100D_Variable();
 
         /// <summary>
@@ -71,6 +76,23 @@ namespace Static
         public class G100D_Variable
         {
             public int LastTicketID { get; set; }
+
+            /// <summary>
+            /// The series the board copies to: the game scene's MultiSeries_SelectedList.
+            /// </summary>
+            public List<int> SelectedSeriesCnR { get; set; } = new List<int>();
+
+            /// <summary>
+            /// The series in focus: the game scene's MultiSeries_FocusedChance.
+            /// </summary>
+            public int ActiveSeriesCnR
+            {
+                get
+                {
+                    var controller = UnityEngine.Object.FindObjectOfType<Assets.scripts.Games.GameController>();
+                    return controller != null ? controller.MultiSeries_FocusedChance : 0;
+                }
+            }
         }
 
         public static int DefaultChip = 1;

@@ -184,6 +184,23 @@ namespace UnityEngine.UI
             set { var v = value ?? ""; if (_text == v) return; _text = v; onValueChanged.Invoke(v); }
         }
         public bool isFocused { get { return focused == this; } }
+        public void SetTextWithoutNotify(string value) { _text = value ?? ""; }
+        private Graphic _placeholder;
+        /// <summary>The hint shown while the field is empty: a Text child, as the editor makes it.</summary>
+        public Graphic placeholder
+        {
+            get
+            {
+                if (_placeholder == null)
+                {
+                    var go = new GameObject("Placeholder");
+                    go.transform.SetParent(transform);
+                    _placeholder = go.AddComponent<Text>();
+                }
+                return _placeholder;
+            }
+            set { _placeholder = value; }
+        }
         public void ActivateInputField() { Select(); }
         public void DeactivateInputField() { if (focused == this) focused = null; }
         /// <summary>What typing into the field and leaving it does (the host's "set" command).</summary>

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using Assets.scripts.enums;
-using Assets.scripts.jsonObjects.socket.response.games;
 using Assets.scripts.Games;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
-using Assets.scripts.jsonObjects.socket.response.game;
 using Static;
-using Assets.scripts.jsonObjects.socket.response.room;
 using UnityEngine.EventSystems;
 using System;
 

@@ -67,7 +67,7 @@ namespace Assets.scripts.Common
 
         public UnityEvent Quantity_Changed;
 
-        public int Quantity { get; private set; }
+        public int Quantity { get; set; }
 
         /// <summary>
         /// A hold of half a second counts as a long press.
