@@ -1,4 +1,5 @@
 using Models;
+using Assets.scripts.Models;
 using Newtonsoft.Json;
 using Static;
 using System;
@@ -241,7 +242,7 @@ public class QuizGridList : MonoBehaviour
     private IEnumerator GetQuizDataList(int DrawID, int ChanceID)
     {
         //Convert request data to bytes
-        StaticDrawList_Request request = Static_RuntimeVariable.Common_Request;
+        Common_Request request = Static_RuntimeVariable.Common_Request;
         // The common request is sent as a UTF-8 JSON body even though the request is built with
         // Get.
         byte[] PostData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(request));
@@ -314,7 +315,7 @@ public class QuizGridList : MonoBehaviour
     private IEnumerator GetDrawList(DateTime drawDate)
     {
         //Convert request data to bytes
-        StaticDrawList_Request request = Static_RuntimeVariable.Common_Request;
+        Common_Request request = Static_RuntimeVariable.Common_Request;
         byte[] PostData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(request));
         string url = string.Format(Static_ServiceVariable.ServiceURL_GetTodaysAllDraw, drawDate.ToString("yyyy-MM-dd"));
 

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Models;
+using Assets.scripts.Models;
 using Newtonsoft.Json;
 using Static;
 using UnityEngine;

@@ -73,6 +73,27 @@ namespace Static
         }
 
         /// <summary>
+        /// The name of a series of the multi-series games, 0 to 19: "01" to "20".
+        /// </summary>
+        public static string SeriesNameByIndex(int index, GameType gameType)
+        {
+            return (index + 1).ToString("00");
+        }
+
+        /// <summary>
+        /// The quiz shapes: codes "0" to "9" are shapes 0 to 9, "A0" to "B9" shapes 10 to 29.
+        /// Any other code has no shape and throws.
+        /// </summary>
+        public static int ShapeImageIndexByShapeCode(string code)
+        {
+            if (code != null && code.Length == 1 && char.IsDigit(code[0]))
+                return code[0] - '0';
+            if (code != null && code.Length == 2 && (code[0] == 'A' || code[0] == 'B') && char.IsDigit(code[1]))
+                return 10 + (code[0] - 'A') * 10 + (code[1] - '0');
+            throw new ArgumentException("Unknown shape code: " + code);
+        }
+
+        /// <summary>
         /// The figure of a three-digit patti: the last digit of the sum of its digits. Anything
         /// that is not digits gives an empty figure.
         /// </summary>

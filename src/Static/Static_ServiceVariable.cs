@@ -48,6 +48,8 @@ namespace Static
         public static string ServiceURL_ResultList { get { return BaseURL + "api/game/results/{0}"; } }
         public static string ServiceURL_RetailerTicketList { get { return BaseURL + "api/ticket/list/{0}/{1}"; } }
         public static string ServiceURL_TicketClaimAll { get { return BaseURL + "api/ticket/claimall"; } }
+        public static string ServiceURL_GetQuizData { get { return BaseURL + "api/quiz/list/{0}/{1}"; } }
+        public static string ServiceURL_GetQuizDataCurrent { get { return BaseURL + "api/quiz/current/{0}/{1}"; } }
         public static string ServiceURL_RetailerLogout { get { return BaseURL + "api/retailer/logout"; } }
     }
 }
