@@ -217,6 +217,12 @@ namespace UnityEngine
             if (name.Contains('/')) return Live().Where(g => g.activeInHierarchy).FirstOrDefault(g => g.transform.Path().EndsWith(name.TrimStart('/')));
             return Live().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
+        /// <summary>Calls the named method on every script of the object that has it.</summary>
+        public void SendMessage(string methodName)
+        {
+            foreach (var c in components.OfType<MonoBehaviour>().ToList()) Messages.Send(c, methodName);
+        }
+
         public static GameObject FindWithTag(string tag) { return Live().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
         public bool CompareTag(string t) { return tag == t; }
     }

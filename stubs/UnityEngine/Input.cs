@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -29,10 +30,46 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 
+        private static readonly bool[] mouseDown = new bool[3], mouseHeld = new bool[3];
+        private static Touch[] touches = new Touch[0];
+        private static float scroll;
+
         /// <summary>Presses a key for the next frame (the host's "key" command).</summary>
         public static void PressKey(KeyCode key) { down.Add(key); held.Add(key); }
-        internal static void EndFrame() { down.Clear(); held.Clear(); }
-        internal static void Clear() { EndFrame(); }
+        /// <summary>Holds a key down until released (a modifier held while the mouse works).</summary>
+        public static void HoldKey(KeyCode key, bool hold) { if (hold) held.Add(key); else held.Remove(key); }
+        /// <summary>The mouse for the next frame: where it is, and a button pressed (down) or held.</summary>
+        public static void Mouse(Vector3 position, int button = -1, bool pressed = false)
+        {
+            mousePosition = position;
+            if (button < 0) return;
+            mouseHeld[button] = true;
+            if (pressed) mouseDown[button] = true;
+        }
+        /// <summary>Turns the mouse wheel for the next frame.</summary>
+        public static void Scroll(float delta) { scroll = delta; }
+        /// <summary>The fingers on the screen for the next frame.</summary>
+        public static void Touches(params Touch[] fingers) { touches = fingers; }
+
+        internal static void EndFrame()
+        {
+            down.Clear();
+            foreach (var k in held.Where(k => k != KeyCode.LeftControl && k != KeyCode.RightControl).ToList()) held.Remove(k);
+            Array.Clear(mouseDown, 0, 3);
+            Array.Clear(mouseHeld, 0, 3);
+            touches = new Touch[0];
+            scroll = 0;
+        }
+        internal static void Clear() { EndFrame(); held.Clear(); }
+
+        public static Vector3 mousePosition { get; private set; }
+        public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
+        public static bool GetMouseButton(int button) { return mouseHeld[button]; }
+        public static bool GetMouseButtonUp(int button) { return false; }
+        public static int touchCount { get { return touches.Length; } }
+        public static Touch GetTouch(int index) { return touches[index]; }
+        /// <summary>"Mouse ScrollWheel" is the wheel; other axes rest at 0.</summary>
+        public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? scroll : 0f; }
 
         public static bool anyKeyDown { get { return down.Count > 0; } }
         public static bool anyKey { get { return held.Count > 0; } }
