@@ -82,6 +82,12 @@ public static class Commands
         if (kind == "long") Player.RunUntil(() => false, 0.05f, 14);
         foreach (var h in obj.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
         foreach (var h in obj.GetComponents<IPointerClickHandler>()) h.OnPointerClick(e);
+        if (obj.GetComponent<Collider2D>() != null)
+        {
+            // A click on a collider: the mouse button is down for the frame that sends OnMouseDown.
+            Input.Mouse(Input.mousePosition, e.button == PointerEventData.InputButton.Right ? 1 : 0, true);
+            obj.SendMessage("OnMouseDown");
+        }
     }
 
     /// <summary>Opens a game type's scene as a game lobby would: the selected game and the shared
