@@ -178,8 +178,9 @@ public class QuizViewer : MonoBehaviour
 
     private void ClearAllBoard()
     {
-        _isOptionVisible = false;
-        _isQuizVisible = false;
+        // The flags say the board shows, so the two calls below clear it.
+        _isOptionVisible = true;
+        _isQuizVisible = true;
         showQuiz(false);
         ShowOptions(false);
         BigMsgShowHide(true, "Quiz time is over please wait for next Quiz to start!!!");

@@ -45,11 +45,12 @@ namespace UnityEngine.StandIn
             Time.frameCount++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            foreach (var b in Behaviours().Where(b => !b.started).ToList())
+            var behaviours = Behaviours().ToList();
+            foreach (var b in behaviours.Where(b => !b.started))
                 if (Alive(b)) { b.started = true; Messages.Send(b, "Start"); }
-            foreach (var b in Behaviours().Where(b => b.started).ToList())
+            foreach (var b in behaviours.Where(b => b.started && Messages.Find(b.GetType(), "Update") != null))
                 if (Alive(b)) Messages.Send(b, "Update");
-            foreach (var b in Behaviours().ToList())
+            foreach (var b in behaviours.Where(b => b.invokes.Count > 0))
             {
                 foreach (var i in b.invokes.Where(i => i.Due <= Time.time).ToList())
                 {
@@ -61,7 +62,7 @@ namespace UnityEngine.StandIn
                 }
             }
             RunCoroutines(false);
-            foreach (var b in Behaviours().Where(b => b.started).ToList())
+            foreach (var b in behaviours.Where(b => b.started && Messages.Find(b.GetType(), "LateUpdate") != null))
                 if (Alive(b)) Messages.Send(b, "LateUpdate");
             RunCoroutines(true);
             Input.EndFrame();
@@ -70,7 +71,7 @@ namespace UnityEngine.StandIn
 
         private static void RunCoroutines(bool endOfFrame)
         {
-            foreach (var co in GameObject.Live().SelectMany(g => g.components).OfType<MonoBehaviour>().SelectMany(b => b.coroutines).ToList())
+            foreach (var co in GameObject.Live().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.coroutines.Count > 0).SelectMany(b => b.coroutines).ToList())
                 if (!co.done && co.Ready(endOfFrame)) co.Advance();
         }
 

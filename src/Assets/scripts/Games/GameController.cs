@@ -2161,6 +2161,13 @@ namespace Assets.scripts.Games
 
         public void ShowAndHideQuizView()
         {
+            var quizViewer = FindObjectOfType<QuizViewer>(true);
+            if (quizViewer == null)
+                return;
+
+            bool show = !quizViewer.gameObject.activeSelf;
+            quizViewer.gameObject.SetActive(show);
+            quizViewer.QuizViewerShowHide(show);
         }
     }
 }

@@ -10,7 +10,8 @@ namespace Assets.scripts.Timer
     /// The draw countdown: it shows the time left and the balance, and raises the controller's
     /// timer events in draw order. Bets close NoMoreBetSeconds before the draw; the spin starts
     /// at the draw; the result is collected CollectResultSeconds into the spin (and again
-    /// CollectResultSecondSeconds in), so it is in before the wheel's first phase ends.
+    /// CollectResultSecondSeconds in), so it is in before the wheel's first phase ends. While it
+    /// counts, the draw's CurrentTime follows the server's clock.
     /// </summary>
     public class HealthBar : MonoBehaviour
     {
@@ -29,6 +30,8 @@ namespace Assets.scripts.Timer
         private Phase phase = Phase.Idle;
         private float drawAt;
         private float totalSeconds;
+        private DateTime serverTimeAtStart;
+        private float startedAt;
 
         /// <summary>
         /// Counts down from the server's current time to the draw time; a new call restarts it
@@ -38,6 +41,8 @@ namespace Assets.scripts.Timer
         {
             totalSeconds = (float)Math.Max(0, (drawTime - currentTime).TotalSeconds);
             drawAt = Time.time + totalSeconds;
+            serverTimeAtStart = currentTime;
+            startedAt = Time.time;
             phase = Phase.Betting;
             Tick();
         }
@@ -64,6 +69,7 @@ namespace Assets.scripts.Timer
 
         private void Tick()
         {
+            Static_RuntimeVariable.Draw_Data.CurrentTime = serverTimeAtStart.AddSeconds(Time.time - startedAt);
             float left = drawAt - Time.time;
             if (txtTimer != null)
                 txtTimer.text = TimeSpan.FromSeconds(Math.Max(0, Math.Ceiling(left))).ToString(@"mm\:ss");
