@@ -129,6 +129,32 @@ namespace GameServer
             s.Book(r, t, t.WinPoint, "Ticket Claim");
         }
 
+        /// <summary>A draw's 28 quiz rounds run 30 seconds each and end at the draw. A round's
+        /// questions, hints and options follow from the draw, series and round; its answer is
+        /// declared when the round ends.</summary>
+        private static object QuizRound(ServerState s, int drawID, int series, int serial)
+        {
+            var rng = new Random(drawID * 100 + series * 30 + serial);
+            string Two() { return (char)('A' + rng.Next(2)) + rng.Next(10).ToString(); }
+            string One() { return rng.Next(10).ToString(); }
+            string Question() { return string.Concat(Enumerable.Range(0, 15).Select(i => i % 2 == 0 ? Two() : One())); }
+            string Hint() { return Two() + One() + Two(); }
+            var time = s.DrawTimeOf(drawID).AddSeconds(-30 * (29 - serial));
+            var round = new JObject
+            {
+                ["SerialID"] = serial, ["QuizTime"] = time, ["Quiz_A"] = Question(), ["Quiz_B"] = Question(), ["PointRank"] = rng.Next(1, 11)
+            };
+            for (int i = 1; i <= 4; i++) round["Shape_" + i] = Hint();
+            for (int i = 5; i <= 10; i++) round["HideVal_S" + i] = Hint();
+            foreach (var side in new[] { "A", "B" })
+                for (int i = 0; i < 10; i++) round[$"Option_{side}{i}"] = rng.Next(10, 100);
+            int a = rng.Next(10), b = rng.Next(10);
+            bool declared = time.AddSeconds(30) <= s.Now;
+            round["IsResultDeclared"] = declared;
+            if (declared) { round["CorrectOption_A"] = a; round["CorrectOption_B"] = b; round["Combination"] = $"{a}{b}"; }
+            return round;
+        }
+
         private static DateTime Day(HttpContext ctx, string name)
         {
             DateTime.TryParse((string)ctx.Request.RouteValues[name], out var day);
@@ -368,6 +394,24 @@ namespace GameServer
                     return new { Date = g.Key, SalePoint = sale, ClaimPoint = claim, EndsPoint = sale - claim, Commi = 0m, BONUS = 0m, NTP = sale - claim };
                 });
                 return Json(new { ID = 0, Status = true, Message = "", datalist = days });
+            }));
+
+            app.MapMethods("/api/quiz/current/{draw}/{series}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                int.TryParse((string)ctx.Request.RouteValues["draw"], out var draw);
+                int.TryParse((string)ctx.Request.RouteValues["series"], out var series);
+                var end = s.DrawTimeOf(draw);
+                if (draw == 0 || s.Now >= end) return No("No quiz for this draw");
+                int serial = Math.Clamp(28 - (int)Math.Ceiling((end - s.Now).TotalSeconds / 30) + 1, 1, 28);
+                return Json(new { ID = 0, Status = true, Message = "", datalist = new[] { QuizRound(s, draw, series, serial) } });
+            }));
+
+            app.MapMethods("/api/quiz/list/{draw}/{series}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            {
+                int.TryParse((string)ctx.Request.RouteValues["draw"], out var draw);
+                int.TryParse((string)ctx.Request.RouteValues["series"], out var series);
+                if (draw == 0) return No("No draw");
+                return Json(new { ID = 0, Status = true, Message = "", datalist = Enumerable.Range(1, 28).Select(k => QuizRound(s, draw, series, k)) });
             }));
 
             app.MapMethods("/api/retailer/logout", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>

@@ -107,6 +107,8 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal static readonly List<GameObject> all = new List<GameObject>();
+        /// <summary>Every live script, in the order they were added (the frame loop walks these).</summary>
+        internal static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
         internal readonly List<Component> components = new List<Component>();
         internal bool persistent;
         private bool _active = true;
@@ -159,7 +161,12 @@ namespace UnityEngine
             }
         }
 
-        private void Attach(Component c) { c.gameObject = this; components.Add(c); }
+        private void Attach(Component c)
+        {
+            c.gameObject = this;
+            components.Add(c);
+            if (c is MonoBehaviour mb) scripts.Add(mb);
+        }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -176,6 +183,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); if (mb.awoken && mb.enabled && activeInHierarchy) Messages.Send(mb, "OnDisable"); if (mb.awoken) Messages.Send(mb, "OnDestroy"); }
             c.destroyed = true;
             components.Remove(c);
+            if (c is MonoBehaviour m) scripts.Remove(m);
         }
         internal void DestroyObject()
         {
@@ -189,7 +197,7 @@ namespace UnityEngine
                 if (c.awoken) Messages.Send(c, "OnDestroy");
             }
             destroyed = true;
-            foreach (var c in components) c.destroyed = true;
+            foreach (var c in components) { c.destroyed = true; if (c is MonoBehaviour m) scripts.Remove(m); }
             transform.SetParent(null);
             all.Remove(this);
         }

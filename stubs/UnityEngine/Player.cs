@@ -32,6 +32,7 @@ namespace UnityEngine.StandIn
         {
             foreach (var g in GameObject.all.ToList()) g.DestroyObject();
             GameObject.all.Clear();
+            GameObject.scripts.Clear();
             SceneManagement.SceneManager.Clear();
             Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0;
             QuitRequested = false;
@@ -71,13 +72,13 @@ namespace UnityEngine.StandIn
 
         private static void RunCoroutines(bool endOfFrame)
         {
-            foreach (var co in GameObject.Live().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.coroutines.Count > 0).SelectMany(b => b.coroutines).ToList())
+            foreach (var co in GameObject.scripts.Where(b => b.coroutines.Count > 0).SelectMany(b => b.coroutines).ToList())
                 if (!co.done && co.Ready(endOfFrame)) co.Advance();
         }
 
         private static IEnumerable<MonoBehaviour> Behaviours()
         {
-            return GameObject.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled && b.awoken);
+            return GameObject.scripts.Where(b => b.enabled && b.awoken && b.gameObject.activeInHierarchy);
         }
         private static bool Alive(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 
