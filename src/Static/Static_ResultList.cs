@@ -47,6 +47,11 @@ namespace Static
         private static readonly List<string> Digits = Numbers(0, 9);
 
         /// <summary>
+        /// The series of the 20D and 100D boards: an item "SSNN" is number NN of series SS.
+        /// </summary>
+        public const int SeriesCount = 10;
+
+        /// <summary>
         /// The board items of a game type and chance: chance 1 is the last digit, 2 the last two
         /// and 3 all three of a three-digit game. Empty for a game played on typed boards.
         /// </summary>

@@ -85,9 +85,14 @@ namespace GameServer
             });
         }
 
-        private static object OldResult(ServerState s, int drawID)
+        /// <summary>A draw's result; a series game's first series is Result and every series R_00 on.</summary>
+        private static JObject OldResult(ServerState s, int drawID)
         {
-            return new { Result = s.ResultOf(drawID), Multiply = "N", DrawName = Rules.DrawName(drawID), DrawTime = s.DrawTimeOf(drawID) };
+            var all = (s.ResultOf(drawID) ?? "").Split(',');
+            var o = new JObject { ["Result"] = all[0], ["Multiply"] = "N", ["DrawName"] = Rules.DrawName(drawID), ["DrawTime"] = s.DrawTimeOf(drawID) };
+            if (all.Length > 1)
+                for (int i = 0; i < all.Length; i++) o["R_" + i.ToString("00")] = all[i];
+            return o;
         }
 
         private static object TicketRow(Ticket t)
@@ -218,7 +223,12 @@ namespace GameServer
                 var result = s.ResultOf(drawID);
                 if (result == null) return No("Result not declared yet");
                 var win = s.Tickets.Where(t => t.RetailerID == r.ID && t.GameID == drawID).ToList().Sum(t => Settle(s, r, t, r.AutoClaim));
-                return Json(new { ID = 0, Status = true, Message = "", GameID = drawID, Result = result, JackpotMultiply = "N", Balance = r.Balance, WinPoint = win });
+                var answer = OldResult(s, drawID);
+                var all = result.Split(',');
+                for (int i = 1; i < all.Length; i++) answer["R_" + (i + 1).ToString("00")] = all[i];
+                answer["ID"] = 0; answer["Status"] = true; answer["Message"] = ""; answer["GameID"] = drawID; answer["JackpotMultiply"] = "N";
+                answer["Balance"] = r.Balance; answer["WinPoint"] = win;
+                return Json(answer);
             }));
 
             app.MapPost("/api/ticket/post", Auth(s, (req, r, ctx) =>

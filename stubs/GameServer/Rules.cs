@@ -18,6 +18,8 @@ namespace GameServer
         public static string Draw(int gameTypeID, Random rng)
         {
             var type = (GameType)gameTypeID;
+            if (IsSeries(type))   // a number for each series: "SSNN,SSNN,..."
+                return string.Join(",", Enumerable.Range(0, Static_ResultList.SeriesCount).Select(sr => sr.ToString("00") + rng.Next(100).ToString("00")));
             if (type == GameType.G220) return rng.Next(1000).ToString("000");
             if (type == GameType.LCard) return Static_ResultList.ResultList_LCARD[rng.Next(Static_ResultList.ResultList_LCARD.Count)];
             var list = Static_ResultList.ResultListByGameType(type, TopChance(type));
@@ -26,10 +28,13 @@ namespace GameServer
 
         /// <summary>A line wins as the client's board shows it (Static_Function.SearchWinningCards)
         /// and pays its points times the number of items of its chance.</summary>
+        public static bool IsSeries(GameType type) { return type == GameType.G20D || type == GameType.G100D; }
+
         public static decimal Pay(int gameTypeID, int chance, string item, decimal point, string result)
         {
             var type = (GameType)gameTypeID;
             if (string.IsNullOrEmpty(result) || item == null) return 0;
+            if (IsSeries(type)) return result.Split(',').Contains(item) ? point * 100 : 0;
             bool win;
             switch (type)
             {

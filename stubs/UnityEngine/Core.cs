@@ -51,12 +51,17 @@ namespace UnityEngine
             var go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.persistent = true;
         }
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object { return FindObjectsOfType<T>(includeInactive).FirstOrDefault(); }
+        public static T FindObjectOfType<T>() where T : Object { return Found<T>(false).FirstOrDefault(); }
+        public static T FindObjectOfType<T>(bool includeInactive) where T : Object { return Found<T>(includeInactive).FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType<T>(false); }
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object { return Found<T>(includeInactive).ToArray(); }
+
+        private static IEnumerable<T> Found<T>(bool includeInactive) where T : Object
         {
-            return GameObject.Live().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().Where(c => includeInactive || !(c is Behaviour b) || b.enabled).ToArray();
+            var candidates = typeof(MonoBehaviour).IsAssignableFrom(typeof(T))
+                ? GameObject.scripts.OfType<T>()
+                : GameObject.Live().SelectMany(g => g.components).OfType<T>();
+            return candidates.Where(c => includeInactive || (((Component)(Object)c).gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled)));
         }
 
         /// <summary>Copies the object's whole hierarchy: components with their fields, references

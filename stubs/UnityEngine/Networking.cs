@@ -81,6 +81,7 @@ namespace UnityEngine.Networking
             try
             {
                 var msg = new HttpRequestMessage(new HttpMethod(method), url);
+                msg.Headers.ConnectionClose = true;   // a request a connection: nothing pooled outlives its server
                 string contentType = null;
                 foreach (var h in headers)
                 {

@@ -87,6 +87,7 @@ namespace UnityEngine.SceneManagement
                 throw new ArgumentException($"Scene '{name}' is not in the scene table");
             foreach (var g in GameObject.Live().Where(g => g.transform.parent == null && !g.persistent)) g.DestroyObject();
             active = new Scene { name = name };
+            present.Clear();
             var objects = new SceneObjects();
             Player.Loading = true;
             try
@@ -107,6 +108,16 @@ namespace UnityEngine.SceneManagement
         }
 
         private static bool IsEngineType(Type t) { return t.Assembly == typeof(GameObject).Assembly; }
+
+        /// <summary>A script of the type already in the scene (the first found, remembered).</summary>
+        private static readonly Dictionary<Type, Component> present = new Dictionary<Type, Component>();
+        private static Component Present(Type t)
+        {
+            if (present.TryGetValue(t, out var c) && c) return c;
+            c = GameObject.scripts.FirstOrDefault(t.IsInstanceOfType);
+            if (c != null) present[t] = c;
+            return c;
+        }
 
         internal static Component NewChild(Transform parent, string name, Type type)
         {
@@ -130,7 +141,7 @@ namespace UnityEngine.SceneManagement
                     if (ft == typeof(GameObject)) f.SetValue(c, NewChild(c.transform, f.Name, ft).gameObject);
                     else if (typeof(Component).IsAssignableFrom(ft))
                     {
-                        var existing = IsEngineType(ft) ? null : GameObject.Live().SelectMany(g => g.components).FirstOrDefault(ft.IsInstanceOfType);
+                        var existing = IsEngineType(ft) ? null : Present(ft);
                         if (existing != null) f.SetValue(c, existing);
                         else if (!ft.IsAbstract) f.SetValue(c, NewChild(c.transform, f.Name, ft));
                     }

@@ -73,8 +73,9 @@ public abstract class Harness : IDisposable
     {
         SignIn();
         Commands.Game(type.ToString());
-        Player.Step(0.05f);
-        Until(() => Static.Static_RuntimeVariable.Draw_Data.GameTypeID == (int)type, "the draw details");
+        Until(() => SceneManager.GetActiveScene().name == Static.Static_FixedVariable.SceneNameByGameTypeID((int)type), "the game scene");
+        var before = Static.Static_RuntimeVariable.Draw_Data;   // the scene's own draw, not one the last scene asked for
+        Until(() => Static.Static_RuntimeVariable.Draw_Data != before && Static.Static_RuntimeVariable.Draw_Data.GameTypeID == (int)type, "the draw details");
         Player.Step(0.05f);
         return UnityEngine.Object.FindObjectOfType<Assets.scripts.Games.GameController>();
     }
