@@ -1905,6 +1905,8 @@ namespace Assets.scripts.Games
             if (LockUserInput)
                 return;
 
+            SelectedGameType = GameType.G100D;
+            Common_Request.GameTypeID = (int)GameType.G100D;
             SceneManager.LoadScene(SceneName_GM_100D);
         }
         public void NavigateToResult()

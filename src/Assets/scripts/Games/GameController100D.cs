@@ -1,4 +1,4 @@
-using System.Linq;
+using System.Collections.Generic;
 using Assets.scripts.Common;
 using Static;
 using static Static.Static_RuntimeVariable;
@@ -11,24 +11,28 @@ namespace Assets.scripts.Games
     /// </summary>
     public class GameController100D : GameController
     {
+        private readonly Dictionary<string, int> stored = new Dictionary<string, int>();
+
         void OnEnable()
         {
             G100D.SelectedSeriesCnR = MultiSeries_SelectedList;
         }
 
         /// <summary>
-        /// Hands each typed cell's quantity to the card of the same item and chance.
+        /// Hands each typed cell's quantity to the card of the same item; a card the family or
+        /// series copy changed shows in its cell.
         /// </summary>
         public void StoreBoardData()
         {
             foreach (var cell in FindObjectsOfType<MultiPlayCards>(true))
-                _CardList.Where(x => x.Item == cell.Item && x.ChanceType == cell.ChanceType).ToList().ForEach(x => x.SetQuantityExclMin(cell.Quantity));
+                GameController20D.StoreCell(this, stored, cell.Item, cell.ChanceType, cell.Quantity, cell.SetQuantityExclMin);
             UpdateTotalText();
         }
 
         public void copyBoardToAnotherBoard(bool value)
         {
             MultiInput_CopyBoard();
+            StoreBoardData();
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Assets.scripts.Common;
 using Static;
@@ -11,24 +12,44 @@ namespace Assets.scripts.Games
     /// </summary>
     public class GameController20D : GameController
     {
+        private readonly Dictionary<string, int> stored = new Dictionary<string, int>();
+
         void OnEnable()
         {
             G100D.SelectedSeriesCnR = MultiSeries_SelectedList;
         }
 
         /// <summary>
-        /// Hands each typed cell's quantity to the card of the same item and chance.
+        /// Hands each typed cell's quantity to the card of the same item; a card the family or
+        /// series copy changed shows in its cell.
         /// </summary>
         public void StoreBoardData()
         {
             foreach (var cell in FindObjectsOfType<MultiPlayCards20D>(true))
-                _CardList.Where(x => x.Item == cell.Item && x.ChanceType == cell.ChanceType).ToList().ForEach(x => x.SetQuantityExclMin(cell.Quantity));
+                StoreCell(this, stored, cell.Item, cell.ChanceType, cell.Quantity, cell.SetQuantityExclMin);
             UpdateTotalText();
+        }
+
+        /// <summary>
+        /// A typed cell (changed since the last store) sets its card; else a card changed by a copy sets its cell.
+        /// </summary>
+        internal static void StoreCell(GameController controller, Dictionary<string, int> stored, string item, int chance, int cellQuantity, System.Action<int> setCell)
+        {
+            var card = controller._CardList.FirstOrDefault(x => x.Item == item && x.ChanceType == chance);
+            if (card == null)
+                return;
+            stored.TryGetValue(item, out var last);
+            if (cellQuantity != last)
+                card.SetQuantityExclMin(cellQuantity);
+            else if (card.Quantity != last)
+                setCell(card.Quantity);
+            stored[item] = card.Quantity;
         }
 
         public void copyBoardToAnotherBoard(bool value)
         {
             MultiInput_CopyBoard();
+            StoreBoardData();
         }
 
         /// <summary>

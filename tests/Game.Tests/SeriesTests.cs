@@ -1,0 +1,87 @@
+using System.Linq;
+using Assets.scripts.Common;
+using Assets.scripts.Games;
+using Static;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using Xunit;
+
+public class SeriesTests : Harness
+{
+    private static GameController20D Open20D()
+    {
+        SignIn();
+        Player.Step(0.05f);
+        var before = Static_RuntimeVariable.Draw_Data;
+        Until(() => Static_RuntimeVariable.Draw_Data != before && Static_RuntimeVariable.Draw_Data.GameTypeID == (int)GameType.G20D, "the 20D draw");
+        return Object.FindObjectOfType<GameController20D>();
+    }
+
+    private static void Type(string item, string text) { Commands.Set($"GameController20D/Board/Series{int.Parse(item.Substring(0, 2)) + 1:00}/N{item}/txtCount", text); }
+
+    private static PlayCards Card(GameController gc, string item) { return gc._CardList.Single(c => c.Item == item); }
+
+    [Fact]
+    public void After20DLogin_TypedCellsStakeTheCards_AndABetPostsAndPrints()
+    {
+        var gc = Open20D();
+        Type("0012", "20");
+        Type("0034", "15");
+        Assert.Equal(20, Card(gc, "0012").Quantity);
+        Assert.Equal("35", gc._TotalPlacedText.text);
+        Type("0056", "900");
+        Assert.Equal(500, Card(gc, "0056").Quantity);
+        Assert.Equal(Static_FixedVariable.Message_LimitExceeded, gc._PopupMessageBox.txtMessage.text);
+        Type("0056", "");
+        gc.ButtonClick_Bet();
+        Until(() => Server.Tickets.Count == 1, "the ticket");
+        Player.Step(0.05f);
+        Assert.Equal(35m, Server.Tickets[0].Total);
+        Assert.Contains("0012 x 20", Printed());
+        Assert.Equal("0", gc._TotalPlacedText.text);
+    }
+
+    [Fact]
+    public void FamilyAndSeriesCopies_FollowTheirToggles()
+    {
+        var gc = Open20D();
+        gc.checkFamily.isOn = true;
+        Type("0012", "10");
+        // The family of 12 (12, 17, 21, 26, 62, 67, 71, 76) in every series, as the 20D board copies it.
+        Assert.Equal(new[] { "12", "17", "21", "26", "62", "67", "71", "76" }, gc._CardList.Where(c => c.Quantity == 10).Select(c => c.Item.Substring(2)).Distinct().OrderBy(i => i));
+        Assert.Equal(80, gc._CardList.Count(c => c.Quantity == 10));
+        gc.checkFamily.isOn = false;
+        gc.ButtonClick_Clear();
+
+        foreach (var name in new[] { "Series01", "Series02" })   // series 1 (in focus) copies to series 2
+            Object.FindObjectsOfType<UnityEngine.UI.Toggle>().Single(t => t.name == name).isOn = true;
+        Type("0045", "10");
+        Assert.Equal(10, Card(gc, "0145").Quantity);
+        Assert.Equal("20", gc._TotalPlacedText.text);
+    }
+
+    [Fact]
+    public void ABarcodeTypedInACell_GoesToTheClaim()
+    {
+        var gc = Open20D();
+        Type("0012", "Z999Z");
+        Until(() => gc._PopupMessageBox.txtMessage.text == "Ticket not found", "the claim");
+        Assert.Equal(0, Card(gc, "0012").Quantity);
+    }
+
+    [Fact]
+    public void The100DBoard_FromTheGame_StakesSeries_AndTheMarketRate()
+    {
+        SignIn();
+        Object.FindObjectOfType<GameController20D>().NavigateToGame();
+        Until(() => SceneManager.GetActiveScene().name == Static_FixedVariable.SceneName_GM_100D, "the 100D scene");
+        var before = Static_RuntimeVariable.Draw_Data;
+        Until(() => Static_RuntimeVariable.Draw_Data != before && Static_RuntimeVariable.Draw_Data.GameTypeID == (int)GameType.G100D, "the 100D draw");
+        var gc = Object.FindObjectOfType<GameController100D>();
+        Commands.Set("GameController100D/Board/Series03/N0277/txtCount", "40");
+        Assert.Equal(40, gc._CardList.Single(c => c.Item == "0277").Quantity);
+        gc.MarketRateChange(false);
+        Assert.Equal("20", Object.FindObjectsOfType<UnityEngine.UI.Text>().First(t => t.name == "txtMarket_1").text);
+    }
+}
