@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-    /// <summary>The active scene's texts, input fields, toggles and popups, one per line with their object path.</summary>
+    /// <summary>The active scene's texts, input fields, toggles, switches, dropdowns and popups, one per line with their object path.</summary>
     public static string Screen()
     {
         var sb = new StringBuilder();
@@ -27,6 +27,13 @@ public static class Commands
             if (input != null) sb.AppendLine($"{path} [input]: {OneLine(input.text)}");
             var toggle = obj.GetComponent<Toggle>();
             if (toggle != null) sb.AppendLine($"{path} [toggle]: {(toggle.isOn ? "on" : "off")}");
+            var switchButton = obj.GetComponent<ToggleButton>();
+            if (switchButton != null) sb.AppendLine($"{path} [switch]: {(switchButton.IsOn ? "on" : "off")}");
+            var tmpInput = obj.GetComponent<TMPro.TMP_InputField>();
+            if (tmpInput != null) sb.AppendLine($"{path} [input]: {OneLine(tmpInput.text)}");
+            var tmpDropdown = obj.GetComponent<TMPro.TMP_Dropdown>();
+            if (tmpDropdown != null)
+                sb.AppendLine($"{path} [dropdown]: {(tmpDropdown.options.Count > 0 ? tmpDropdown.options[tmpDropdown.value].text : "")} ({tmpDropdown.options.Count} options)");
             var dropdown = obj.GetComponent<Dropdown>();
             if (dropdown != null)
                 sb.AppendLine($"{path} [dropdown]: {(dropdown.options.Count > 0 ? dropdown.options[dropdown.value].text : "")} ({dropdown.options.Count} options)");

@@ -80,14 +80,20 @@ public static class ReportScenes
     private static void Report(SceneObjects scene, RetailerReport report)
     {
         Cell<RetailerSaleReportViewsHolder>(scene, report.grid);
-        report.DateFrom = scene.Add<DateSelector>(report.transform, "DateFrom");
-        report.DateTo = scene.Add<DateSelector>(report.transform, "DateTo");
+        report.DateFrom = Own(scene, report, report.DateFrom, "DateFrom");
+        report.DateTo = Own(scene, report, report.DateTo, "DateTo");
+    }
+
+    /// <summary>The owner's own date picker: one the scene rule shared with another field is replaced.</summary>
+    private static DateSelector Own(SceneObjects scene, Component owner, DateSelector picker, string name)
+    {
+        return picker.transform.parent == owner.transform && picker.name == name ? picker : scene.Add<DateSelector>(owner.transform, name);
     }
 
     /// <summary>The result list's three row layouts: draw time and up to twenty results.</summary>
     private static void Results(SceneObjects scene, ResultHistory history)
     {
-        history._SelectedDate = scene.Add<DateSelector>(history.transform, "_SelectedDate");
+        history._SelectedDate = Own(scene, history, history._SelectedDate, "_SelectedDate");
         foreach (var name in new[] { "RowPrefab100D", "RowPrefab20D", "RowPrefabNormal" })
         {
             var row = (RectTransform)typeof(ResultHistory).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(history);
