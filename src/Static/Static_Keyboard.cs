@@ -55,12 +55,15 @@ namespace Static
         }
 
         /// <summary>
-        /// Rows and columns of a board: ten columns; the row and column inputs are two rows.
+        /// Rows and columns of a board: ten columns; the row and column inputs are two rows; a
+        /// series of the 20D and 100D boards is ten by ten.
         /// </summary>
         public static Tuple<int, int> GridSize(GameType gametype, BoardType board)
         {
             if (board == BoardType.RowColBoard)
                 return new Tuple<int, int>(2, 10);
+            if (gametype == GameType.G20D || gametype == GameType.G100D)
+                return new Tuple<int, int>(10, 10);
             int chance = board == BoardType.SingleBoard ? 1 : board == BoardType.DoubleBoard ? 2 : 3;
             int count = Static_ResultList.ResultListByGameType(gametype, chance).Count;
             if (chance == 3)

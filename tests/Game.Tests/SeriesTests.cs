@@ -84,4 +84,25 @@ public class SeriesTests : Harness
         gc.MarketRateChange(false);
         Assert.Equal("20", Object.FindObjectsOfType<UnityEngine.UI.Text>().First(t => t.name == "txtMarket_1").text);
     }
+
+    [Fact]
+    public void SeriesKeyboard_ArrowsFocusCells_AndShortcutsReachTheTools()
+    {
+        var gc = Open20D();
+        Input.PressKey(KeyCode.DownArrow);
+        Player.Step(0.05f);
+        Input.PressKey(KeyCode.RightArrow);
+        Player.Step(0.05f);
+        var focused = Object.FindObjectsOfType<CardsKeyboardHandler20D>().Single(k => k.IsFocused);
+        Assert.Equal("N0011", focused.name);   // row 1, column 1 of the first series
+        Assert.True(focused.GetComponentInChildren<UnityEngine.UI.InputField>().isFocused);
+
+        Type("0012", "20");
+        Input.PressKey(Static_Keyboard.Key_Clear);
+        Player.Step(0.05f);
+        Assert.Equal(0, Card(gc, "0012").Quantity);
+        Input.PressKey(Static_Keyboard.Key_NavGame);
+        Player.Step(0.05f);
+        Assert.Equal(Static_FixedVariable.SceneName_GM_100D, SceneManager.GetActiveScene().name);
+    }
 }
