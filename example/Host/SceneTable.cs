@@ -51,7 +51,7 @@ public static class SceneTable
         ReportScenes.Register();
 
         // Scenes whose scripts come with later issues: empty until then.
-        foreach (var name in new[] { Static_FixedVariable.SceneName_GM_P3,
+        foreach (var name in new[] {
             Static_FixedVariable.SceneNameByGameTypeID((int)GameType.G2D), Static_FixedVariable.SceneNameByGameTypeID((int)GameType.G4D),
             Static_FixedVariable.SceneName_GameSelection })
             SceneManager.Register(name, new SceneSpec());

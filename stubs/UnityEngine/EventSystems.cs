@@ -32,7 +32,7 @@ namespace UnityEngine.EventSystems
         public void SetSelectedGameObject(GameObject go)
         {
             selected = go;
-            Selectable.focused = go != null ? go.GetComponent<Selectable>() : null;
+            Selectable.Focus(go != null ? go.GetComponent<Selectable>() : null);
         }
     }
 }

@@ -67,6 +67,7 @@ namespace UnityEngine.StandIn
                 if (Alive(b)) Messages.Send(b, "LateUpdate");
             RunCoroutines(true);
             Input.EndFrame();
+            UI.Selectable.EndFrame();
             SceneManagement.SceneManager.EndFrame();
         }
 

@@ -115,12 +115,17 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour
     {
-        /// <summary>The selected UI element (EventSystem's current selection).</summary>
+        /// <summary>The selected UI element (EventSystem's current selection). A new selection
+        /// takes effect at the end of the frame, as Unity's input fields gain focus.</summary>
         internal static Selectable focused;
+        internal static Selectable pending;
+        private static bool changing;
+        internal static void EndFrame() { if (changing) { focused = pending; changing = false; } }
+        internal static void Focus(Selectable s) { pending = s; changing = true; }
         public bool interactable { get; set; } = true;
         public SpriteState spriteState { get; set; }
         public Graphic targetGraphic { get { return GetComponent<Graphic>(); } }
-        public virtual void Select() { focused = this; }
+        public virtual void Select() { Focus(this); }
     }
 
     /// <summary>Comes with its Image, as the editor's UI menu makes it.</summary>
@@ -202,7 +207,7 @@ namespace UnityEngine.UI
             set { _placeholder = value; }
         }
         public void ActivateInputField() { Select(); }
-        public void DeactivateInputField() { if (focused == this) focused = null; }
+        public void DeactivateInputField() { if (focused == this) Focus(null); }
         /// <summary>What typing into the field and leaving it does (the host's "set" command).</summary>
         public void Type(string value) { Select(); text = value; onEndEdit.Invoke(text); }
     }

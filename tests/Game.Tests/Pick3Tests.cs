@@ -1,0 +1,63 @@
+using System.Linq;
+using Assets.scripts.common;
+using Assets.scripts.Games;
+using Static;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+public class Pick3Tests : Harness
+{
+    private static void Type(string field, string text) { Commands.Set("Pick3PlayBoard/" + field, text); }
+
+    private static int Stake(GameController gc, int chance, string item) { return gc._CardList.Single(c => c.ChanceType == chance && c.Item == item).Quantity; }
+
+    [Fact]
+    public void Pick3_TypedNumbersAndRangesStakeTheirCards_AndABetPostsAndPrints()
+    {
+        var gc = OpenGame(GameType.GP3);
+        var board = Object.FindObjectOfType<Pick3PlayBoard>();
+        Type("Panel_Main/ST0", "123");
+        Type("Panel_Main/FP0", "45");
+        Assert.Equal(10, Stake(gc, 1, "123"));
+        Assert.Equal(10, Stake(gc, 3, "45"));
+        Assert.Equal("20", gc._TotalPlacedText.text);
+
+        board.RandomButtonClick(2);   // a random box number in the first empty field
+        Assert.Equal(1, gc._CardList.Count(c => c.ChanceType == 2 && c.Quantity > 0));
+
+        board.ChangePanel(false);   // the range panel starts clear
+        Assert.Equal(0, gc._CardList.Sum(c => c.Quantity));
+        Type("Panel_Range/STFrom", "120");
+        Type("Panel_Range/STTo", "125");
+        Assert.Equal(6, gc._CardList.Count(c => c.ChanceType == 1 && c.Quantity == 10));
+
+        gc.ButtonClick_Bet();
+        Until(() => Server.Tickets.Count == 1, "the ticket");
+        Player.Step(0.05f);
+        Assert.Equal(60m, Server.Tickets[0].Total);
+        Assert.Contains("120 x 10", Printed());
+    }
+
+    [Fact]
+    public void Pick3_ArrowsMoveBetweenFields_AndABarcodeGoesToTheClaim()
+    {
+        var gc = OpenGame(GameType.GP3);
+        Player.Step(0.05f);
+        var start = EventSystemFocus();
+        Input.PressKey(KeyCode.DownArrow);
+        Player.Step(0.05f);
+        Assert.NotEqual(start, EventSystemFocus());
+
+        Type("Panel_Main/ST1", "Z999Z");
+        Until(() => gc._PopupMessageBox.txtMessage.text == "Ticket not found", "the claim");
+        Assert.Equal("", Object.FindObjectsOfType<InputField>().Single(f => f.name == "ST1").text);
+    }
+
+    private static string EventSystemFocus()
+    {
+        var focused = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+        return focused == null ? null : focused.name;
+    }
+}
