@@ -88,6 +88,11 @@ public class ReportTests : Harness
         report.DateTo.SelectedDate = today.AddDays(-2);
         report.ShowReport((int)RetailerReport.ReportDate.DateRange);
         Until(() => report.TextDateRange.text.StartsWith(today.AddDays(-3).ToString("dd-MM-yyyy")), "the range");
+
+        Input.PressKey(Static_Keyboard.Key_Close);
+        Player.Step(0.05f);
+        Player.Step(0.05f);
+        Assert.Equal(Static_FixedVariable.SceneNameByGameTypeID((int)GameType.Card_Joker), SceneManager.GetActiveScene().name);
     }
 
     [Fact]

@@ -81,6 +81,8 @@ public class SeriesTests : Harness
         var gc = Object.FindObjectOfType<GameController100D>();
         Commands.Set("GameController100D/Board/Series03/N0277/txtCount", "40");
         Assert.Equal(40, gc._CardList.Single(c => c.Item == "0277").Quantity);
+        Assert.Equal("40", gc._TotalPlacedText.text);   // the 100D totals
+        Assert.Equal("0", Object.FindObjectsOfType<UnityEngine.UI.Text>().First(t => t.name == "txtQnty_1").text);
         gc.MarketRateChange(false);
         Assert.Equal("20", Object.FindObjectsOfType<UnityEngine.UI.Text>().First(t => t.name == "txtMarket_1").text);
     }
