@@ -61,11 +61,7 @@ namespace Com.TheFallenGames.OSA.CustomAdapters.GridView
         private readonly List<TCellVH> holders = new List<TCellVH>();
 
         public TParams Parameters { get { return _Params; } }
-        public bool IsInitialized { get; private set; }
-        public int CellsCount { get { return holders.Count; } }
-        public TCellVH GetCellViewsHolder(int index) { return index >= 0 && index < holders.Count ? holders[index] : null; }
-
-        protected virtual void Start() { IsInitialized = true; }
+        protected virtual void Start() { }
 
         /// <summary>Keeps the cells it has for the first items (as the asset recycles them), makes
         /// cells for the rest and drops the cells left over; then every cell shows its item.</summary>
@@ -120,7 +116,6 @@ namespace Com.TheFallenGames.OSA.DataHelpers
         public T this[int index] { get { return List[index]; } }
 
         public void NotifyListChangedExternally(bool keepVelocity = true) { adapter.ResetItems(List.Count); }
-        public void ResetItems(IList<T> items) { List.Clear(); List.AddRange(items); NotifyListChangedExternally(); }
 
         public IEnumerator<T> GetEnumerator() { return List.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return List.GetEnumerator(); }

@@ -16,10 +16,8 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
 
         public void SetBool(string name, bool value) { Parameters[name] = value; }
-        public bool GetBool(string name) { return Parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public void SetInteger(string name, int value) { Parameters[name] = value; }
         public int GetInteger(string name) { return Parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
-        public void SetFloat(string name, float value) { Parameters[name] = value; }
         public void SetTrigger(string name) { Triggers.Add(name); }
         public void ResetTrigger(string name) { Triggers.Remove(name); }
         public void Play(string stateName) { PlayedState = stateName; }
@@ -40,7 +38,6 @@ namespace UnityEngine
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
         /// <summary>A curve from (0,0) to (1,1) as the editor's default ease makes it; linear here.</summary>
         public AnimationCurve() : this(new Keyframe(0, 0), new Keyframe(1, 1)) { }
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
 
         public float Evaluate(float time)
         {
@@ -56,21 +53,10 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public static float Clamp(float v, float min, float max) { return Math.Clamp(v, min, max); }
         public static int Clamp(int v, int min, int max) { return Math.Clamp(v, min, max); }
         public static float Clamp01(float v) { return Math.Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float Abs(float v) { return Math.Abs(v); }
-        public static int Abs(int v) { return Math.Abs(v); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
-        public static int Min(int a, int b) { return Math.Min(a, b); }
-        public static int Max(int a, int b) { return Math.Max(a, b); }
-        public static int RoundToInt(float v) { return (int)Math.Round(v); }
-        public static int FloorToInt(float v) { return (int)Math.Floor(v); }
-        public static int CeilToInt(float v) { return (int)Math.Ceiling(v); }
-        public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
     }
 
     public static class Random
@@ -122,8 +108,9 @@ namespace UnityEngine
         public void Apply() { }
     }
 
-    public class Collider2D : Behaviour { public bool isTrigger { get; set; } }
-    public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } public Vector2 offset { get; set; } }
+
+    public class Collider2D : Behaviour { }
+    public class BoxCollider2D : Collider2D { }
     public class Collision2D { public GameObject gameObject { get; internal set; } public Collider2D collider { get; internal set; } }
 
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }

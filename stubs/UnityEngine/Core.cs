@@ -11,9 +11,6 @@ using UnityEngine.StandIn;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
@@ -44,12 +41,6 @@ namespace UnityEngine
         {
             if (obj is GameObject go) go.DestroyObject();
             else if (obj is Component c) c.gameObject.RemoveComponent(c);
-        }
-        public static void Destroy(Object obj, float t) { Destroy(obj); }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.persistent = true;
         }
         public static T FindObjectOfType<T>() where T : Object { return Found<T>(false).FirstOrDefault(); }
         public static T FindObjectOfType<T>(bool includeInactive) where T : Object { return Found<T>(includeInactive).FirstOrDefault(); }
@@ -93,7 +84,7 @@ namespace UnityEngine
             return go;
         }
 
-        private static readonly HashSet<string> NotCopied = new HashSet<string> { "destroyed", "awoken", "started", "coroutines", "invokes", "children", "_parent", "components", "persistent", "<gameObject>k__BackingField", "<transform>k__BackingField", "_active" };
+        private static readonly HashSet<string> NotCopied = new HashSet<string> { "destroyed", "awoken", "started", "coroutines", "invokes", "children", "_parent", "components", "<gameObject>k__BackingField", "<transform>k__BackingField", "_active" };
 
         private static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
         {
@@ -115,11 +106,9 @@ namespace UnityEngine
         /// <summary>Every live script, in the order they were added (the frame loop walks these).</summary>
         internal static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
         internal readonly List<Component> components = new List<Component>();
-        internal bool persistent;
         private bool _active = true;
         public Transform transform { get; private set; }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
@@ -215,15 +204,6 @@ namespace UnityEngine
         {
             return Subtree().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
 
         public static GameObject Find(string name)
         {
@@ -236,8 +216,6 @@ namespace UnityEngine
             foreach (var c in components.OfType<MonoBehaviour>().ToList()) Messages.Send(c, methodName);
         }
 
-        public static GameObject FindWithTag(string tag) { return Live().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
-        public bool CompareTag(string t) { return tag == t; }
     }
 
     public class Component : Object
@@ -251,8 +229,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
     }
 
     public class Behaviour : Component
@@ -296,9 +272,6 @@ namespace UnityEngine
         {
             return StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName).Invoke(this, null));
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.done = true; coroutines.Remove(routine); } }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in coroutines.Where(c => c.Runs(routine)).ToList()) StopCoroutine(c); }
-        public void StopCoroutine(string methodName) { foreach (var c in coroutines.Where(c => c.method == methodName).ToList()) StopCoroutine(c); }
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
 
         public void Invoke(string methodName, float time) { invokes.Add(new Player.InvokeEntry(methodName, Time.time + time, -1)); }
@@ -306,9 +279,6 @@ namespace UnityEngine
         public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Method == methodName); }
         public bool IsInvoking(string methodName) { return invokes.Any(i => i.Method == methodName); }
-        public bool IsInvoking() { return invokes.Count > 0; }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -328,7 +298,6 @@ namespace UnityEngine
             method = routine.GetType().Name;
             stack.Push(routine);
         }
-        internal bool Runs(IEnumerator routine) { return stack.Contains(routine); }
 
         internal bool Ready(bool endOfFrame)
         {

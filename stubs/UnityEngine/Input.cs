@@ -65,7 +65,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
         public static bool GetMouseButton(int button) { return mouseHeld[button]; }
-        public static bool GetMouseButtonUp(int button) { return false; }
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         /// <summary>"Mouse ScrollWheel" is the wheel; other axes rest at 0.</summary>
@@ -75,7 +74,6 @@ namespace UnityEngine
         public static bool anyKey { get { return held.Count > 0; } }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
     }
 
     public static class PlayerPrefs
@@ -113,8 +111,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
         public static int GetInt(string key, int defaultValue = 0) { return int.TryParse(GetString(key, null), out var v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
     }
 }

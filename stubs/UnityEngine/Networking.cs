@@ -22,7 +22,6 @@ namespace UnityEngine.Networking
     {
         internal byte[] bytes = new byte[0];
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
-        public byte[] data { get { return bytes; } }
         public void Dispose() { }
     }
     public class DownloadHandlerBuffer : DownloadHandler { }
@@ -51,7 +50,6 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public bool isDone { get; private set; }
         public bool isNetworkError { get { return result == Result.ConnectionError; } }
-        public bool isHttpError { get { return result == Result.ProtocolError; } }
 
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 

@@ -120,9 +120,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float realtimeSinceStartup { get { return time; } }
-        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Debug
@@ -166,6 +163,5 @@ namespace UnityEngine
                 return id = Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(source))).ToLowerInvariant();
             }
         }
-        public static string deviceName { get { return Environment.MachineName; } }
     }
 }

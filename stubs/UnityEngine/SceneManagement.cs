@@ -28,10 +28,8 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool IsValid() { return name != null; }
     }
 
-    public enum LoadSceneMode { Single, Additive }
 
     /// <summary>A scene of the host's table: its root components and what the scene file sets by hand.</summary>
     public class SceneSpec
@@ -64,13 +62,10 @@ namespace UnityEngine.SceneManagement
         private static string pending;
 
         public static void Register(string name, SceneSpec spec) { table[name] = spec; }
-        public static IEnumerable<string> RegisteredNames { get { return table.Keys; } }
         internal static void Clear() { pending = null; active = new Scene(); }
 
         public static Scene GetActiveScene() { return active; }
         public static void LoadScene(string sceneName) { pending = sceneName; }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { pending = sceneName; }
-        public static void LoadScene(int sceneBuildIndex) { pending = table.Keys.ElementAt(sceneBuildIndex); }
 
         internal static void EndFrame()
         {
@@ -85,7 +80,7 @@ namespace UnityEngine.SceneManagement
         {
             if (!table.TryGetValue(name, out var spec))
                 throw new ArgumentException($"Scene '{name}' is not in the scene table");
-            foreach (var g in GameObject.Live().Where(g => g.transform.parent == null && !g.persistent)) g.DestroyObject();
+            foreach (var g in GameObject.Live().Where(g => g.transform.parent == null)) g.DestroyObject();
             active = new Scene { name = name };
             present.Clear();
             var objects = new SceneObjects();

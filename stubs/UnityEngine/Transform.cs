@@ -27,7 +27,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-        public void SetAsLastSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         /// <summary>Finds a child by name, or by a path of names split by '/'.</summary>
@@ -60,12 +59,10 @@ namespace UnityEngine
         }
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
         public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition { get; set; }
         public Vector2 sizeDelta { get; set; }
     }
 
@@ -102,14 +99,6 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Vector3 v && this == v; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Math.Clamp(t, 0, 1); return a + (b - a) * t; }
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-        {
-            var d = target - current;
-            var m = d.magnitude;
-            return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
-        }
         public override string ToString() { return $"({x:F2}, {y:F2}, {z:F2})"; }
     }
 

@@ -44,7 +44,6 @@ namespace UnityEngine
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
         public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
         public override bool Equals(object o) { return o is Color c && this == c; }
@@ -76,12 +75,9 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool isPlaying { get; private set; }
-        public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
-        public AudioClip lastOneShot { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+        public void PlayOneShot(AudioClip clip) { }
     }
 }
 
@@ -90,13 +86,11 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : Graphic
@@ -108,9 +102,6 @@ namespace UnityEngine.UI
     public struct SpriteState
     {
         public Sprite highlightedSprite { get; set; }
-        public Sprite pressedSprite { get; set; }
-        public Sprite selectedSprite { get; set; }
-        public Sprite disabledSprite { get; set; }
     }
 
     public class Selectable : Behaviour
@@ -124,7 +115,6 @@ namespace UnityEngine.UI
         internal static void Focus(Selectable s) { pending = s; changing = true; }
         public bool interactable { get; set; } = true;
         public SpriteState spriteState { get; set; }
-        public Graphic targetGraphic { get { return GetComponent<Graphic>(); } }
         public virtual void Select() { Focus(this); }
     }
 
@@ -171,9 +161,6 @@ namespace UnityEngine.UI
         }
         public void ClearOptions() { options.Clear(); _value = 0; }
         public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); }
-        public void AddOptions(List<OptionData> list) { options.AddRange(list); }
-        public void RefreshShownValue() { }
-        public void SetValueWithoutNotify(int v) { _value = v; }
     }
 
     public class InputField : Selectable
@@ -207,7 +194,6 @@ namespace UnityEngine.UI
             set { _placeholder = value; }
         }
         public void ActivateInputField() { Select(); }
-        public void DeactivateInputField() { if (focused == this) Focus(null); }
         /// <summary>What typing into the field and leaving it does (the host's "set" command).</summary>
         public void Type(string value) { Select(); text = value; onEndEdit.Invoke(text); }
     }
