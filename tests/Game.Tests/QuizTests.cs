@@ -55,7 +55,7 @@ public class QuizTests : Harness
         var marks = Field<List<GameObject>>(rows[0], "AnswerMarkA");
         Assert.Equal(1, marks.Count(m => m.activeSelf));
         Assert.Equal(Field<Text>(rows[0], "quizCombi").text[0] - '0', marks.FindIndex(m => m.activeSelf));
-        Assert.False(Field<List<GameObject>>(rows[27], "AnswerMarkA").Any(m => m.activeSelf));
+        Assert.DoesNotContain(Field<List<GameObject>>(rows[27], "AnswerMarkA"), m => m.activeSelf);
 
         System.Environment.SetEnvironmentVariable("GAME_SERVICE_URL", "http://127.0.0.1:1/");
         list.ButtonClickRefresh();
