@@ -47,9 +47,13 @@ namespace Static
         private static readonly List<string> Digits = Numbers(0, 9);
 
         /// <summary>
-        /// The series of the 20D and 100D boards: an item "SSNN" is number NN of series SS.
+        /// The series of the 20D (twenty) and 100D (ten) boards: an item "SSNN" is number NN of
+        /// series SS, and a draw gives each series a number.
         /// </summary>
-        public const int SeriesCount = 10;
+        public static int SeriesCount(GameType gameType)
+        {
+            return gameType == GameType.G20D ? 20 : 10;
+        }
 
         /// <summary>
         /// The board items of a game type and chance: chance 1 is the last digit, 2 the last two

@@ -19,7 +19,7 @@ namespace GameServer
         {
             var type = (GameType)gameTypeID;
             if (IsSeries(type))   // a number for each series: "SSNN,SSNN,..."
-                return string.Join(",", Enumerable.Range(0, Static_ResultList.SeriesCount).Select(sr => sr.ToString("00") + rng.Next(100).ToString("00")));
+                return string.Join(",", Enumerable.Range(0, Static_ResultList.SeriesCount(type)).Select(sr => sr.ToString("00") + rng.Next(100).ToString("00")));
             if (type == GameType.G220 || type == GameType.GP3) return rng.Next(1000).ToString("000");
             if (type == GameType.LCard) return Static_ResultList.ResultList_LCARD[rng.Next(Static_ResultList.ResultList_LCARD.Count)];
             var list = Static_ResultList.ResultListByGameType(type, TopChance(type));

@@ -12,10 +12,9 @@ public class SeriesTests : Harness
     private static GameController20D Open20D()
     {
         SignIn();
-        Player.Step(0.05f);
-        var before = Static_RuntimeVariable.Draw_Data;
-        Until(() => Static_RuntimeVariable.Draw_Data != before && Static_RuntimeVariable.Draw_Data.GameTypeID == (int)GameType.G20D, "the 20D draw");
-        return Object.FindObjectOfType<GameController20D>();
+        var gc = Object.FindObjectOfType<GameController20D>();
+        Until(() => gc._HealthBar.AllowBet(), "the 20D draw");
+        return gc;
     }
 
     private static void Type(string item, string text) { Commands.Set($"GameController20D/Board/Series{int.Parse(item.Substring(0, 2)) + 1:00}/N{item}/txtCount", text); }
@@ -50,7 +49,7 @@ public class SeriesTests : Harness
         Type("0012", "10");
         // The family of 12 (12, 17, 21, 26, 62, 67, 71, 76) in every series, as the 20D board copies it.
         Assert.Equal(new[] { "12", "17", "21", "26", "62", "67", "71", "76" }, gc._CardList.Where(c => c.Quantity == 10).Select(c => c.Item.Substring(2)).Distinct().OrderBy(i => i));
-        Assert.Equal(80, gc._CardList.Count(c => c.Quantity == 10));
+        Assert.Equal(160, gc._CardList.Count(c => c.Quantity == 10));   // eight numbers in twenty series
         gc.checkFamily.isOn = false;
         gc.ButtonClick_Clear();
 
@@ -106,5 +105,33 @@ public class SeriesTests : Harness
         Input.PressKey(Static_Keyboard.Key_NavGame);
         Player.Step(0.05f);
         Assert.Equal(Static_FixedVariable.SceneName_GM_100D, SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void The20DResults_TheMatrixStopsOnTheTwentyNumbers_AndTheCardsShowThem()
+    {
+        var gc = Open20D();
+        var firstDraw = Static_RuntimeVariable.Draw_Data.GameID;
+        var old = Static_RuntimeVariable.Draw_Data.OldResultList[0];
+        Player.Step(0.05f);
+        Assert.Equal(old.R_19.Substring(1), gc._OldResult20DList[0].ResultText20.text);
+
+        Until(() => gc._MatrixResult20D.gameObject.activeSelf, "the matrix");
+        Until(() => !Static_RuntimeVariable.LockUserInput, "the matrix to stop");
+        var drawn = Server.ResultOf(firstDraw).Split(',');
+        var shown = gc._MatrixResult20D.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray();
+        Assert.Equal(drawn, shown);
+        Until(() => Static_RuntimeVariable.Draw_Data.GameID != firstDraw, "the next draw");
+        Player.Step(0.05f);
+        Assert.Equal(drawn[0].Substring(1), gc._OldResult20DList[0].ResultText.text);
+    }
+
+    [Fact]
+    public void ThePick3ResultCards_ShowTheLastDraws()
+    {
+        var gc = (GameControllerP3)OpenGame(GameType.GP3);
+        Player.Step(0.05f);
+        var last = Static_RuntimeVariable.Draw_Data.OldResultList;
+        Assert.Equal(last.Take(5).Select(r => r.Result), gc._OldResultF3List.Select(c => c.ResultText.text));
     }
 }
