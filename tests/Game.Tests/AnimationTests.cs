@@ -71,7 +71,7 @@ public class AnimationTests : Harness
         Until(() => gc._ErrorDialog.gameObject.activeSelf, "the lucky card error");
         Until(() => !Static_RuntimeVariable.LockUserInput, "the deal to end");
 
-        foreach (var type in new[] { GameType.G1D, GameType.LCHorse })
+        foreach (var type in new[] { GameType.G1D, GameType.LCHorse, GameType.G20D })
         {
             gc = OpenGame(type);
             Until(() => Static_RuntimeVariable.LockUserInput, "bets to close");

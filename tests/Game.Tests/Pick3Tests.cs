@@ -60,4 +60,31 @@ public class Pick3Tests : Harness
         var focused = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
         return focused == null ? null : focused.name;
     }
+
+    [Fact]
+    public void HundredDAndPick3Keyboards_ArrowsAndShortcutsReachTheTools()
+    {
+        var gc = OpenGame(GameType.GP3);
+        Type("Panel_Main/ST0", "123");
+        Input.PressKey(Static_Keyboard.Key_Clear);
+        Player.Step(0.05f);
+        Assert.Equal("0", gc._TotalPlacedText.text);
+        Input.PressKey(Static_Keyboard.Key_Claim);
+        Player.Step(0.05f);
+        Assert.Equal(Static_FixedVariable.Message_ClaimNotFound, gc._PopupMessageBox.txtMessage.text);
+        Input.PressKey(Static_Keyboard.Key_NavGame);
+        Player.Step(0.05f);
+        Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == Static_FixedVariable.SceneName_GM_100D, "the 100D scene");
+
+        var before = Static_RuntimeVariable.Draw_Data;
+        Until(() => Static_RuntimeVariable.Draw_Data != before, "the 100D draw");
+        Input.PressKey(KeyCode.RightArrow);
+        Player.Step(0.05f);
+        Assert.Equal("N0001", Object.FindObjectsOfType<CardsKeyboardHandler20D>().Single(k => k.IsFocused).name);
+        var hundred = Object.FindObjectOfType<GameController100D>();
+        Commands.Set("GameController100D/Board/Series01/N0001/txtCount", "30");
+        Input.PressKey(Static_Keyboard.Key_Bet);
+        Until(() => Server.Tickets.Count == 1, "the 100D ticket");
+        Assert.Equal(30m, Server.Tickets[0].Total);
+    }
 }
