@@ -22,7 +22,8 @@ public static class Commands
             if (obj.GetComponent<popupScript>() != null || obj.GetComponent<ErrorMessageBox>() != null)
                 sb.AppendLine($"{path} [popup]");
             var text = obj.GetComponent<Text>();
-            if (text != null && !string.IsNullOrEmpty(text.text)) sb.AppendLine($"{path}: {OneLine(text.text)}");
+            bool hint = obj.transform.parent != null && obj.transform.parent.GetComponent<InputField>()?.placeholder == text;
+            if (text != null && !string.IsNullOrEmpty(text.text) && !hint) sb.AppendLine($"{path}: {OneLine(text.text)}");
             var input = obj.GetComponent<InputField>();
             if (input != null) sb.AppendLine($"{path} [input]: {OneLine(input.text)}");
             var toggle = obj.GetComponent<Toggle>();
