@@ -22,7 +22,7 @@ public static class Commands
             if (obj.GetComponent<popupScript>() != null || obj.GetComponent<ErrorMessageBox>() != null)
                 sb.AppendLine($"{path} [popup]");
             var text = obj.GetComponent<Text>();
-            bool hint = obj.transform.parent != null && obj.transform.parent.GetComponent<InputField>()?.placeholder == text;
+            bool hint = obj.name == "Placeholder" && obj.transform.parent != null && obj.transform.parent.GetComponent<InputField>() != null;
             if (text != null && !string.IsNullOrEmpty(text.text) && !hint) sb.AppendLine($"{path}: {OneLine(text.text)}");
             var input = obj.GetComponent<InputField>();
             if (input != null) sb.AppendLine($"{path} [input]: {OneLine(input.text)}");
