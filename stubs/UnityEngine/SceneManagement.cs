@@ -44,12 +44,6 @@ namespace UnityEngine.SceneManagement
         internal readonly List<GameObject> roots = new List<GameObject>();
         public IEnumerable<GameObject> Roots { get { return roots; } }
         public T Get<T>() where T : Component { return roots.SelectMany(r => r.GetComponentsInChildren<T>(true)).First(); }
-        public GameObject Find(string path)
-        {
-            var parts = path.Split('/', 2);
-            var root = roots.First(r => r.name == parts[0]);
-            return parts.Length == 1 ? root : root.transform.Find(parts[1]).gameObject;
-        }
         /// <summary>Adds a child object with a component, filled by the scene rule.</summary>
         public T Add<T>(Transform parent, string name) where T : Component { return (T)SceneManager.NewChild(parent, name, typeof(T)); }
         public Component Add(Transform parent, string name, Type type) { return SceneManager.NewChild(parent, name, type); }

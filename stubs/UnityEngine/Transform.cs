@@ -110,7 +110,6 @@ namespace UnityEngine
         public static Quaternion Euler(Vector3 e) { return new Quaternion { euler = new Vector3(Wrap(e.x), Wrap(e.y), Wrap(e.z)) }; }
         public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
         public Vector3 eulerAngles { get { return euler; } set { euler = Euler(value).euler; } }
-        public static Quaternion operator *(Quaternion a, Quaternion b) { return Euler(a.euler + b.euler); }
         private static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
     }
 }
