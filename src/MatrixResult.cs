@@ -40,8 +40,8 @@ public class MatrixResult : MonoBehaviour
 
         for (int i = 0; i < 20; i++)
         {
-            // Only null result data is checked. results and Result_Texts both need at least 20
-            // entries.
+            // Null or empty result data is checked above. results and Result_Texts both need at
+            // least 20 entries.
             Result_Texts[i].text = results[i];
         }
         yield return new WaitForSeconds(8);

@@ -45,6 +45,7 @@ namespace Static
         public static string ServiceURL_RetailerSettUpdate { get { return BaseURL + "api/retailer/settings/{0}/{1}/{2}/{3}/{4}"; } }
         public static string ServiceURL_RetailerSaleReport { get { return BaseURL + "api/report/sale/{0}/{1}"; } }
         public static string ServiceURL_PointLogList { get { return BaseURL + "api/report/pointlog/{0}"; } }
+        public static string ServiceURL_P3ResultSchema { get { return BaseURL + "api/game/p3result"; } }
         public static string ServiceURL_ResultList { get { return BaseURL + "api/game/results/{0}"; } }
         public static string ServiceURL_RetailerTicketList { get { return BaseURL + "api/ticket/list/{0}/{1}"; } }
         public static string ServiceURL_TicketClaimAll { get { return BaseURL + "api/ticket/claimall"; } }

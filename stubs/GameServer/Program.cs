@@ -90,8 +90,8 @@ namespace GameServer
         {
             var all = (s.ResultOf(drawID) ?? "").Split(',');
             var o = new JObject { ["Result"] = all[0], ["Multiply"] = "N", ["DrawName"] = Rules.DrawName(drawID), ["DrawTime"] = s.DrawTimeOf(drawID) };
-            if (all.Length > 1)
-                for (int i = 0; i < all.Length; i++) o["R_" + i.ToString("00")] = all[i];
+            if (all.Length > 1)   // a series game: a number a series, the rest of the twenty empty
+                for (int i = 0; i < Math.Max(all.Length, 20); i++) o["R_" + i.ToString("00")] = i < all.Length ? all[i] : "";
             return o;
         }
 
@@ -217,6 +217,9 @@ namespace GameServer
                 });
             }));
 
+            app.MapMethods("/api/game/p3result", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+                Json(new { ID = 0, Status = true, Message = "", datalist = Rules.Pick3Table.Value })));
+
             app.MapMethods("/api/game/result", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
             {
                 int drawID = (int?)req["GameID"] ?? 0;
@@ -235,7 +238,7 @@ namespace GameServer
             {
                 int type = (int?)req["GameTypeID"] ?? 0, drawID = (int?)req["GameID"] ?? 0;
                 decimal total = (decimal?)req["TotalAmount"] ?? 0;
-                if (drawID / 1000000 != type || s.DrawTimeOf(drawID) <= s.Now) return No("Draw is closed");
+                if (drawID / ServerState.TypeStride != type || s.DrawTimeOf(drawID) <= s.Now) return No("Draw is closed");
                 if (total <= 0) return No("Nothing to post");
                 if (total > r.Balance) return No("Insufficient balance");
                 var t = Post(s, r, req, type, drawID);
@@ -249,7 +252,7 @@ namespace GameServer
                 if (total <= 0) return No("Nothing to post");
                 if (total > r.Balance) return No("Insufficient balance");
                 // A manual spin is its own draw, drawn at once.
-                int drawID = type * 1000000 + 999;
+                int drawID = type * ServerState.TypeStride;
                 s.Results.Remove(drawID);
                 var t = Post(s, r, req, type, drawID);
                 s.Results[drawID] = Rules.Draw(type, s.Rng);
@@ -263,7 +266,7 @@ namespace GameServer
                 var draws = ((JArray)req["GameIDLists"] ?? new JArray()).Select(d => (int?)d["ID"] ?? 0).ToList();
                 decimal total = ((decimal?)req["TotalAmount"] ?? 0) * draws.Count;
                 if (draws.Count == 0 || total <= 0) return No("Nothing to post");
-                if (draws.Any(d => d / 1000000 != type || s.DrawTimeOf(d) <= s.Now)) return No("Draw is closed");
+                if (draws.Any(d => d / ServerState.TypeStride != type || s.DrawTimeOf(d) <= s.Now)) return No("Draw is closed");
                 if (total > r.Balance) return No("Insufficient balance");
                 var tickets = draws.Select(d => Post(s, r, req, type, d)).ToList();
                 return Json(new
@@ -328,7 +331,11 @@ namespace GameServer
                 int.TryParse((string)ctx.Request.RouteValues["id"], out var id);
                 var t = s.Tickets.FirstOrDefault(x => x.RetailerID == r.ID && x.TicketID == id);
                 if (t == null) return No("Ticket not found");
-                return Json(new { ID = 0, Status = true, Message = "", datalist = t.Details.Select(d => new { Item = (string)d["Item"], Point = (decimal?)d["Point"] ?? 0 }) });
+                return Json(new { ID = 0, Status = true, Message = "", datalist = t.Details.Select(d => new
+                {
+                    Item = (string)d["Item"], Point = (decimal?)d["Point"] ?? 0, Qnty = (decimal?)d["Qnty"] ?? 0, ChanceID = (int?)d["ChanceID"] ?? 0,
+                    PlayType = t.GameTypeID == (int)Static.GameType.GP3 ? ((Assets.scripts.enums.EnumCardTypeP3)((int?)d["ChanceID"] ?? 0)).ToString() : ""
+                }) });
             }));
 
             app.MapMethods("/api/retailer/password/{old}/{new}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
@@ -379,7 +386,7 @@ namespace GameServer
             {
                 int type = (int?)req["GameTypeID"] ?? 0;
                 var list = s.DayDraws(type, Day(ctx, "day")).Where(d => d.time <= s.Now)
-                    .Select(d => new { GameID = d.id, DrawName = Rules.DrawName(d.id), DrawTime = d.time, Result = s.ResultOf(d.id), JackpotMultiply = "N" });
+                    .Select(d => { var row = OldResult(s, d.id); row["GameID"] = d.id; row["JackpotMultiply"] = "N"; return row; });
                 return Json(new { ID = 0, Status = true, Message = "", datalist = list });
             }));
 

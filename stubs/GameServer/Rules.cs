@@ -1,6 +1,8 @@
 // Stand-in game server: how results are drawn and bets are paid, from the games' result lists.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using Models;
 using Static;
 
 namespace GameServer
@@ -52,19 +54,47 @@ namespace GameServer
             return point * Math.Max(count, 2);
         }
 
-        /// <summary>Pick-3 pays by play type: straight 900, box (any order) 150, front, back and
-        /// split pair 90, any digit in its place 4.</summary>
+        /// <summary>Pick-3 pays by play type as its result table gives: straight 900; box, front, back
+        /// and split pair and any by the table's items, box and any at the table's multipliers, pairs 90.</summary>
         private static int Pick3(int chance, string item, string result)
         {
+            var row = Pick3Table.Value[int.Parse(result)];
             switch (chance)
             {
                 case 1: return item == result ? 900 : 0;
-                case 2: return string.Concat(item.OrderBy(c => c)) == string.Concat(result.OrderBy(c => c)) ? 150 : 0;
-                case 3: return item == result.Substring(0, 2) ? 90 : 0;
-                case 4: return item == result.Substring(1, 2) ? 90 : 0;
-                case 5: return item == "" + result[0] + result[2] ? 90 : 0;
-                default: return item.Where((c, i) => i < result.Length && c == result[i]).Any() ? 4 : 0;
+                case 2: return row.Result_2.Split(',').Contains(item) ? row.WinMultiply_2 : 0;
+                case 3: return item == row.Result_3 ? 90 : 0;
+                case 4: return item == row.Result_4 ? 90 : 0;
+                case 5: return item == row.Result_5 ? 90 : 0;
+                default: return row.Result_6.Split(',').Contains(item) ? row.WinMultiply_6 : 0;
             }
+        }
+
+        /// <summary>The Pick-3 result table, a row for each straight result 000 to 999: box wins on the
+        /// result's digits in any order (900, 282 or 141 for one, three or six orders); any wins on an
+        /// item that holds two of the result's digits in any order (30, 11 or 4 for a result of one,
+        /// two or three different digits).</summary>
+        public static readonly Lazy<List<Pick3Result_Response.Pick3Result>> Pick3Table = new Lazy<List<Pick3Result_Response.Pick3Result>>(() =>
+        {
+            var items = Enumerable.Range(0, 1000).Select(n => n.ToString("000")).ToList();
+            return items.Select(r =>
+            {
+                var box = items.Where(i => Shared(i, r) == 3).ToList();
+                int kinds = r.Distinct().Count();
+                return new Pick3Result_Response.Pick3Result
+                {
+                    Result = r, Result_2 = string.Join(",", box), WinMultiply_2 = box.Count == 1 ? 900 : box.Count == 3 ? 282 : 141,
+                    Result_3 = r.Substring(0, 2), Result_4 = r.Substring(1, 2), Result_5 = "" + r[0] + r[2],
+                    Result_6 = string.Join(",", items.Where(i => Shared(i, r) >= 2)), WinMultiply_6 = kinds == 1 ? 30 : kinds == 2 ? 11 : 4
+                };
+            }).ToList();
+        });
+
+        /// <summary>How many of the result's digits the item holds, in any order.</summary>
+        private static int Shared(string item, string result)
+        {
+            var rest = result.ToList();
+            return item.Count(c => rest.Remove(c));
         }
 
         public static string GameName(int gameTypeID) { return ((GameType)gameTypeID).ToString().Replace('_', ' '); }

@@ -86,12 +86,17 @@ namespace GameServer
             return JsonConvert.DeserializeObject<ServerState>(File.ReadAllText(path));
         }
 
+        /// <summary>Game types lie this far apart in draw IDs: room for every slot of a year's days at any interval.</summary>
+        public const int TypeStride = 40000000;
+
         /// <summary>Draw slot n of a day starts at midnight + n intervals; its ID names the game type, day and slot.</summary>
         public int DrawID(int gameTypeID, DateTime drawTime)
         {
             int slot = (int)(drawTime.TimeOfDay.TotalSeconds / DrawIntervalSeconds);
-            return gameTypeID * 1000000 + (drawTime.DayOfYear % 1000) * 1000 + slot;
+            return gameTypeID * TypeStride + drawTime.DayOfYear * SlotsPerDay + slot;
         }
+
+        private int SlotsPerDay { get { return 86400 / DrawIntervalSeconds + 1; } }
 
         /// <summary>The day's draws of a game type so far and the next ten.</summary>
         public IEnumerable<(int id, DateTime time)> DayDraws(int gameTypeID, DateTime day)
@@ -104,8 +109,8 @@ namespace GameServer
 
         public DateTime DrawTimeOf(int drawID)
         {
-            var slot = drawID % 1000;
-            var day = new DateTime(Now.Year, 1, 1).AddDays((drawID / 1000) % 1000 - 1);
+            var slot = drawID % TypeStride % SlotsPerDay;
+            var day = new DateTime(Now.Year, 1, 1).AddDays(drawID % TypeStride / SlotsPerDay - 1);
             return day.AddSeconds(slot * DrawIntervalSeconds);
         }
 
@@ -122,7 +127,7 @@ namespace GameServer
         {
             if (Results.TryGetValue(drawID, out var r)) return r;
             if (DrawTimeOf(drawID) > Now) return null;
-            return Results[drawID] = Rules.Draw(drawID / 1000000, Rng);
+            return Results[drawID] = Rules.Draw(drawID / TypeStride, Rng);
         }
 
         public Retailer RetailerBySession(string token, int retailerID)

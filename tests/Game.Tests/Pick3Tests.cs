@@ -41,6 +41,20 @@ public class Pick3Tests : Harness
     }
 
     [Fact]
+    public void Pick3_ResultPreviewShowsTheLastDrawsBreakdown()
+    {
+        OpenGame(GameType.GP3);
+        string Shown(string name) { return Object.FindObjectsOfType<Text>().Single(t => t.name == name).text; }
+        Until(() => Static_RuntimeVariable.P3ResultSchema.Count == 1000 && !string.IsNullOrEmpty(Shown("Result_ST")), "the preview");
+        var last = Static_RuntimeVariable.Draw_Data.OldResultList[0].Result;
+        Assert.Equal(last, Shown("Result_ST"));
+        Assert.Equal(last.Substring(0, 2), Shown("Result_FP"));
+        int kinds = last.Distinct().Count();
+        Assert.Contains(new string(last.Reverse().ToArray()), Shown(kinds == 1 ? "Result_BX1" : kinds == 2 ? "Result_BX2" : "Result_BX3"));
+        Assert.Equal("NA", Shown(kinds == 3 ? "Result_AT1" : "Result_AT3"));
+    }
+
+    [Fact]
     public void Pick3_ArrowsMoveBetweenFields_AndABarcodeGoesToTheClaim()
     {
         var gc = OpenGame(GameType.GP3);

@@ -1958,10 +1958,8 @@ namespace Assets.scripts.Games
                 if (www.error == null)
                 {
                     var TicketData = JsonConvert.DeserializeObject<RetailerTicketList_Response>(www.downloadHandler.text);
-                    // yield return null only waits one frame and does not stop the coroutine, so a
-                    // false status still goes on to the details request.
                     if (TicketData.Status == false)
-                        yield return null;
+                        yield break;
 
                     StartCoroutine(DetailsTicketForReprint(TicketData));
 
@@ -2001,7 +1999,7 @@ namespace Assets.scripts.Games
                 {
                     var ReturnData = JsonConvert.DeserializeObject<RetailerTicketDetails_Response>(www.downloadHandler.text);
                     if (ReturnData.Status == false)
-                     yield return null;
+                     yield break;
 
                     List<TicketPost_Request.TicketDetails> sendData = ReturnData.datalist.Select(x => new TicketPost_Request.TicketDetails()
                     {

@@ -22,10 +22,12 @@ namespace Assets.scripts.Games
         void OnEnable()
         {
             G100D.SelectedSeriesCnR = MultiSeries_SelectedList;
+            shownDraw = Draw_Data;
         }
 
         /// <summary>
-        /// The last draws' twenty results show on the 20D result cards whenever new draw details come in.
+        /// The last draws' twenty results show on the 20D result cards whenever new draw details
+        /// come in; those left from another game or sign-in are not shown.
         /// </summary>
         void Update()
         {
