@@ -44,23 +44,27 @@ public static class Commands
 
     private static string OneLine(string s) { return (s ?? "").Replace("\r", "").Replace("\n", " | "); }
 
-    /// <summary>Types into the InputField at the path, firing its events.</summary>
+    /// <summary>Types into the input field (InputField or TMP_InputField) at the path, firing its events.</summary>
     public static void Set(string path, string text)
     {
-        var input = Player.FindPath(path)?.GetComponent<InputField>() ?? throw new ArgumentException($"no input field at {path}");
+        var obj = Player.FindPath(path);
+        var tmpInput = obj?.GetComponent<TMPro.TMP_InputField>();
+        if (tmpInput != null) { tmpInput.Select(); tmpInput.text = text; return; }
+        var input = obj?.GetComponent<InputField>() ?? throw new ArgumentException($"no input field at {path}");
         input.Type(text);
     }
 
-    /// <summary>Calls a public method of the first component of that type, as a button's inspector listener does.</summary>
+    /// <summary>Calls a public method of the first component of that type, as a button's inspector
+    /// listener does: an active one, else one the scene holds inactive.</summary>
     public static object Call(string target, string arg)
     {
         var dot = target.LastIndexOf('.');
         if (dot < 0) throw new ArgumentException("call COMPONENT.METHOD [ARG]");
         var typeName = target.Substring(0, dot);
         var methodName = target.Substring(dot + 1);
-        var component = Player.ActiveObjects().SelectMany(o => o.obj.GetComponents<Component>())
+        var component = Player.ActiveObjects().SelectMany(o => o.obj.GetComponents<Component>()).Concat(UnityEngine.Object.FindObjectsOfType<Component>(true))
             .FirstOrDefault(c => c.GetType().Name == typeName || c.GetType().FullName == typeName)
-            ?? throw new ArgumentException($"no active {typeName}");
+            ?? throw new ArgumentException($"no {typeName} in the scene");
         int argCount = arg == null ? 0 : 1;
         var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= argCount && m.GetParameters().Length >= argCount)

@@ -55,6 +55,8 @@ public static class ReportScenes
                 var results = scene.Get<ResultHistory>();
                 var log = scene.Get<PointLogGridAdapter>();
                 Cell<TicketViewsHolder>(scene, ticketGrid);
+                var ticketDate = typeof(TicketDetails).GetField("_ticketDate", BindingFlags.NonPublic | BindingFlags.Instance);
+                ticketDate.SetValue(tickets, Own(scene, tickets, (DateSelector)ticketDate.GetValue(tickets), "_ticketDate"));
                 Report(scene, report);
                 Results(scene, results);
                 Cell<PointLogViewsHolder>(scene, log);

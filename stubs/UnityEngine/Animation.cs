@@ -110,7 +110,32 @@ namespace UnityEngine
 
 
     public class Collider2D : Behaviour { }
-    public class BoxCollider2D : Collider2D { }
+    /// <summary>A box of its size centred on its object's position: when two enabled boxes start
+    /// to overlap, each object gets OnCollisionEnter2D naming the other (no other physics).</summary>
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+        private static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+
+        internal static void Contacts()
+        {
+            var boxes = FindObjectsOfType<BoxCollider2D>();
+            var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+            for (int i = 0; i < boxes.Length; i++)
+                for (int j = i + 1; j < boxes.Length; j++)
+                {
+                    BoxCollider2D a = boxes[i], b = boxes[j];
+                    Vector3 pa = a.transform.position, pb = b.transform.position;
+                    if (Math.Abs(pa.x - pb.x) * 2 >= a.size.x + b.size.x || Math.Abs(pa.y - pb.y) * 2 >= a.size.y + b.size.y) continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b))) continue;
+                    foreach (var (self, other) in new[] { (a, b), (b, a) })
+                        foreach (var script in self.gameObject.GetComponents<MonoBehaviour>())
+                            Messages.Send(script, "OnCollisionEnter2D", new Collision2D { gameObject = other.gameObject, collider = other });
+                }
+            touching = now;
+        }
+    }
     public class Collision2D { public GameObject gameObject { get; internal set; } public Collider2D collider { get; internal set; } }
 
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }

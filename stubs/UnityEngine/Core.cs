@@ -307,7 +307,7 @@ namespace UnityEngine
                 case WaitForEndOfFrame _: return endOfFrame;
                 case WaitForSeconds w: return !endOfFrame && Time.time >= w.until;
                 case Coroutine c: return c.done;
-                case AsyncOperation op: return op.isDone;
+                case AsyncOperation op: return !endOfFrame && op.isDone;   // resumed after Update, as Unity does
                 case CustomYieldInstruction y: return !y.keepWaiting;
                 default: return !endOfFrame;
             }
@@ -360,21 +360,22 @@ namespace UnityEngine
     {
         private static readonly Dictionary<(Type, string), MethodInfo> cache = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static MethodInfo Find(Type type, string name)
+        internal static MethodInfo Find(Type type, string name, Type arg = null)
         {
-            if (cache.TryGetValue((type, name), out var m)) return m;
+            var key = arg == null ? name : name + "(" + arg.Name + ")";
+            if (cache.TryGetValue((type, key), out var m)) return m;
             for (var t = type; t != null && t != typeof(MonoBehaviour) && m == null; t = t.BaseType)
-                m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-            return cache[(type, name)] = m;
+                m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, arg == null ? Type.EmptyTypes : new[] { arg }, null);
+            return cache[(type, key)] = m;
         }
 
-        internal static void Send(Component c, string name)
+        internal static void Send(Component c, string name, object arg = null)
         {
-            var m = Find(c.GetType(), name);
+            var m = Find(c.GetType(), name, arg?.GetType());
             if (m == null) return;
             try
             {
-                var r = m.Invoke(c, null);
+                var r = m.Invoke(c, arg == null ? null : new[] { arg });
                 if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }

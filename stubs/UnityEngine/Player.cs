@@ -49,6 +49,7 @@ namespace UnityEngine.StandIn
             var behaviours = Behaviours().ToList();
             foreach (var b in behaviours.Where(b => !b.started))
                 if (Alive(b)) { b.started = true; Messages.Send(b, "Start"); }
+            BoxCollider2D.Contacts();
             foreach (var b in behaviours.Where(b => b.started && Messages.Find(b.GetType(), "Update") != null))
                 if (Alive(b)) Messages.Send(b, "Update");
             foreach (var b in behaviours.Where(b => b.invokes.Count > 0))

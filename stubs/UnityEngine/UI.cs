@@ -127,8 +127,10 @@ namespace UnityEngine.UI
         public void OnPointerClick(EventSystems.PointerEventData eventData) { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
     }
 
-    public class Toggle : Selectable
+    public class Toggle : Selectable, EventSystems.IPointerClickHandler
     {
+        /// <summary>A click flips it, firing onValueChanged.</summary>
+        public void OnPointerClick(EventSystems.PointerEventData eventData) { if (interactable && isActiveAndEnabled) isOn = !isOn; }
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
         private bool _isOn;

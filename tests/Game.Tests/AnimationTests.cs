@@ -32,6 +32,7 @@ public class AnimationTests : Harness
         Assert.Equal(-625f, horses.Single(h => h.HorseID == result).transform.localPosition.x, 1);
         Assert.All(horses.Where(h => h.HorseID != result), h => Assert.True(h.transform.localPosition.x > -400));
         Assert.Equal(0, race.GetComponentsInChildren<HorseScoreCard>(true).Single(c => c.HorseCode == result).transform.GetSiblingIndex());
+        Assert.True(Get<Image>(race.GetComponentInChildren<HorseFinishCapture>(), "previewWindow").gameObject.activeSelf);   // the photo finish
         Until(() => Static_RuntimeVariable.Draw_Data.GameID != firstDraw, "the next draw");
         Until(() => !race.gameObject.activeSelf, "the race window to close");
     }

@@ -179,6 +179,23 @@ public class GameTests : Harness
     }
 
     [Fact]
+    public void ClaimWindow_OpensTheCamera_AndAScannedBarcodeGoesToTheClaim()
+    {
+        var gc = OpenGame(GameType.Card_Joker);
+        Chip(gc, 10);
+        Click(Card(gc, "KH"));
+        gc.ButtonClick_Bet();
+        Until(() => Server.Tickets.Count == 1, "the ticket");
+        Commands.Call("ClaimWindow.ToggleWindow", "true");
+        var claim = Object.FindObjectOfType<ClaimWindow>();
+        Assert.True(Object.FindObjectOfType<QRCodeDecodeController>().e_DeviceController.isPlaying);
+        Commands.Call("QRCodeDecodeController.Decode", "Z" + Server.Tickets[0].Barcode + "Z");
+        Assert.False(Object.FindObjectOfType<QRCodeDecodeController>().e_DeviceController.isPlaying);
+        claim.ClaimProcess();
+        Until(() => claim._PopupMessageBox.txtMessage.text == "Result not declared yet", "the claim");
+    }
+
+    [Fact]
     public void ManualSpin_DealsTheLuckyCards_AndSettlesAtOnce()
     {
         var gc = OpenGame(GameType.LCard);

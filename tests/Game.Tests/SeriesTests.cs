@@ -42,6 +42,25 @@ public class SeriesTests : Harness
     }
 
     [Fact]
+    public void PageDownShowsTheNextSeries_ItsStakesAreKept_AndTheArrowsMoveOnIt()
+    {
+        var gc = Open20D();
+        Input.PressKey(KeyCode.PageDown);
+        Run(0.1f);
+        Assert.Equal(2, gc.MultiSeries_FocusedChance);
+        Type("0105", "10");
+        Object.FindObjectsOfType<UnityEngine.UI.Toggle>().Single(t => t.name == "Series03").isOn = true;   // the shown series copies
+        Assert.Equal(10, Card(gc, "0105").Quantity);
+        Assert.Equal(10, Card(gc, "0205").Quantity);
+        Input.PressKey(KeyCode.RightArrow);
+        Player.Step(0.05f);
+        Assert.Equal("Series02", Object.FindObjectsOfType<CardsKeyboardHandler20D>().Single(k => k.IsFocused).transform.parent.name);
+        Input.PressKey(KeyCode.PageUp);
+        Player.Step(0.05f);
+        Assert.Equal(1, gc.MultiSeries_FocusedChance);
+    }
+
+    [Fact]
     public void FamilyAndSeriesCopies_FollowTheirToggles()
     {
         var gc = Open20D();
@@ -78,8 +97,8 @@ public class SeriesTests : Harness
         var before = Static_RuntimeVariable.Draw_Data;
         Until(() => Static_RuntimeVariable.Draw_Data != before && Static_RuntimeVariable.Draw_Data.GameTypeID == (int)GameType.G100D, "the 100D draw");
         var gc = Object.FindObjectOfType<GameController100D>();
-        Commands.Set("GameController100D/Board/Series03/N0277/txtCount", "40");
-        Assert.Equal(40, gc._CardList.Single(c => c.Item == "0277").Quantity);
+        Commands.Set("GameController100D/Board/Series01/N0077/txtCount", "40");
+        Assert.Equal(40, gc._CardList.Single(c => c.Item == "0077").Quantity);
         Assert.Equal("40", gc._TotalPlacedText.text);   // the 100D totals
         Assert.Equal("0", Object.FindObjectsOfType<UnityEngine.UI.Text>().First(t => t.name == "txtQnty_1").text);
         gc.MarketRateChange(false);
