@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The ball that shows the last result and turns while a draw is collected.
+/// The ball that shows the last result.
 /// </summary>
 [RequireComponent(typeof(Animator))]
 public class BallSphere : MonoBehaviour
@@ -32,11 +32,5 @@ public class BallSphere : MonoBehaviour
     public void Animate_Fire()
     {
         GetComponent<Animator>().SetTrigger("Fire");
-    }
-
-    void Update()
-    {
-        if (RotateBall)
-            transform.Rotate(0, 0, -180 * Time.deltaTime);
     }
 }

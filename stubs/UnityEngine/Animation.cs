@@ -1,28 +1,22 @@
 // Stand-in for Unity's animation, maths, physics-2D and misc engine types: Animator remembers its
-// parameters and the states it was told to play, AnimationCurve evaluates its keys linearly,
-// Random is System.Random. No drawing.
+// parameters and triggers, AnimationCurve evaluates its keys linearly, Random is System.Random.
+// No drawing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    /// <summary>Remembers parameters, triggers and played states; plays nothing.</summary>
+    /// <summary>Remembers parameters and triggers; plays nothing.</summary>
     public class Animator : Behaviour
     {
         public readonly Dictionary<string, object> Parameters = new Dictionary<string, object>();
         public readonly HashSet<string> Triggers = new HashSet<string>();
-        public string PlayedState { get; private set; }
-        public float speed { get; set; } = 1f;
 
         public void SetBool(string name, bool value) { Parameters[name] = value; }
         public void SetInteger(string name, int value) { Parameters[name] = value; }
-        public int GetInteger(string name) { return Parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
         public void SetTrigger(string name) { Triggers.Add(name); }
         public void ResetTrigger(string name) { Triggers.Remove(name); }
-        public void Play(string stateName) { PlayedState = stateName; }
-        public void Play(string stateName, int layer) { PlayedState = stateName; }
-        public void Play(string stateName, int layer, float normalizedTime) { PlayedState = stateName; }
     }
 
     public struct Keyframe
@@ -66,7 +60,6 @@ namespace UnityEngine
         /// <summary>min inclusive, max exclusive, as Unity's int overload; bounds given the other
         /// way round are taken in order.</summary>
         public static int Range(int min, int max) { return max == min ? min : max < min ? rng.Next(max + 1, min + 1) : rng.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
     }
 
     public enum Space { World, Self }

@@ -69,7 +69,6 @@ namespace UnityEngine
             if (copy.activeInHierarchy) foreach (var g in copy.Subtree().Where(g => g.activeInHierarchy).ToList()) g.Activate();
             return original is GameObject ? (T)(Object)copy : (T)map[original];
         }
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, (original as Component)?.transform.parent ?? (original as GameObject)?.transform.parent); }
 
         private static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
@@ -110,7 +109,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public string tag { get; set; } = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -205,11 +203,6 @@ namespace UnityEngine
             return Subtree().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/')) return Live().Where(g => g.activeInHierarchy).FirstOrDefault(g => g.transform.Path().EndsWith(name.TrimStart('/')));
-            return Live().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-        }
         /// <summary>Calls the named method on every script of the object that has it.</summary>
         public void SendMessage(string methodName)
         {
@@ -225,8 +218,6 @@ namespace UnityEngine
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
     }
@@ -268,17 +259,11 @@ namespace UnityEngine
             co.Advance();
             return co;
         }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator)Messages.Find(GetType(), methodName).Invoke(this, null));
-        }
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
 
         public void Invoke(string methodName, float time) { invokes.Add(new Player.InvokeEntry(methodName, Time.time + time, -1)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { invokes.Add(new Player.InvokeEntry(methodName, Time.time + time, repeatRate)); }
-        public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Method == methodName); }
-        public bool IsInvoking(string methodName) { return invokes.Any(i => i.Method == methodName); }
     }
 
     public class YieldInstruction { }

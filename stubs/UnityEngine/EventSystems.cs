@@ -10,7 +10,6 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
         public InputButton button { get; set; }
-        public Vector2 position { get; set; }
         public GameObject pointerPress { get; set; }
         public PointerEventData(EventSystem eventSystem) { }
     }
@@ -27,12 +26,6 @@ namespace UnityEngine.EventSystems
         private static EventSystem instance;
         /// <summary>There is always one: the selection lives here.</summary>
         public static EventSystem current { get { return instance ?? (instance = new EventSystem()); } set { instance = value; } }
-        public GameObject currentSelectedGameObject { get { return Selectable.focused != null && Selectable.focused ? Selectable.focused.gameObject : selected; } }
-        private GameObject selected;
-        public void SetSelectedGameObject(GameObject go)
-        {
-            selected = go;
-            Selectable.Focus(go != null ? go.GetComponent<Selectable>() : null);
-        }
+        public GameObject currentSelectedGameObject { get { return Selectable.focused != null && Selectable.focused ? Selectable.focused.gameObject : null; } }
     }
 }

@@ -31,13 +31,9 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 
         private static readonly bool[] mouseDown = new bool[3], mouseHeld = new bool[3];
-        private static Touch[] touches = new Touch[0];
-        private static float scroll;
 
         /// <summary>Presses a key for the next frame (the host's "key" command).</summary>
         public static void PressKey(KeyCode key) { down.Add(key); held.Add(key); }
-        /// <summary>Holds a key down until released (a modifier held while the mouse works).</summary>
-        public static void HoldKey(KeyCode key, bool hold) { if (hold) held.Add(key); else held.Remove(key); }
         /// <summary>The mouse for the next frame: where it is, and a button pressed (down) or held.</summary>
         public static void Mouse(Vector3 position, int button = -1, bool pressed = false)
         {
@@ -46,32 +42,25 @@ namespace UnityEngine
             mouseHeld[button] = true;
             if (pressed) mouseDown[button] = true;
         }
-        /// <summary>Turns the mouse wheel for the next frame.</summary>
-        public static void Scroll(float delta) { scroll = delta; }
-        /// <summary>The fingers on the screen for the next frame.</summary>
-        public static void Touches(params Touch[] fingers) { touches = fingers; }
 
         internal static void EndFrame()
         {
             down.Clear();
-            foreach (var k in held.Where(k => k != KeyCode.LeftControl && k != KeyCode.RightControl).ToList()) held.Remove(k);
+            held.Clear();
             Array.Clear(mouseDown, 0, 3);
             Array.Clear(mouseHeld, 0, 3);
-            touches = new Touch[0];
-            scroll = 0;
         }
-        internal static void Clear() { EndFrame(); held.Clear(); }
+        internal static void Clear() { EndFrame(); }
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
         public static bool GetMouseButton(int button) { return mouseHeld[button]; }
-        public static int touchCount { get { return touches.Length; } }
-        public static Touch GetTouch(int index) { return touches[index]; }
-        /// <summary>"Mouse ScrollWheel" is the wheel; other axes rest at 0.</summary>
-        public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? scroll : 0f; }
+        /// <summary>No fingers and no wheel: the host has neither.</summary>
+        public static int touchCount { get { return 0; } }
+        public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException(nameof(index)); }
+        public static float GetAxis(string axisName) { return 0f; }
 
         public static bool anyKeyDown { get { return down.Count > 0; } }
-        public static bool anyKey { get { return held.Count > 0; } }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
     }
@@ -104,13 +93,11 @@ namespace UnityEngine
             }
         }
         /// <summary>Forgets what was read, so the next read comes from the file again (a new run).</summary>
-        public static void Reload() { values = null; }
+        internal static void Reload() { values = null; }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
-        public static int GetInt(string key, int defaultValue = 0) { return int.TryParse(GetString(key, null), out var v) ? v : defaultValue; }
-        public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
     }
 }

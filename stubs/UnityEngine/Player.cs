@@ -38,6 +38,7 @@ namespace UnityEngine.StandIn
             QuitRequested = false;
             OpenedUrls.Clear();
             Input.Clear();
+            PlayerPrefs.Reload();
         }
 
         /// <summary>Runs one frame of <paramref name="deltaTime"/> seconds.</summary>
@@ -131,10 +132,7 @@ namespace UnityEngine
             if (Environment.GetEnvironmentVariable("GAME_LOG") != "off") Console.Error.WriteLine($"[{level}] {m}");
         }
         public static void Log(object message) { Write("log", message); }
-        public static void LogWarning(object message) { Write("warning", message); }
-        public static void LogError(object message) { Write("error", message); }
         public static void LogException(Exception e) { Write("exception", e); }
-        public static void LogFormat(string format, params object[] args) { Write("log", string.Format(format, args)); }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }

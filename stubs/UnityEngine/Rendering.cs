@@ -19,9 +19,7 @@ namespace UnityEngine
     /// <summary>Its bounds are its sprite's size (size, in world units) scaled and placed by its transform.</summary>
     public class SpriteRenderer : Behaviour
     {
-        public Sprite sprite { get; set; }
         public Vector2 size { get; set; } = new Vector2(1, 1);
-        public Color color { get; set; } = Color.white;
         public Bounds bounds
         {
             get

@@ -24,7 +24,6 @@ namespace TMPro
         {
             public string text { get; set; }
             public OptionData() { }
-            public OptionData(string text) { this.text = text; }
         }
         public class DropdownEvent : UnityEvent<int> { }
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();

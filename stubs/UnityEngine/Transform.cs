@@ -12,7 +12,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         private Transform _parent;
         public Vector3 localPosition { get; set; }
-        public Vector3 localScale { get; set; } = Vector3.one;
+        public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
         public Quaternion localRotation { get; set; } = Quaternion.identity;
 
         public Transform parent { get { return _parent; } set { SetParent(value); } }
@@ -24,8 +24,6 @@ namespace UnityEngine
             p?.children.Add(this);
         }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
@@ -42,7 +40,6 @@ namespace UnityEngine
 
         public void Rotate(float x, float y, float z) { eulerAngles = eulerAngles + new Vector3(x, y, z); }
         public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(x, y, z); }
-        public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
         public void SetSiblingIndex(int index)
         {
             if (_parent == null) return;
@@ -57,7 +54,6 @@ namespace UnityEngine
             get { return _parent == null ? localPosition : _parent.position + localPosition; }
             set { localPosition = _parent == null ? value : value - _parent.position; }
         }
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
         public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
     }
 
@@ -72,10 +68,8 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(0, 0); } }
         public static Vector2 one { get { return new Vector2(1, 1); } }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Math.Clamp(t, 0, 1); return a + (b - a) * t; }
+        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Math.Clamp(t, 0, 1); return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -86,14 +80,9 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
-        public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
         public override bool Equals(object o) { return o is Vector3 v && this == v; }
@@ -108,7 +97,6 @@ namespace UnityEngine
         private Vector3 euler;
         public static Quaternion identity { get { return new Quaternion(); } }
         public static Quaternion Euler(Vector3 e) { return new Quaternion { euler = new Vector3(Wrap(e.x), Wrap(e.y), Wrap(e.z)) }; }
-        public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
         public Vector3 eulerAngles { get { return euler; } set { euler = Euler(value).euler; } }
         private static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
     }

@@ -17,7 +17,6 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (var l in listeners.ToList()) l(); }
     }
@@ -27,8 +26,6 @@ namespace UnityEngine.Events
     {
         private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke(T0 arg0) { foreach (var l in listeners.ToList()) l(arg0); }
     }
 }
@@ -64,7 +61,6 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite("sprite") { texture = texture }; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot); }
-        public Sprite() { }
         public Sprite(string name) { this.name = name; }
     }
 
@@ -147,8 +143,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text { get; set; }
-            public Sprite image { get; set; }
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
         public class DropdownEvent : UnityEvent<int> { }

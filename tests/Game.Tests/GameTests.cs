@@ -208,7 +208,7 @@ public class GameTests : Harness
         Assert.Equal(Server.Results[Server.Tickets[0].GameID], result);
         Assert.False(gc.LCardWindow.IsReset);
         var dealt = gc.LCardWindow.GetComponentsInChildren<LuckyCardResult>().Single(c => result.StartsWith(c.CardNo + "_"));
-        Assert.NotEqual(0, dealt.GetComponent<Animator>().GetInteger("position"));
+        Assert.NotEqual(0, dealt.GetComponent<Animator>().Parameters["position"]);
         Assert.Equal(Server.Retailers[0].Balance, Static_RuntimeVariable.Retailer_Data.Balance);
 
         Until(() => gc._CardList.All(c => c.Quantity == 0), "the board to reset");

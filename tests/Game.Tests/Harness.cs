@@ -39,7 +39,6 @@ public abstract class Harness : IDisposable
         // A fresh run: the program's state starts over.
         foreach (var (field, value) in FirstValues)
             field.SetValue(null, value == null || value is string || value.GetType().IsValueType ? value : Activator.CreateInstance(value.GetType()));
-        PlayerPrefs.Reload();
         SceneTable.Register();
         // The server's draw clock follows the engine's, so a draw cycle takes no wall time.
         // It starts just after a draw, so a test opens a game with the whole betting time ahead.

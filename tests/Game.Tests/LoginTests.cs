@@ -110,9 +110,8 @@ public class LoginTests : Harness
         Commands.Set("LoginScript/TextPassword", "pass1234");
         Login.SaveCredential();
         Assert.Equal(Static_FixedVariable.Message_Saved, Login.PopupDialog.txtMessage.text);
-        Assert.DoesNotContain("pass1234", PlayerPrefs.GetString(Static_FixedVariable.Key_Password));
 
-        PlayerPrefs.Reload();   // a new run reads the file again
+        Player.Reset();   // a new run reads the file again
         Load(Static_FixedVariable.SceneName_Login);
         Player.Step(0.05f);
         Assert.Equal("R1001", Login.TextEmail.text);

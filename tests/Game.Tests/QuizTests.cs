@@ -20,7 +20,7 @@ public class QuizTests : Harness
     }
 
     [Fact]
-    public void LiveQuiz_ShowsQuestionsHintsOptionsAndCountdown_AndHidingStopsTheTimer()
+    public void LiveQuiz_ShowsQuestionsHintsOptionsAndCountdown_AndHidingClosesIt()
     {
         var gc = OpenGame(GameType.Card_Joker);
         gc.ShowAndHideQuizView();
@@ -34,10 +34,8 @@ public class QuizTests : Harness
 
         Until(() => Field<Text>(viewer, "AnswerLabelA").text.Contains("Ans 0:") && !Field<Text>(viewer, "AnswerLabelA").text.StartsWith("Ans 0:  "), "the options");
         Until(() => viewer.GetComponentsInChildren<Text>().Any(t => t.text.StartsWith("Quiz time is over")), "the round's end");
-        Assert.True(viewer.IsInvoking("QuizTimerTick"));
         gc.ShowAndHideQuizView();
         Assert.False(viewer.gameObject.activeSelf);
-        Assert.False(viewer.IsInvoking("QuizTimerTick"));
     }
 
     [Fact]

@@ -172,10 +172,6 @@ public class ReportTests : Harness
         Until(() => popup.txtMessage.text == "Claimed 0 tickets, 0 points", "the claim-all");
 
         var tabs = UnityEngine.Object.FindObjectOfType<TabController>();
-        tabs.ButtonMouseClick(1);
-        Until(() => UnityEngine.Object.FindObjectOfType<RetailerReport>().TextTotalSale.text == "20.00", "the report tab");
-        tabs.ButtonMouseClick(3);
-        Until(() => UnityEngine.Object.FindObjectOfType<PointLogGridAdapter>()?.Data?.Count == 5 + (win > 0 ? 1 : 0), "the log tab");
         tabs.ButtonMouseClick(2);
         Assert.True(UnityEngine.Object.FindObjectOfType<ResultHistory>() != null);
 

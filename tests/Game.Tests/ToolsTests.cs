@@ -163,19 +163,25 @@ public class ToolsTests : Harness
     public void Navigation_LoadsEachScene_AndTheErrorDialogGoesWhereItsCategorySays()
     {
         var gc = OpenGame(GameType.Card_Joker);
-        var expected = new (System.Action, string)[]
+        var expected = new (string, string)[]
         {
-            (gc.ToolsBtnClick_Ticket, Static_FixedVariable.scene_Reports), (gc.ToolsBtnClick_Settings, Static_FixedVariable.SceneName_Settings),
-            (gc.ToolsBtnClick_Log, Static_FixedVariable.SceneName_LogReport), (gc.ToolsBtnClick_Password, Static_FixedVariable.scene_Password),
-            (gc.ToolsBtnClick_Reports, Static_FixedVariable.SceneName_TicketDetails), (gc.NavigateToGame, Static_FixedVariable.SceneName_GM_100D),
-            (gc.NavigateToResult, Static_FixedVariable.scene_Results), (gc.NavigateToReport, Static_FixedVariable.scene_Reports),
-            (gc.NavigateToHistory, Static_FixedVariable.scene_History),
+            ("ToolsBtnClick_Ticket", Static_FixedVariable.scene_Reports), ("ToolsBtnClick_Settings", Static_FixedVariable.SceneName_Settings),
+            ("ToolsBtnClick_Log", Static_FixedVariable.SceneName_LogReport), ("ToolsBtnClick_Password", Static_FixedVariable.scene_Password),
+            ("ToolsBtnClick_Reports", Static_FixedVariable.SceneName_TicketDetails), ("NavigateToGame", Static_FixedVariable.SceneName_GM_100D),
+            ("NavigateToResult", Static_FixedVariable.scene_Results), ("NavigateToReport", Static_FixedVariable.scene_Reports),
+            ("NavigateToHistory", Static_FixedVariable.scene_History),
         };
         foreach (var (navigate, scene) in expected)
         {
-            navigate();
-            Assert.Equal(scene, typeof(SceneManager).GetField("pending", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
+            Commands.Game("Card_Joker");
+            Player.Step(0.05f);
+            Commands.Call("GameController." + navigate, null);
+            Player.Step(0.05f);
+            Assert.Equal(scene, SceneManager.GetActiveScene().name);
         }
+        Commands.Game("Card_Joker");
+        Player.Step(0.05f);
+        gc = Object.FindObjectOfType<GameController>();
         gc.OnSystemError_Handler(ErrorCategory.Danger);
         Player.Step(0.05f);
         Assert.Equal(SceneName(GameType.Card_Joker), SceneManager.GetActiveScene().name);
