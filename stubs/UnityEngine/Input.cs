@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -50,7 +49,6 @@ namespace UnityEngine
             Array.Clear(mouseDown, 0, 3);
             Array.Clear(mouseHeld, 0, 3);
         }
-        internal static void Clear() { EndFrame(); }
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }

@@ -37,7 +37,7 @@ namespace UnityEngine.StandIn
             Time.time = 0; Time.deltaTime = 0; Time.frameCount = 0;
             QuitRequested = false;
             OpenedUrls.Clear();
-            Input.Clear();
+            Input.EndFrame();
             PlayerPrefs.Reload();
         }
 
