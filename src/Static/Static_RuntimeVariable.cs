@@ -83,14 +83,17 @@ namespace Static
             public List<int> SelectedSeriesCnR { get; set; } = new List<int>();
 
             /// <summary>
-            /// The series in focus: the game scene's MultiSeries_FocusedChance.
+            /// The series in focus as the quiz keys it: the game scene's MultiSeries_FocusedChance,
+            /// which counts a series game's series from 1 while the quiz counts them from 0.
             /// </summary>
             public int ActiveSeriesCnR
             {
                 get
                 {
                     var controller = UnityEngine.Object.FindObjectOfType<Assets.scripts.Games.GameController>();
-                    return controller != null ? controller.MultiSeries_FocusedChance : 0;
+                    if (controller == null) return 0;
+                    bool series = SelectedGameType == GameType.G100D || SelectedGameType == GameType.G20D;
+                    return series ? controller.MultiSeries_FocusedChance - 1 : controller.MultiSeries_FocusedChance;
                 }
             }
         }

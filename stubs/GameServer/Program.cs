@@ -252,9 +252,9 @@ namespace GameServer
                 if (total <= 0) return No("Nothing to post");
                 if (total > r.Balance) return No("Insufficient balance");
                 // A manual spin is its own draw, drawn at once.
-                int drawID = type * ServerState.TypeStride;
-                s.Results.Remove(drawID);
+                int drawID = s.ManualDrawID(type);
                 var t = Post(s, r, req, type, drawID);
+                t.DrawTime = s.Now;
                 s.Results[drawID] = Rules.Draw(type, s.Rng);
                 var win = Settle(s, r, t, true);
                 return Json(new { ID = t.TicketID, Status = true, Message = "", GameID = drawID, Result = s.Results[drawID], JackpotMultiply = "N", r.Balance, WinPoint = win });

@@ -98,6 +98,14 @@ namespace GameServer
 
         private int SlotsPerDay { get { return 86400 / DrawIntervalSeconds + 1; } }
 
+        /// <summary>Manual spins so far: each is a draw of its own, numbered after a year's timed draws.</summary>
+        [JsonIgnore] public int ManualSpins;
+
+        public int ManualDrawID(int gameTypeID)
+        {
+            return gameTypeID * TypeStride + 367 * SlotsPerDay + ManualSpins++;
+        }
+
         /// <summary>The day's draws of a game type so far and the next ten.</summary>
         public IEnumerable<(int id, DateTime time)> DayDraws(int gameTypeID, DateTime day)
         {

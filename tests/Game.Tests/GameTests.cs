@@ -214,6 +214,10 @@ public class GameTests : Harness
         Until(() => gc._CardList.All(c => c.Quantity == 0), "the board to reset");
         Click(Card(gc, "QS"));   // the next stake resets the deck
         Assert.True(gc.LCardWindow.IsReset);
+        gc.ButtonClick_ManualSpin();   // a draw of its own: the first ticket keeps its result
+        Until(() => Server.Tickets.Count == 2, "the second spin");
+        Assert.NotEqual(Server.Tickets[0].GameID, Server.Tickets[1].GameID);
+        Assert.Equal(result, Server.Results[Server.Tickets[0].GameID]);
     }
 
     [Fact]

@@ -41,6 +41,11 @@ public class QuizTests : Harness
     [Fact]
     public void QuizHistory_FillsTheDrawsRoundsInOrder_MarksDeclaredAnswers_AndBlanksWithoutAReply()
     {
+        SignIn();   // 20D shows series 01, the series the viewer asks for
+        Object.FindObjectOfType<QuizGridList>().ShowWindow();
+        var chance = Field<Dropdown>(Object.FindObjectOfType<QuizGridList>(), "ChanceDropdown");
+        Assert.Equal("01", chance.options[chance.value].text);
+
         OpenGame(GameType.Card_Joker);
         var list = Object.FindObjectOfType<QuizGridList>();
         list.ShowWindow();
