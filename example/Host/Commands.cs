@@ -103,10 +103,15 @@ public static class Commands
     }
 
     /// <summary>Opens a game type's scene as a game lobby would: the selected game and the shared
-    /// request's game type follow it.</summary>
+    /// request's game type follow it. Like the game's own navigation, it waits while input is locked.</summary>
     public static void Game(string name)
     {
         var type = (Static.GameType)Enum.Parse(typeof(Static.GameType), name, true);
+        if (Static.Static_RuntimeVariable.LockUserInput)
+        {
+            Console.WriteLine($"game {name}: input is locked until the draw's result has shown; try again after it");
+            return;
+        }
         Static.Static_RuntimeVariable.SelectedGameType = type;
         Static.Static_RuntimeVariable.Common_Request.GameTypeID = (int)type;
         SceneManager.LoadScene(Static.Static_FixedVariable.SceneNameByGameTypeID((int)type));

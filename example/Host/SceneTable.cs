@@ -50,7 +50,7 @@ public static class SceneTable
         GameScenes.Register();
         ReportScenes.Register();
 
-        // Scenes whose scripts come with later issues: empty until then.
+        // Scenes with no scripts here: empty.
         foreach (var name in new[] {
             Static_FixedVariable.SceneNameByGameTypeID((int)GameType.G2D), Static_FixedVariable.SceneNameByGameTypeID((int)GameType.G4D),
             Static_FixedVariable.SceneName_GameSelection })

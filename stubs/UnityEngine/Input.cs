@@ -1,4 +1,5 @@
-// Stand-in for Unity's Input and PlayerPrefs. The host presses keys for one frame; PlayerPrefs
+// Stand-in for Unity's Input and PlayerPrefs. The host presses keys, turns the wheel and puts
+// fingers down for one frame, and holds keys until it lets them go; PlayerPrefs
 // live in a JSON file under GAME_DATA_DIR (default: a folder in the system temp dir), so saved
 // values last between runs as they do on a device.
 using System;
@@ -29,10 +30,15 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 
+        private static readonly HashSet<KeyCode> kept = new HashSet<KeyCode>();
         private static readonly bool[] mouseDown = new bool[3], mouseHeld = new bool[3];
+        private static Touch[] touches = new Touch[0];
+        private static float scroll;
 
         /// <summary>Presses a key for the next frame (the host's "key" command).</summary>
         public static void PressKey(KeyCode key) { down.Add(key); held.Add(key); }
+        /// <summary>Holds a key down until it is let go (a modifier held while the mouse works).</summary>
+        public static void HoldKey(KeyCode key, bool hold) { if (hold) kept.Add(key); else kept.Remove(key); }
         /// <summary>The mouse for the next frame: where it is, and a button pressed (down) or held.</summary>
         public static void Mouse(Vector3 position, int button = -1, bool pressed = false)
         {
@@ -41,6 +47,10 @@ namespace UnityEngine
             mouseHeld[button] = true;
             if (pressed) mouseDown[button] = true;
         }
+        /// <summary>Turns the mouse wheel for the next frame.</summary>
+        public static void Scroll(float delta) { scroll = delta; }
+        /// <summary>The fingers on the screen for the next frame.</summary>
+        public static void Touches(params Touch[] fingers) { touches = fingers; }
 
         internal static void EndFrame()
         {
@@ -48,19 +58,21 @@ namespace UnityEngine
             held.Clear();
             Array.Clear(mouseDown, 0, 3);
             Array.Clear(mouseHeld, 0, 3);
+            touches = new Touch[0];
+            scroll = 0;
         }
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
         public static bool GetMouseButton(int button) { return mouseHeld[button]; }
-        /// <summary>No fingers and no wheel: the host has neither.</summary>
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException(nameof(index)); }
-        public static float GetAxis(string axisName) { return 0f; }
+        public static int touchCount { get { return touches.Length; } }
+        public static Touch GetTouch(int index) { return touches[index]; }
+        /// <summary>"Mouse ScrollWheel" is the wheel; other axes rest at 0.</summary>
+        public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? scroll : 0f; }
 
         public static bool anyKeyDown { get { return down.Count > 0; } }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKey(KeyCode key) { return held.Contains(key) || kept.Contains(key); }
     }
 
     public static class PlayerPrefs

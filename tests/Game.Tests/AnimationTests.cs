@@ -22,6 +22,7 @@ public class AnimationTests : Harness
         var race = Object.FindObjectsOfType<HorseRace>(true).Single();
         var firstDraw = Static_RuntimeVariable.Draw_Data.GameID;
         Until(() => race.gameObject.activeSelf, "the race to start");
+        Assert.False(Get<Text>(race, "WinHorseName").gameObject.activeInHierarchy);   // shows only with its panel
         Until(() => Get<GameObject>(race, "WinnerPanel").activeSelf, "the winner");
         var result = Server.ResultOf(firstDraw);
         Assert.Equal(result, race.Result);

@@ -16,7 +16,7 @@ public class OtherScriptTests : Harness
     }
 
     [Fact]
-    public void PanZoom_DragPans_InsideTheMap()
+    public void PanZoom_DragPans_WheelAndPinchZoom_InsideTheMap()
     {
         var (pan, camera) = Map();
         Assert.Equal(5f, camera.orthographicSize);
@@ -31,6 +31,23 @@ public class OtherScriptTests : Harness
         Input.Mouse(new Vector3(-20000, 540), 0);   // far past the edge: the view stops at it
         Player.Step(0.02f);
         Assert.Equal(20 - 5 * 1.7777778f, camera.transform.position.x, 3);
+
+        Input.HoldKey(KeyCode.LeftControl, true);
+        Input.Scroll(-1);
+        Player.Step(0.02f);
+        Assert.Equal(5f, camera.orthographicSize);   // already at the largest
+        Input.Scroll(1);
+        Player.Step(0.02f);
+        Assert.Equal(4.8f, camera.orthographicSize, 3);
+        Input.HoldKey(KeyCode.LeftControl, false);
+        Input.Scroll(1);
+        Player.Step(0.02f);
+        Assert.Equal(4.8f, camera.orthographicSize, 3);   // the wheel alone does not zoom
+
+        Input.Touches(new Touch { position = new Vector2(0, 0), deltaPosition = new Vector2(-100, 0), phase = TouchPhase.Moved },
+                      new Touch { position = new Vector2(500, 0), deltaPosition = new Vector2(100, 0), phase = TouchPhase.Moved });
+        Player.Step(0.01f);   // fingers 300 px apart move to 500: zoom in by 200 * 0.2 * 0.01
+        Assert.Equal(4.4f, camera.orthographicSize, 3);
     }
 
     [Fact]
