@@ -92,7 +92,7 @@ public class AdvanceController : MonoBehaviour
         }
         else
         {
-            Static_RuntimeVariable.AdvanceDrawData.ToList<DrawTimeList_Response.DrawTimeList>().RemoveAll(x => x.DrawTime < Static_RuntimeVariable.Draw_Data.DrawTime);
+            Static_RuntimeVariable.AdvanceDrawData.RemoveAll(x => x.DrawTime < Static_RuntimeVariable.Draw_Data.DrawTime);
         }
         // Binds even when the fetch failed, so the grid then shows an empty list. Draws at exactly
         // Draw_Data.DrawTime are kept here but left out of SelectedAdvance when they are not after

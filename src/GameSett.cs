@@ -256,10 +256,14 @@ public class GameSett : MonoBehaviour
     }
 
     IEnumerator ChangePasswordApi(Common_Request Common_Request, string OldPassword, string NewPassword) {
-        byte[] Bytebody = new System.Text.UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Common_Request));
+        // The passwords go in the posted body, never in the URL.
+        var body = Newtonsoft.Json.Linq.JObject.FromObject(Common_Request);
+        body["OldPassword"] = OldPassword;
+        body["NewPassword"] = NewPassword;
+        byte[] Bytebody = new System.Text.UTF8Encoding().GetBytes(JsonConvert.SerializeObject(body));
 
-        var url = string.Format(Static_ServiceVariable.ServiceURL_RetailerPasswordChange, Uri.EscapeDataString(OldPassword), Uri.EscapeDataString(NewPassword));
-        using (UnityWebRequest www = UnityWebRequest.Get(url)) {
+        var url = Static_ServiceVariable.ServiceURL_RetailerPasswordChange;
+        using (UnityWebRequest www = new UnityWebRequest(url, "POST")) {
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
             www.downloadHandler = new DownloadHandlerBuffer();
             www.uploadHandler = new UploadHandlerRaw(Bytebody);

@@ -272,10 +272,11 @@ public class LoginScript : MonoBehaviour
             }
             else
             {
+                // The Warning category only closes the dialog, so the login can be tried again.
                 ErrorMsgBox.ShowError(Static_FixedVariable.Error_Code_NetworkIssue,
                     Static_Function.TruncateLongString(www.error, 100),
                     ErrorSeverity.Danger, "Reload",
-                    ErrorCategory.Ethernet);
+                    ErrorCategory.Warning);
             }
         }
     }
@@ -315,10 +316,11 @@ public class LoginScript : MonoBehaviour
             }
             else
             {
+                // The Warning category only closes the dialog, so the login can be tried again.
                 ErrorMsgBox.ShowError(Static_FixedVariable.Error_Code_NetworkIssue,
                     Static_Function.TruncateLongString(www.error, 100),
                     ErrorSeverity.Danger, "Reload",
-                    ErrorCategory.Ethernet);
+                    ErrorCategory.Warning);
             }
         }
     }

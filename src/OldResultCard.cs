@@ -67,9 +67,9 @@ public class OldResultCard : MonoBehaviour
         DrawTime = _DrawTime;
         Multiply = _Multiply;
         DrawName = _DrawName;
-        // A null list always hides the card. An empty list hides it only when the globally
-        // selected game is G100D, regardless of this card's own gameType.
-        if(resultDatas == null || (resultDatas.Count == 0 && Static_RuntimeVariable.SelectedGameType == GameType.G100D))
+        // A null list always hides the card. An empty list hides it when the globally selected
+        // game is G100D, and on a G4D card, which shows nothing but the list.
+        if(resultDatas == null || (resultDatas.Count == 0 && (Static_RuntimeVariable.SelectedGameType == GameType.G100D || gameType == GameType.G4D)))
         {
             this.gameObject.SetActive(false);
             return;

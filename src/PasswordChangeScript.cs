@@ -91,11 +91,14 @@ public class PasswordChangeScript : MonoBehaviour
     /// </summary>
     private IEnumerator ChangePasswordApi(Common_Request Common_Request, string OldPassword, string NewPassword)
     {
-        ///Input parameter
-        var jsonBytes = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Common_Request));
+        ///Input parameter: the passwords go in the posted body, never in the URL
+        var body = Newtonsoft.Json.Linq.JObject.FromObject(Common_Request);
+        body["OldPassword"] = OldPassword;
+        body["NewPassword"] = NewPassword;
+        var jsonBytes = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(body));
 
-        string api = $"{String.Format(Static.Static_ServiceVariable.ServiceURL_RetailerPasswordChange, Uri.EscapeDataString(OldPassword), Uri.EscapeDataString(NewPassword))}";
-        using (UnityWebRequest www = UnityWebRequest.Get(api))
+        string api = Static.Static_ServiceVariable.ServiceURL_RetailerPasswordChange;
+        using (UnityWebRequest www = new UnityWebRequest(api, "POST"))
         {
             www.timeout = Static.Static_ServiceVariable.ServiceRequestTimeout;
             www.downloadHandler = new DownloadHandlerBuffer();
@@ -116,6 +119,9 @@ public class PasswordChangeScript : MonoBehaviour
                 else
                 {
                     _PopupMessageBox.ShowPopup(result.Message, ErrorSeverity.Warning, 2);
+                    // A refused change stays on this screen, so the message shows and the user can
+                    // try again.
+                    yield break;
                 }
 
                 if (Static.Static_RuntimeVariable.ChangePassFromLobby)

@@ -104,12 +104,14 @@ public class QuizGridList : MonoBehaviour
         {
             // Selecting the current draw and series needs the lists filled first; a lookup that
             // finds nothing gives index -1, and any exception here leaves the dropdowns as they
-            // are.
+            // are. A value that does not change raises no event, so the IDs are taken here too.
             if (Static_RuntimeVariable.Draw_Data != null && DrawIDValueMap.Count > 0)
             {
                 DrawDropdown.value = DrawIDValueMap.Keys.ToList().IndexOf(Static_RuntimeVariable.Draw_Data.GameID);
+                DrawDropdown_Changed(DrawDropdown.value);
             }
             ChanceDropdown.value = ChanceIDValueMap.Keys.ToList().IndexOf(Static_RuntimeVariable.G100D.ActiveSeriesCnR);
+            ChanceDropdown_Changed(ChanceDropdown.value);
         }
         catch (Exception)
         {
@@ -353,6 +355,9 @@ public class QuizGridList : MonoBehaviour
                     }
                     List<string> DrawList = this.DrawIDValueMap.Select(draw => draw.Value).ToList();
                     this.DrawDropdown.AddOptions(DrawList);
+                    // The rebuilt list shows its first draw without raising a change.
+                    if (this.DrawIDValueMap.Count > 0)
+                        this.DrawDropdown_Changed(this.DrawDropdown.value);
                 }
                 else
                 {

@@ -83,7 +83,7 @@ public class ResultHistory : MonoBehaviour
             yield return www.SendWebRequest();
 
             // A null error counts as success. The body is then parsed without any guard, and a
-            // false Status leaves the grid showing its previous rows.
+            // false Status empties the grid and shows the server's message.
             if (www.error == null)
             {
                 GetRecentResult_Response _Response = JsonConvert.DeserializeObject<GetRecentResult_Response>(www.downloadHandler.text);
@@ -91,6 +91,11 @@ public class ResultHistory : MonoBehaviour
                 {
                     // Results are sorted by DrawTime, latest first, before they are bound.
                     grid.BindDataToGrid(_Response.datalist.OrderByDescending(x => x.DrawTime).ToList());
+                }
+                else
+                {
+                    grid.BindDataToGrid(new System.Collections.Generic.List<GetRecentResult_Response.RecentResultList>());
+                    _ErrorDialog.ShowError(Message_TicketDataLoad, _Response.Message, ErrorSeverity.Warning, "Reload", ErrorCategory.Warning);
                 }
             }
             else

@@ -171,12 +171,23 @@ public class TicketDetails : MonoBehaviour
                 var resultWithModel = JsonConvert.DeserializeObject<RetailerTicketList_Response>(www.downloadHandler.text);
                 if (resultWithModel.Status)
                 {
-                    // An empty list or a false Status leaves the grid as it was, with no message.
+                    // An empty list empties the grid, so another date never shows the last one's
+                    // tickets.
                     if (resultWithModel.datalist.Count > 0)
                     {
                         // Highest ticket ID first.
                         _TicketGrid.BindDataToGrid(resultWithModel.datalist.OrderByDescending(x => x.TicketID).ToList());
                     }
+                    else
+                    {
+                        _TicketGrid.BindDataToGrid(resultWithModel.datalist);
+                    }
+                }
+                else
+                {
+                    // A false Status empties the grid too and shows the server's message.
+                    _TicketGrid.BindDataToGrid(new System.Collections.Generic.List<RetailerTicketList_Response.RetailerTicketList>());
+                    _ErrorDialog.ShowError(Static_FixedVariable.Message_TicketDataLoad, resultWithModel.Message, ErrorSeverity.Warning, "Reload", ErrorCategory.Warning, false);
                 }
             }
             else if (www.isNetworkError)
@@ -253,12 +264,17 @@ public class TicketDetails : MonoBehaviour
             if (www.error == null)
             {
                 var resultClaimResponse = JsonConvert.DeserializeObject<TicketClaim_Response>(www.downloadHandler.text);
-                // Any non-null response updates the balance and shows a success popup. Status is
-                // not consulted here, and no receipt is printed for a bulk claim.
-                if (resultClaimResponse != null)
+                // An accepted claim updates the balance and shows a success popup; a refusal shows
+                // the server's message and keeps the balance. No receipt is printed for a bulk
+                // claim.
+                if (resultClaimResponse != null && resultClaimResponse.Status)
                 {
                     Static_RuntimeVariable.Retailer_Data.Balance = resultClaimResponse.Balance;
                     _PopupMessageBox.ShowPopup(resultClaimResponse.Message, ErrorSeverity.Success, 2);
+                }
+                else if (resultClaimResponse != null)
+                {
+                    _PopupMessageBox.ShowPopup(resultClaimResponse.Message, ErrorSeverity.Warning, 2);
                 }
             }
             else if (www.isNetworkError)

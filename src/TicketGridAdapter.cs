@@ -45,10 +45,12 @@ public class TicketGridAdapter : GridAdapter<GridParams, TicketViewsHolder>
 		newOrRecycled.WinPoint.text = model.WinPoint.ToString();
 		newOrRecycled.ClaimPoint.text = model.ClaimPoint.ToString();
 
-        // This only ever hides the coin and never shows it again, so once a cell is hidden under
-        // one of these game types it stays hidden when recycled, even if the type changes later.
+        // The coin is hidden for these game types and shown for the others, so a recycled cell
+        // follows the current type.
         if (Static_RuntimeVariable.SelectedGameType == GameType.G1D || Static_RuntimeVariable.SelectedGameType == GameType.G20D || Static_RuntimeVariable.SelectedGameType == GameType.GP3 || Static_RuntimeVariable.SelectedGameType == GameType.G100D)
             newOrRecycled.WinCoin.gameObject.SetActive(false);
+        else
+            newOrRecycled.WinCoin.gameObject.SetActive(true);
 
         // Listeners are cleared before new ones are added because a recycled cell still carries
         // the handlers of the ticket it showed before; without this one click would act on several

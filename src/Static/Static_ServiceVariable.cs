@@ -41,7 +41,7 @@ namespace Static
         public static string ServiceURL_TicketCancel { get { return BaseURL + "api/ticket/cancel/{0}"; } }
         public static string ServiceURL_RetailerTicketInfoByID { get { return BaseURL + "api/ticket/info/{0}"; } }
         public static string ServiceURL_RetailerTicketDetails { get { return BaseURL + "api/ticket/details/{0}"; } }
-        public static string ServiceURL_RetailerPasswordChange { get { return BaseURL + "api/retailer/password/{0}/{1}"; } }
+        public static string ServiceURL_RetailerPasswordChange { get { return BaseURL + "api/retailer/password"; } }
         public static string ServiceURL_RetailerSettUpdate { get { return BaseURL + "api/retailer/settings/{0}/{1}/{2}/{3}/{4}"; } }
         public static string ServiceURL_RetailerSaleReport { get { return BaseURL + "api/report/sale/{0}/{1}"; } }
         public static string ServiceURL_PointLogList { get { return BaseURL + "api/report/pointlog/{0}"; } }

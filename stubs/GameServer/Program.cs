@@ -338,10 +338,10 @@ namespace GameServer
                 }) });
             }));
 
-            app.MapMethods("/api/retailer/password/{old}/{new}", new[] { "GET", "POST" }, Auth(s, (req, r, ctx) =>
+            app.MapPost("/api/retailer/password", Auth(s, (req, r, ctx) =>
             {
-                if ((string)ctx.Request.RouteValues["old"] != r.Password) return No("Old password is wrong");
-                r.Password = (string)ctx.Request.RouteValues["new"];
+                if ((string)req["OldPassword"] != r.Password) return No("Old password is wrong");
+                r.Password = (string)req["NewPassword"];
                 return Json(new { ID = r.ID, Status = true, Message = "Password changed" });
             }));
 

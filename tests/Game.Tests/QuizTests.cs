@@ -34,6 +34,7 @@ public class QuizTests : Harness
 
         Until(() => Field<Text>(viewer, "AnswerLabelA").text.Contains("Ans 0:") && !Field<Text>(viewer, "AnswerLabelA").text.StartsWith("Ans 0:  "), "the options");
         Until(() => viewer.GetComponentsInChildren<Text>().Any(t => t.text.StartsWith("Quiz time is over")), "the round's end");
+        Until(() => Field<Text>(viewer, "AnswerLabelA").text.StartsWith("Ans 0:  Ans 1:"), "the options to clear");
         gc.ShowAndHideQuizView();
         Assert.False(viewer.gameObject.activeSelf);
     }
@@ -45,6 +46,9 @@ public class QuizTests : Harness
         Object.FindObjectOfType<QuizGridList>().ShowWindow();
         var chance = Field<Dropdown>(Object.FindObjectOfType<QuizGridList>(), "ChanceDropdown");
         Assert.Equal("01", chance.options[chance.value].text);
+        chance.value = 5;   // series 06, then the list opens again on the viewer's series
+        Object.FindObjectOfType<QuizGridList>().ShowWindow();
+        Assert.Equal(0, Field<int>(Object.FindObjectOfType<QuizGridList>(), "_selectedSeriesID"));
 
         OpenGame(GameType.Card_Joker);
         var list = Object.FindObjectOfType<QuizGridList>();

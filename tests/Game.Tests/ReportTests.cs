@@ -126,6 +126,11 @@ public class ReportTests : Harness
         var shown = history.GetComponentsInChildren<Text>().Where(t => t.name == "Result00").Select(t => t.text).ToList();
         var draws = Server.DayDraws((int)GameType.G1D, Server.Now).Where(d => d.time <= Server.Now).OrderByDescending(d => d.time).ToList();
         Assert.Equal(draws.Select(d => GameServer.Rules.DrawName(d.id) + Server.ResultOf(d.id)), shown);
+        Static_RuntimeVariable.Common_Request.AuthToken = "ended";   // refused: no rows of the last date stay
+        history.LoadResult();
+        Until(() => history._ErrorDialog.gameObject.activeSelf, "the refusal");
+        Assert.DoesNotContain(history.GetComponentsInChildren<Text>(), t => t.name == "Result00");
+        history.OnSystemError_Handler(Assets.scripts.Utility.ErrorCategory.Warning);
 
         Input.PressKey(Static_Keyboard.Key_NavGame);
         Player.Step(0.05f);
@@ -170,6 +175,11 @@ public class ReportTests : Harness
         Assert.Equal(win > 0, Printed().Contains("----- CLAIM -----"));
         screen.ButtonClick_AllClaimTicket();
         Until(() => popup.txtMessage.text == "Claimed 0 tickets, 0 points", "the claim-all");
+        var balance = Static_RuntimeVariable.Retailer_Data.Balance;
+        Static_RuntimeVariable.Common_Request.AuthToken = "ended";   // the session ended: refused
+        screen.ButtonClick_AllClaimTicket();
+        Until(() => popup.txtMessage.text == "Session expired, please log in again", "the refusal");
+        Assert.Equal(balance, Static_RuntimeVariable.Retailer_Data.Balance);
 
         var tabs = UnityEngine.Object.FindObjectOfType<TabController>();
         tabs.ButtonMouseClick(2);

@@ -65,11 +65,11 @@ public class SettingsTests : Harness
         (old.text, fresh.text, again.text) = ("wrong", "secret1", "secret1");
         sett.ChangePassword();
         Until(() => Popup(sett) == "Old password is wrong", "the refusal");
-        (old.text, fresh.text, again.text) = ("pass1234", "secret1", "secret1");
+        (old.text, fresh.text, again.text) = ("pass1234", "secret/1", "secret/1");
         sett.ChangePassword();
         Until(() => Popup(sett) == "Password changed", "the change");
         Assert.Equal("", old.text);
-        Assert.Equal("secret1", Server.Retailers[0].Password);
+        Assert.Equal("secret/1", Server.Retailers[0].Password);
     }
 
     [Fact]
@@ -81,6 +81,13 @@ public class SettingsTests : Harness
         var screen = Object.FindObjectOfType<PasswordChangeScript>();
         screen.ChangePassword();
         Assert.Equal(Static_FixedVariable.Message_PasswordBlank, screen._PopupMessageBox.txtMessage.text);
+        Commands.Set("PasswordChangeScript/txtOldPassword", "wrong");
+        Commands.Set("PasswordChangeScript/txtNewPassword", "secret1");
+        Commands.Set("PasswordChangeScript/txtNewPasswordRe", "secret1");
+        screen.ChangePassword();
+        Until(() => screen._PopupMessageBox.txtMessage.text == "Old password is wrong", "the refusal");
+        Run(1);
+        Assert.Equal(Static_FixedVariable.scene_Password, SceneManager.GetActiveScene().name);   // stays to try again
         Commands.Set("PasswordChangeScript/txtOldPassword", "pass1234");
         Commands.Set("PasswordChangeScript/txtNewPassword", "secret1");
         Commands.Set("PasswordChangeScript/txtNewPasswordRe", "secret1");

@@ -117,6 +117,16 @@ public class ToolsTests : Harness
         Assert.Equal(3, Printed().Split("----- TICKET -----").Length - 1);
         Assert.Equal(0, Static_RuntimeVariable.AdvanceSelectedCount);
         Assert.Equal("4970.00", gc._HealthBar.txtBalance.text);
+
+        // Thirty draws on, every cached draw has passed: the cache empties and is fetched again.
+        Server.ClockOffset = System.TimeSpan.FromSeconds(30 * Server.DrawIntervalSeconds);
+        Static_RuntimeVariable.Draw_Data.DrawTime = Static_RuntimeVariable.Draw_Data.DrawTime.AddSeconds(30 * Server.DrawIntervalSeconds);
+        gc.ButtonClick_Advance();
+        Run(0.2f);
+        Assert.Empty(Static_RuntimeVariable.AdvanceDrawData);
+        gc.ButtonClick_Advance();
+        gc.ButtonClick_Advance();
+        Until(() => advance.GetComponentsInChildren<UnityEngine.UI.Toggle>().Length == 30, "the fresh draw list");
     }
 
     [Fact]
