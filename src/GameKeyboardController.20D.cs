@@ -63,10 +63,10 @@ public class GameKeyboardController20D : MonoBehaviour
             }
         }
 
-        // ItemKeyInput is never called from here, so number keys only act if something else
-        // invokes it.
+        // Number keys go to the focused card or row/column on each key press.
         if (Input.anyKeyDown)
         {
+            ItemKeyInput();
             ShortcutKeyControl();
         }
     }
@@ -450,8 +450,8 @@ public class GameKeyboardController20D : MonoBehaviour
             }
             else
             {
-                // Other game types stay on the same board and only reset focus to (0, 0); the old
-                // cell is not unfocused first.
+                // Other game types stay on the same board and move focus back to (0, 0).
+                SetItemFocusByPosition(_CurrentKeyboardPosition, false);
                 _CurrentKeyboardPosition = new System.Tuple<int, int>(0, 0);
                 SetItemFocusByPosition(_CurrentKeyboardPosition, true);
             }

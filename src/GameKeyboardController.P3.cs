@@ -4,7 +4,7 @@ using static Static.Static_Function;
 
 /// <summary>
 /// Shortcut-only controller for the P3 screen; there is no arrow or number entry, and the board and
-/// page keys pass the gate without acting.
+/// page keys pass the gate without acting. Repeat and double act on the board's cards.
 /// </summary>
 public class GameKeyboardControllerP3 : MonoBehaviour
 {
@@ -85,6 +85,14 @@ public class GameKeyboardControllerP3 : MonoBehaviour
         if (Input.GetKeyDown(Static.Static_Keyboard.Key_Clear))
         {
             controller.ButtonClick_Clear();
+        }
+        if (Input.GetKeyDown(Static.Static_Keyboard.Key_Repeat))
+        {
+            controller.ButtonClick_Repeat();
+        }
+        if (Input.GetKeyDown(Static.Static_Keyboard.Key_Double))
+        {
+            controller.ButtonClick_Double();
         }
         if (Input.GetKeyDown(Static.Static_Keyboard.Key_CancelTicket))
         {

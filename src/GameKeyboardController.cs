@@ -61,6 +61,8 @@ public class GameKeyboardController : MonoBehaviour
         #endregion Hold
         if (Input.anyKeyDown)
         {
+            // Digits, Backspace and Delete go to the focused card; any other key ends the number.
+            ItemKeyInput();
             ShortcutKeyControl();
         }
     }
@@ -379,6 +381,16 @@ public class GameKeyboardController : MonoBehaviour
             controller.ButtonClick_Clear();
         }
 
+        if (Input.GetKeyDown(Key_Repeat))
+        {
+            controller.ButtonClick_Repeat();
+        }
+
+        if (Input.GetKeyDown(Key_Double))
+        {
+            controller.ButtonClick_Double();
+        }
+
         if (Input.GetKeyDown(Key_CancelTicket))
         {
             controller.ToolsBtnClick_Cancel();
@@ -449,6 +461,7 @@ public class GameKeyboardController : MonoBehaviour
             }
             else
             {
+                SetItemFocusByPosition(_CurrentKeyboardPosition, false);
                 _CurrentKeyboardPosition = new Tuple<int, int>(0, 0);
                 SetItemFocusByPosition(_CurrentKeyboardPosition, true);
             }

@@ -63,6 +63,8 @@ public class GameKeyboardController100D : MonoBehaviour
         // filters out keys it does not handle.
         if (Input.anyKeyDown)
         {
+            // Digits, Backspace and Delete go to the focused cell or row/column.
+            ItemKeyInput();
             ShortcutKeyControl();            
         }
     }
@@ -440,6 +442,7 @@ public class GameKeyboardController100D : MonoBehaviour
             }
             else
             {
+                SetItemFocusByPosition(_CurrentKeyboardPosition, false);
                 _CurrentKeyboardPosition = new Tuple<int, int>(0, 0);
                 SetItemFocusByPosition(_CurrentKeyboardPosition, true);
             }

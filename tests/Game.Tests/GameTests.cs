@@ -212,6 +212,10 @@ public class GameTests : Harness
         Assert.Equal(Server.Retailers[0].Balance, Static_RuntimeVariable.Retailer_Data.Balance);
 
         Until(() => gc._CardList.All(c => c.Quantity == 0), "the board to reset");
+        Click(Card(gc, "KH"));
+        Click(Card(gc, "JD"), "long");   // clearing another card leaves this stake
+        Assert.Equal(10, Card(gc, "KH").Quantity);
+        Click(Card(gc, "KH"), "long");
         Click(Card(gc, "QS"));   // the next stake resets the deck
         Assert.True(gc.LCardWindow.IsReset);
         gc.ButtonClick_ManualSpin();   // a draw of its own: the first ticket keeps its result
@@ -245,7 +249,13 @@ public class GameTests : Harness
         Assert.Same(Card(gc, Static_ResultList.ResultList_12[1]).gameObject, focused.gameObject);
         Input.PressKey(KeyCode.LeftArrow);
         Player.Step(0.05f);
-        Assert.Same(Card(gc, Static_ResultList.ResultList_12[0]).gameObject, Object.FindObjectsOfType<CardsKeyboardHandler>().Single(k => k.IsFocused).gameObject);
+        var first = Card(gc, Static_ResultList.ResultList_12[0]);
+        Assert.Same(first.gameObject, Object.FindObjectsOfType<CardsKeyboardHandler>().Single(k => k.IsFocused).gameObject);
+        foreach (var key in new[] { KeyCode.Alpha2, KeyCode.Keypad5 }) { Input.PressKey(key); Player.Step(0.05f); }
+        Assert.Equal(25, first.Quantity);   // digits typed on the focused card
+        Input.PressKey(KeyCode.Backspace);
+        Player.Step(0.05f);
+        Assert.Equal(0, first.Quantity);
 
         Chip(gc, 10);
         Click(Card(gc, "KH"));

@@ -23,6 +23,12 @@ public class Pick3Tests : Harness
         Assert.Equal(10, Stake(gc, 1, "123"));
         Assert.Equal(10, Stake(gc, 3, "45"));
         Assert.Equal("20", gc._TotalPlacedText.text);
+        Type("Panel_Main/ST0", "");   // an emptied field drops its stake
+        Assert.Equal(0, Stake(gc, 1, "123"));
+        Type("Panel_Main/ST1", "12a");   // text that is not a number is wiped
+        Type("Panel_Main/FP1", "4x");
+        Assert.Equal("", Object.FindObjectsOfType<InputField>().Single(f => f.name == "ST1").text + Object.FindObjectsOfType<InputField>().Single(f => f.name == "FP1").text);
+        Type("Panel_Main/ST0", "123");
 
         board.RandomButtonClick(2);   // a random box number in the first empty field
         Assert.Equal(1, gc._CardList.Count(c => c.ChanceType == 2 && c.Quantity > 0));
@@ -80,6 +86,9 @@ public class Pick3Tests : Harness
     {
         var gc = OpenGame(GameType.GP3);
         Type("Panel_Main/ST0", "123");
+        Input.PressKey(Static_Keyboard.Key_Double);
+        Player.Step(0.05f);
+        Assert.Equal("20", gc._TotalPlacedText.text);
         Input.PressKey(Static_Keyboard.Key_Clear);
         Player.Step(0.05f);
         Assert.Equal("0", gc._TotalPlacedText.text);

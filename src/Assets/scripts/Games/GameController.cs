@@ -496,7 +496,7 @@ namespace Assets.scripts.Games
 
                 if (arrRandom[0] == "h")
                 {
-                    _CardList.Where(x => x.ChanceType == ChanceType).Skip(_CardList.Where(d => d.ChanceType == ChanceType).ToList().Count / 2).Take(_CardList.Count / 2).ToList().ForEach(b => b.SetQuantity(b.Quantity + SelectedChip));
+                    _CardList.Where(x => x.ChanceType == ChanceType).Skip(_CardList.Where(d => d.ChanceType == ChanceType).ToList().Count / 2).Take(_CardList.Count - _CardList.Count / 2).ToList().ForEach(b => b.SetQuantity(b.Quantity + SelectedChip));
                 }
 
                 if (arrRandom[0] == "o")
@@ -545,7 +545,7 @@ namespace Assets.scripts.Games
 
                 if (arrRandom[0] == "h")
                 {
-                    _CardList.Where(x => x.ChanceType == ChanceType).Skip(_CardList.Where(d => d.ChanceType == ChanceType).ToList().Count / 2).Take(_CardList.Count / 2).ToList().ForEach(b => b.SetQuantity(b.Quantity - SelectedChip));
+                    _CardList.Where(x => x.ChanceType == ChanceType).Skip(_CardList.Where(d => d.ChanceType == ChanceType).ToList().Count / 2).Take(_CardList.Count - _CardList.Count / 2).ToList().ForEach(b => b.SetQuantity(b.Quantity - SelectedChip));
                 }
 
                 if (arrRandom[0] == "o")
@@ -2029,7 +2029,8 @@ namespace Assets.scripts.Games
                         });
                     }
                     // The final true marks this print as a reprint.
-                    printController.PrintTicket(TicketData.datalist[0].GameName, gstno, TicketData.datalist[0].GameID, TicketData.datalist[0].DrawTime, TicketData.datalist[0].TicketTime, TicketData.datalist[0].SalePoint, sendData, TicketData.datalist[0].Barcode.ToString(), true, existingItemShow, (int)SelectedGameType);
+                    if (printController != null)
+                        printController.PrintTicket(TicketData.datalist[0].GameName, gstno, TicketData.datalist[0].GameID, TicketData.datalist[0].DrawTime, TicketData.datalist[0].TicketTime, TicketData.datalist[0].SalePoint, sendData, TicketData.datalist[0].Barcode.ToString(), true, existingItemShow, (int)SelectedGameType);
                 }
                 else
                 {

@@ -45,8 +45,8 @@ namespace Assets.scripts.Common
         // Use this for initialization
         void Start()
         {
-            // This can be null when the scene has no GameController20D, so the barcode and
-            // family-copy paths check it.
+            // This can be null when the scene has no GameController20D, so the barcode,
+            // family-copy and store paths check it.
             maincontroller = FindObjectOfType<GameController20D>();
             if (txtItem != null)
             {
@@ -158,7 +158,7 @@ namespace Assets.scripts.Common
                 maincontroller.StoreBoardData();
                 maincontroller.copyBoardToAnotherBoard(false);
             }
-            else
+            else if (maincontroller != null)
             {
                 maincontroller.StoreBoardData();
             }

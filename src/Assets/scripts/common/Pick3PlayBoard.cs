@@ -239,16 +239,15 @@ namespace Assets.scripts.common
         }
 
         /// <summary>
-        /// Called when editing ends. Text other than exactly three digits is wiped. Only a valid
-        /// entry triggers a recalculation.
+        /// Called when editing ends. Text other than exactly three digits is wiped. Either way the
+        /// stakes are recalculated, so an emptied field drops its stake.
         /// </summary>
         private void EndValidateInput(InputField inputField, string input)
         {
             if (!IsValidThreeDigitNumber(input))
             {
-                // The input argument and the current text can differ here. The text is kept only
-                // if it is three characters long.
-                inputField.text = inputField.text.Length == 3 ? inputField.text : string.Empty;
+                inputField.text = string.Empty;
+                CalculateInput();
             }
             else
             {
@@ -262,7 +261,8 @@ namespace Assets.scripts.common
         {
             if (!IsValidTwoDigitNumber(input))
             {
-                inputField.text = inputField.text.Length == 2 ? inputField.text : string.Empty;
+                inputField.text = string.Empty;
+                CalculateInput();
             }
             else
             {

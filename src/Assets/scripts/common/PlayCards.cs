@@ -192,8 +192,7 @@ namespace Assets.scripts.Common
         void OnLongPress()
         {
             held = true;
-            // A long press arrives as a left click flagged longPress. The left branch adds the
-            // chip, and then the clear branch resets the cell to 0.
+            // A long press arrives as a left click flagged longPress, which only clears the cell.
             ClickEvent(PointerEventData.InputButton.Left, true);
         }
 
@@ -203,7 +202,9 @@ namespace Assets.scripts.Common
                 return;
 
 
-            if (btn == PointerEventData.InputButton.Left)
+            // A left click in erase mode or a long press only clears the cell (below): it adds no
+            // chip, so the restriction leaves the other cells as they are.
+            if (btn == PointerEventData.InputButton.Left && !Static_RuntimeVariable.EraseModeEnabled && !longPress)
             {
 
                 // With the restriction on, other cells holding a stake are emptied before this one
@@ -265,8 +266,7 @@ namespace Assets.scripts.Common
                 Quantity_Changed.Invoke();
 
             }
-            // Because && binds tighter than ||, this means (left and erase mode) or longPress. It
-            // runs after the add above, so the chip just added is wiped out.
+            // Because && binds tighter than ||, this means (left and erase mode) or longPress.
             if ((btn == PointerEventData.InputButton.Left) && Static_RuntimeVariable.EraseModeEnabled || longPress)
             {
                 if (Quantity > 0)
