@@ -44,7 +44,7 @@ public class HorseFinishCapture : MonoBehaviour
         }
 
         IsFinished = false;
-        previewWindow.sprite = null;
+        previewImage.sprite = null;
         previewWindow.gameObject.SetActive(false);
         if (boxCollider2D != null)
         {

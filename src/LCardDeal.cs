@@ -37,8 +37,8 @@ public class LCardDeal : MonoBehaviour
 
         Static.Static_RuntimeVariable.LockUserInput = true;
         ResetCards();
-        List<Transform> cards = GetComponentsInChildren<Transform>().ToList();
-        // Shuffles by moving each child to a random sibling index.
+        List<Transform> cards = GetComponentsInChildren<Transform>().Where(x => x.parent == transform).ToList();
+        // Shuffles by moving each card (a direct child) to a random sibling index.
         for (int i = 0; i < cards.Count; i++)
         {
             int randomIndex = Random.Range(0, cards.Count);

@@ -69,6 +69,8 @@ public class RoulettePreview : MonoBehaviour
 
     public void PreviewResult(string result, string multiply, DateTime drawTime)
     {
+        // Set here too: Start has not run on a preview that began inactive.
+        ThisObject = this.gameObject;
         if (!ThisObject.activeInHierarchy)
         {
             ThisObject.SetActive(true);
@@ -239,6 +241,7 @@ public class RoulettePreview : MonoBehaviour
 
     public void HidePreview()
     {
+        ThisObject = this.gameObject;
         if (ThisObject.activeInHierarchy)
         {
             ThisObject.SetActive(false);

@@ -695,11 +695,12 @@ namespace Assets .scripts .Wheel
                     // result angle modulo 360. With 10 and 5, that is 4680 + r.
                     stopAngle = ( ( BeginSpinTime + ( EndSpinTime - 2 ) ) * 360 ) - startAngle + _resultAngle;
                     StartAngleSecondWheel = StopAngleSecondWheel;
-                    // The wheel turns at half the ball's rate and in the opposite direction.
-                    // Because _resultAngleSecond is fixed at 360, it ends at 360 - (BeginSpinTime
-                    // + EndSpinTime) * 180. With 10 and 5 that is -2340, which is 180 modulo 360.
-                    // It is a whole turn only when the two times sum to an even number.
-                    StopAngleSecondWheel = -( ( ( BeginSpinTime + EndSpinTime ) * 180 ) + StartAngleSecondWheel - _resultAngleSecond );
+                    // The wheel turns at half the ball's rate and in the opposite direction. With
+                    // _resultAngleSecond fixed at 360 it would end at 360 - (BeginSpinTime +
+                    // EndSpinTime) * 180, half a turn off when the times sum to an odd number, so
+                    // that remainder is added back: it ends on a whole turn (0 modulo 360), where
+                    // the result angles are measured. With 10 and 5 that is -2160.
+                    StopAngleSecondWheel = -( ( ( BeginSpinTime + EndSpinTime ) * 180 ) + StartAngleSecondWheel - _resultAngleSecond - ( ( BeginSpinTime + EndSpinTime ) * 180 ) % 360 );
                     break;
                 case WheelStyle .IndividualSlot:
                     // The end phase starts from the reel's actual position rather than from the

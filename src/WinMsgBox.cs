@@ -30,6 +30,8 @@ public class WinMsgBox : MonoBehaviour
         if (!string.IsNullOrEmpty(WinAmt))
             audioSource.PlayOneShot(audioSource.clip);
 
+        // A new message restarts the timer, so an earlier one does not hide it early.
+        StopAllCoroutines();
         StartCoroutine(DisableAfterShow());
     }
 

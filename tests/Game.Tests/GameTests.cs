@@ -34,6 +34,8 @@ public class GameTests : Harness
         var result = Static_RuntimeVariable.Result_Data.Result;
         Assert.Equal(Server.ResultOf(firstDraw), result);
         Until(() => !Static_RuntimeVariable.LockUserInput, "the wheel to land");
+        var wheel = (gc._ResultWheel.transform.eulerAngles.z % 360 + 360) % 360;
+        Assert.True(wheel < 1 || wheel > 359, $"wheel at {wheel}");   // a whole turn: the ball's angle is its pocket's
 
         Assert.Equal(370m, Static_RuntimeVariable.Result_Data.WinPoint);   // the winning pocket pays 37 times
         Assert.Equal(result, gc._ResultWheel.transform.Find("CenterResult").GetComponent<UnityEngine.UI.Text>().text);
