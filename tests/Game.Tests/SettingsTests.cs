@@ -89,11 +89,11 @@ public class SettingsTests : Harness
         Run(1);
         Assert.Equal(Static_FixedVariable.scene_Password, SceneManager.GetActiveScene().name);   // stays to try again
         Commands.Set("PasswordChangeScript/txtOldPassword", "pass1234");
-        Commands.Set("PasswordChangeScript/txtNewPassword", "secret1");
-        Commands.Set("PasswordChangeScript/txtNewPasswordRe", "secret1");
+        Commands.Set("PasswordChangeScript/txtNewPassword", "secret/1");
+        Commands.Set("PasswordChangeScript/txtNewPasswordRe", "secret/1");
         screen.ChangePassword();
         Until(() => SceneManager.GetActiveScene().name == Static_FixedVariable.SceneNameByGameTypeID((int)GameType.Card_Joker), "the game");
-        Assert.Equal("secret1", Server.Retailers[0].Password);
+        Assert.Equal("secret/1", Server.Retailers[0].Password);
 
         Load(Static_FixedVariable.SceneName_Login);
         Player.Step(0.05f);
