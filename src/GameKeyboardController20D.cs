@@ -261,9 +261,9 @@ public class GameKeyboardController20D : MonoBehaviour
             {
                 // Digits are appended as text: a stored 12 followed by 5 gives 125.
                 // Convert.ToInt32 throws once the joined value passes int.MaxValue.
-                int num = System.Convert.ToInt32(SelectItem.TempQnty.ToString() + InputKeyValue.ToString());
-                controller.RowColMultiValueChange(RowNameCol, num, Static.Static_Function.MathAction.Fixed, Static.Static_Function.OddEvenAll.All);
-                SelectItem.TempQnty = num;
+                int combinedNumbers = System.Convert.ToInt32(SelectItem.TempQnty.ToString() + InputKeyValue.ToString());
+                controller.RowColMultiValueChange(RowNameCol, combinedNumbers, Static.Static_Function.MathAction.Fixed, Static.Static_Function.OddEvenAll.All);
+                SelectItem.TempQnty = combinedNumbers;
             }
             else
             {
@@ -289,10 +289,10 @@ public class GameKeyboardController20D : MonoBehaviour
             }
             else if (_KeyInputContinue == true && SelectedCard.Quantity > 0)
             {
-                int num2 = System.Convert.ToInt32(SelectedCard.Quantity.ToString() + InputKeyValue.ToString());
+                int combinedNumbers = System.Convert.ToInt32(SelectedCard.Quantity.ToString() + InputKeyValue.ToString());
                 // The ExclMin setter is used while typing so partial numbers below a minimum are
                 // not rejected mid-entry.
-                SelectedCard.SetQuantityExclMin(num2);
+                SelectedCard.SetQuantityExclMin(combinedNumbers);
                 controller.UpdateTotalText();
             }
             else

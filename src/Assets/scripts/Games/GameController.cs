@@ -716,7 +716,7 @@ namespace Assets.scripts.Games
                 int Odd = _CardList.Where(x => x.ChanceType == (int)G100D_ID.Odd).Sum(x => x.Quantity);
                 int High = _CardList.Where(x => x.ChanceType == (int)G100D_ID.High).Sum(x => x.Quantity);
                 int Low = _CardList.Where(x => x.ChanceType == (int)G100D_ID.Low).Sum(x => x.Quantity);
-                int Color2 = _CardList.Where(x => x.ChanceType == (int)G100D_ID.Color).Sum(x => x.Quantity);
+                int Color = _CardList.Where(x => x.ChanceType == (int)G100D_ID.Color).Sum(x => x.Quantity);
                 int Black = _CardList.Where(x => x.ChanceType == (int)G100D_ID.Black).Sum(x => x.Quantity);
                 int ChanceHorizontal1 = _CardList.Where(x => x.ChanceType == (int)G100D_ID.ChanceHorizontal1).Sum(x => x.Quantity);
                 int ChanceHorizontal2 = _CardList.Where(x => x.ChanceType == (int)G100D_ID.ChanceHorizontal2).Sum(x => x.Quantity);
@@ -742,7 +742,7 @@ namespace Assets.scripts.Games
                     txtQnty_2.text = Odd.ToString();
                     txtQnty_3.text = Low.ToString();
                     txtQnty_4.text = High.ToString();
-                    txtQnty_5.text = Color2.ToString();
+                    txtQnty_5.text = Color.ToString();
                     txtQnty_6.text = Black.ToString();
                     txtQnty_7.text = ChanceHorizontal1.ToString();
                     txtQnty_8.text = ChanceHorizontal2.ToString();
@@ -768,7 +768,7 @@ namespace Assets.scripts.Games
                     txtQnty_2.text = (Odd * quantityMultiply).ToString();
                     txtQnty_3.text = (Low * quantityMultiply).ToString();
                     txtQnty_4.text = (High * quantityMultiply).ToString();
-                    txtQnty_5.text = (Color2 * quantityMultiply).ToString();
+                    txtQnty_5.text = (Color * quantityMultiply).ToString();
                     txtQnty_6.text = (Black * quantityMultiply).ToString();
                     txtQnty_7.text = (ChanceHorizontal1 * quantityMultiply).ToString();
                     txtQnty_8.text = (ChanceHorizontal2 * quantityMultiply).ToString();

@@ -124,23 +124,23 @@ namespace Assets.scripts.Print
             androidPrintWrapper.ConnectPrinter();
         }
 
-        public void onState(int var1)
+        public void onState(int stateCode)
         {
-            switch (var1)
+            switch (stateCode)
             {
                 // Any of the three connection kinds reporting connected marks the printer usable
                 // and clears the error flag.
-                case var _ when var1 == Static_PrinterVariable.BT_STATE_CONNECTED || var1 == Static_PrinterVariable.USB_STATE_CONNECTED || var1 == Static_PrinterVariable.WIFI_STATE_CONNECTED:
+                case var _ when stateCode == Static_PrinterVariable.BT_STATE_CONNECTED || stateCode == Static_PrinterVariable.USB_STATE_CONNECTED || stateCode == Static_PrinterVariable.WIFI_STATE_CONNECTED:
                     Static_PrinterVariable.IsConnected = true;
                     Static_PrinterVariable.HasError = false;
-                    popupMsg.ShowPopup(Static_PrinterVariable.StatusByCode(var1), ErrorSeverity.Success);
+                    popupMsg.ShowPopup(Static_PrinterVariable.StatusByCode(stateCode), ErrorSeverity.Success);
                     break;
                 // A disconnect also clears the error flag, since the printer is now simply
                 // offline.
-                case var _ when var1 == Static_PrinterVariable.BT_STATE_DISCONNECTED || var1 == Static_PrinterVariable.USB_STATE_DISCONNECTED || var1 == Static_PrinterVariable.WIFI_STATE_DISCONNECTED:
+                case var _ when stateCode == Static_PrinterVariable.BT_STATE_DISCONNECTED || stateCode == Static_PrinterVariable.USB_STATE_DISCONNECTED || stateCode == Static_PrinterVariable.WIFI_STATE_DISCONNECTED:
                     Static_PrinterVariable.IsConnected = false;
                     Static_PrinterVariable.HasError = false;
-                    popupMsg.ShowPopup(Static_PrinterVariable.StatusByCode(var1), ErrorSeverity.Danger);
+                    popupMsg.ShowPopup(Static_PrinterVariable.StatusByCode(stateCode), ErrorSeverity.Danger);
                     break;
                 // Other state codes are ignored and leave the flags as they were.
                 default:
@@ -148,17 +148,17 @@ namespace Assets.scripts.Print
             }
         }
 
-        public void onError(int var1)
+        public void onError(int errorCode)
         {
             Static_PrinterVariable.HasError = true;
-            popupMsg.ShowPopup(Static_PrinterVariable.ErrorByCode(var1), ErrorSeverity.Danger);
+            popupMsg.ShowPopup(Static_PrinterVariable.ErrorByCode(errorCode), ErrorSeverity.Danger);
         }
 
-        public void onEvent(PrinterEvent var1)
+        public void onEvent(PrinterEvent printerEvent)
         {
             // The event is matched by its numeric text; if that text does not parse, the code
             // becomes 0.
-            int.TryParse(var1.ToString(), out var _code);
+            int.TryParse(printerEvent.ToString(), out var _code);
             switch (_code)
             {
                 case var _ when _code == Static_PrinterVariable.CONTEXT_ERROR:
