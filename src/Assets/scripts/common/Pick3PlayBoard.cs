@@ -482,35 +482,35 @@ namespace Assets.scripts.common
             {
                 // Marks the two-digit rows, so the random value is drawn from 0 to 99 instead of 0
                 // to 999.
-                bool isfp = false;
+                bool isTwoDigit = false;
                 List<InputField> _List = new List<InputField>();
 
                 switch (chanceID)
                 {
-                    case 1:
+                    case (int)EnumCardTypeP3.ST:
                         _List = txtMain_ST;
                         break;
 
-                    case 2:
+                    case (int)EnumCardTypeP3.BX:
                         _List = txtMain_BX;
                         break;
 
-                    case 3:
+                    case (int)EnumCardTypeP3.FP:
                         _List = txtMain_FP;
-                        isfp = true;
+                        isTwoDigit = true;
                         break;
 
-                    case 4:
+                    case (int)EnumCardTypeP3.BP:
                         _List = txtMain_BP;
-                        isfp = true;
+                        isTwoDigit = true;
                         break;
 
-                    case 5:
+                    case (int)EnumCardTypeP3.SP:
                         _List = txtMain_SP;
-                        isfp = true;
+                        isTwoDigit = true;
                         break;
 
-                    case 6:
+                    case (int)EnumCardTypeP3.AT:
                         _List = txtMain_AT;
                         break;
                 }
@@ -522,24 +522,24 @@ namespace Assets.scripts.common
                 // relies on every main list holding five fields.
                 if (_List.Count(x => string.IsNullOrEmpty(x.text)) == 0)
                 {
-                    InputField mainST = _List[rng.Next(5)];
+                    InputField mainField = _List[rng.Next(5)];
                     // Zero-padded to match the validators. For example, 7 becomes "07" or "007",
                     // so the text passes the exact-length checks and matches card Items.
-                    mainST.text = isfp ? rng.Next(0, 100).ToString("D2") : rng.Next(0, 1000).ToString("D3");
-                    mainST.ActivateInputField();
-                    mainST.Select();
+                    mainField.text = isTwoDigit ? rng.Next(0, 100).ToString("D2") : rng.Next(0, 1000).ToString("D3");
+                    mainField.ActivateInputField();
+                    mainField.Select();
                 }
                 else{
                     // Picks uniformly among the empty fields only, so existing entries are never
                     // replaced while a slot is free.
                     int index = rng.Next(_List.Count(x => string.IsNullOrEmpty(x.text)));
 
-                    InputField mainST = _List.Where(x => string.IsNullOrEmpty(x.text)).ToList()[index];
+                    InputField mainField = _List.Where(x => string.IsNullOrEmpty(x.text)).ToList()[index];
                     // This assignment fires ValidateInput, which accepts the value unchanged
                     // because it already has the right length.
-                    mainST.text = isfp ? rng.Next(0, 100).ToString("D2") : rng.Next(0, 1000).ToString("D3");
-                    mainST.ActivateInputField();
-                    mainST.Select();
+                    mainField.text = isTwoDigit ? rng.Next(0, 100).ToString("D2") : rng.Next(0, 1000).ToString("D3");
+                    mainField.ActivateInputField();
+                    mainField.Select();
                 }
             }
 
