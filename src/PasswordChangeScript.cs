@@ -54,29 +54,29 @@ public class PasswordChangeScript : MonoBehaviour
     /// </summary>
     public void ChangePassword()
     {
-        var oldpass = txtOldPassword.text.Trim();
-        var neWpass = txtNewPassword.text.Trim();
-        var reNewpass = txtNewPasswordRe.text.Trim();
+        var oldPassword = txtOldPassword.text.Trim();
+        var newPassword = txtNewPassword.text.Trim();
+        var newPasswordRe = txtNewPasswordRe.text.Trim();
 
-        if (string.IsNullOrEmpty(oldpass) || string.IsNullOrEmpty(neWpass) || string.IsNullOrEmpty(reNewpass))
+        if (string.IsNullOrEmpty(oldPassword) || string.IsNullOrEmpty(newPassword) || string.IsNullOrEmpty(newPasswordRe))
         {
             _PopupMessageBox.ShowPopup(Static.Static_FixedVariable.Message_PasswordBlank, ErrorSeverity.Danger, 2);
             return;
         }
 
-        if (reNewpass != neWpass)
+        if (newPasswordRe != newPassword)
         {
             _PopupMessageBox.ShowPopup(Static.Static_FixedVariable.Message_PasswordNotMatch, ErrorSeverity.Danger, 2);
             return;
         }
 
-        if (neWpass.Length < 5)
+        if (newPassword.Length < 5)
         {
             _PopupMessageBox.ShowPopup(Static.Static_FixedVariable.Message_PasswordMinRequire, ErrorSeverity.Danger, 2);
             return;
         }
 
-        StartCoroutine(ChangePasswordApi(Static.Static_RuntimeVariable.Common_Request, oldpass, neWpass));
+        StartCoroutine(ChangePasswordApi(Static.Static_RuntimeVariable.Common_Request, oldPassword, newPassword));
     }
 
     private void ClearPasswordField()

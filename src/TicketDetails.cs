@@ -153,7 +153,7 @@ public class TicketDetails : MonoBehaviour
     {
         // Request bodies hold only the shared Common_Request. The ticket-specific values travel in
         // the URL.
-        var _Authentication_Service_JsonBody = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
+        var postData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
         // The date is formatted as year-month-day with zero padding, and the time of day is
         // dropped. UnclaimOnly is formatted as "True" or "False".
         var URL = string.Format(Static_ServiceVariable.ServiceURL_RetailerTicketList, dateTicket.Date.ToString("yyyy-MM-dd"), UnclaimOnly);
@@ -161,7 +161,7 @@ public class TicketDetails : MonoBehaviour
         {
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
             www.downloadHandler = new DownloadHandlerBuffer();
-            www.uploadHandler = new UploadHandlerRaw(_Authentication_Service_JsonBody);
+            www.uploadHandler = new UploadHandlerRaw(postData);
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
             yield return www.SendWebRequest();
             // A null error means the transfer itself succeeded. The server's own result is still
@@ -208,14 +208,14 @@ public class TicketDetails : MonoBehaviour
     //Claim Ticket
     IEnumerator ClaimTicket(string TicketID)
     {
-        var _Authentication_Service_JsonBody = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
+        var postData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
         // The retailer's AutoClaim setting is sent with every single claim.
         var URL = string.Format(Static_ServiceVariable.ServiceURL_TicketClaim, TicketID.ToString(), Static_RuntimeVariable.Retailer_Data.AutoClaim);
         using (UnityWebRequest www = UnityWebRequest.Get(URL))
         {
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
             www.downloadHandler = new DownloadHandlerBuffer();
-            www.uploadHandler = new UploadHandlerRaw(_Authentication_Service_JsonBody);
+            www.uploadHandler = new UploadHandlerRaw(postData);
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
             yield return www.SendWebRequest();
             if (www.error == null)
@@ -253,12 +253,12 @@ public class TicketDetails : MonoBehaviour
         // The URL takes no arguments, so the whole unclaimed set is chosen by the server from
         // Common_Request.
         var URL = string.Format(Static_ServiceVariable.ServiceURL_TicketClaimAll);
-        var _Authentication_Service_JsonBody = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
+        var postData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
         using (UnityWebRequest www = UnityWebRequest.Get(URL))
         {
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
             www.downloadHandler = new DownloadHandlerBuffer();
-            www.uploadHandler = new UploadHandlerRaw(_Authentication_Service_JsonBody);
+            www.uploadHandler = new UploadHandlerRaw(postData);
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
             yield return www.SendWebRequest();
             if (www.error == null)
@@ -291,7 +291,7 @@ public class TicketDetails : MonoBehaviour
     //Cancel Ticket
     IEnumerator CancelTicket(string Barcode)
     {
-        var _Authentication_Service_JsonBody = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
+        var postData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
         // This is the same barcode string the grid passed in. The response reuses the claim
         // response model.
         var URL = string.Format(Static_ServiceVariable.ServiceURL_TicketCancel, Barcode.ToString());
@@ -300,7 +300,7 @@ public class TicketDetails : MonoBehaviour
         {
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
             www.downloadHandler = new DownloadHandlerBuffer();
-            www.uploadHandler = new UploadHandlerRaw(_Authentication_Service_JsonBody);
+            www.uploadHandler = new UploadHandlerRaw(postData);
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
             yield return www.SendWebRequest();
             if (www.error == null)
@@ -331,14 +331,14 @@ public class TicketDetails : MonoBehaviour
 
     private System.Collections.IEnumerator DetailsTicketForReprint(int TicketID)
     {
-        var _Authentication_Service_JsonBody = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
+        var postData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
         var URL = string.Format(Static_ServiceVariable.ServiceURL_RetailerTicketDetails, TicketID.ToString());
 
         using (UnityWebRequest www = UnityWebRequest.Get(URL))
         {
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
             www.downloadHandler = new DownloadHandlerBuffer();
-            www.uploadHandler = new UploadHandlerRaw(_Authentication_Service_JsonBody);
+            www.uploadHandler = new UploadHandlerRaw(postData);
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
             yield return www.SendWebRequest();
             if (www.error == null)
@@ -408,13 +408,13 @@ public class TicketDetails : MonoBehaviour
     //Webservice call
     public IEnumerator LoadLogData(DateTime logDate)
     {
-        var _Authentication_Service_JsonBody = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
+        var postData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
         var URL = string.Format(Static_ServiceVariable.ServiceURL_PointLogList, logDate.ToString("yyyy-MM-dd"));
         using (UnityWebRequest www = UnityWebRequest.Get(URL))
         {
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
             www.downloadHandler = new DownloadHandlerBuffer();
-            www.uploadHandler = new UploadHandlerRaw(_Authentication_Service_JsonBody);
+            www.uploadHandler = new UploadHandlerRaw(postData);
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
             yield return www.SendWebRequest();
             if (www.error == null)
@@ -523,14 +523,14 @@ public class TicketItemDetails : MonoBehaviour
     // Ticket Details Load
     private IEnumerator DetailsTicket(int TicketID, string drawName)
     {
-        var _Authentication_Service_JsonBody = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
+        var postData = new UTF8Encoding().GetBytes(JsonConvert.SerializeObject(Static_RuntimeVariable.Common_Request));
         var URL = string.Format(Static_ServiceVariable.ServiceURL_RetailerTicketDetails, TicketID.ToString());
 
         using (UnityWebRequest www = UnityWebRequest.Get(URL))
         {
             www.timeout = Static_ServiceVariable.ServiceRequestTimeout;
             www.downloadHandler = new DownloadHandlerBuffer();
-            www.uploadHandler = new UploadHandlerRaw(_Authentication_Service_JsonBody);
+            www.uploadHandler = new UploadHandlerRaw(postData);
             www.SetRequestHeader(Static_ServiceVariable.ServiceRequestContentHeader, Static_ServiceVariable.ServiceRequestContentType);
             yield return www.SendWebRequest();
             if (www.error == null)
