@@ -224,12 +224,12 @@ public class RetailerReport : MonoBehaviour
                                      Retailer_Data.UserName,
                                      _fromDate,
                                      _toDate,
-                                     (decimal)sale,
-                                     (decimal)claim,
-                                     (decimal)endPoint,
-                                     (decimal)comis,
-                                     (decimal)bonus,
-                                     (decimal)net,
+                                     sale,
+                                     claim,
+                                     endPoint,
+                                     comis,
+                                     bonus,
+                                     net,
                                      Draw_Data.CurrentTime,
                                      Retailer_Data.Balance);
     }
