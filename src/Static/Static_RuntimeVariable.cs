@@ -99,6 +99,6 @@ namespace Static
         }
 
         public static int DefaultChip = 1;
-        public static int SelectedChip { get; set; } = 1;
+        public static int SelectedChip { get; set; } = DefaultChip;
     }
 }
