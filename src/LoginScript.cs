@@ -33,7 +33,7 @@ public class LoginScript : MonoBehaviour
 
         // ZPlayerPrefs must be initialized before the reads below and before GetDeviceID or
         // SaveCredential use it.
-        ZPlayerPrefs.Initialize(Static_SettingsVariable.ZPlayerPrefabPass, Static_SettingsVariable.ZPlayerPrefabSalt);
+        ZPlayerPrefs.Initialize(Static_SettingsVariable.ZPlayerPrefsPass, Static_SettingsVariable.ZPlayerPrefsSalt);
         
         if(ZPlayerPrefs.HasKey(Static_FixedVariable.Key_UserName))
         {
@@ -227,7 +227,7 @@ public class LoginScript : MonoBehaviour
         retailerLogin.IPAddr = "";
         retailerLogin.ISP = "";
         retailerLogin.Password = paraPassword;
-        retailerLogin.PlatformID = Convert.ToByte(platformId);
+        retailerLogin.PlatformID = platformId;
         retailerLogin.Region = "";
         // The same device ID fills both DeviceID and SystemID.
         retailerLogin.SystemID = deviceId;
@@ -356,7 +356,7 @@ public class LoginScript : MonoBehaviour
     {
         // The first scene after login is always the G20D game, with GameTypeID set to match it.
         Static_RuntimeVariable.SelectedGameType = GameType.G20D;
-        Static_RuntimeVariable.Common_Request.GameTypeID = 41; 
+        Static_RuntimeVariable.Common_Request.GameTypeID = (int)GameType.G20D;
         Static_RuntimeVariable.SelectedChip = Static_RuntimeVariable.DefaultChip;
         SceneManager.LoadScene(Static_FixedVariable.SceneName_GM_20D);
         // SceneManager.LoadScene completes on the next frame, so the error box still exists when

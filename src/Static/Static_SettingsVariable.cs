@@ -5,8 +5,8 @@ namespace Static
     /// </summary>
     public static class Static_SettingsVariable
     {
-        public static string ZPlayerPrefabPass = "lt-terminal-prefs";
-        public static string ZPlayerPrefabSalt = "lt-terminal-salt";
+        public static string ZPlayerPrefsPass = "lt-terminal-prefs";
+        public static string ZPlayerPrefsSalt = "lt-terminal-salt";
 
         /// <summary>
         /// Seconds the win message stays on screen.
