@@ -91,10 +91,9 @@ public class ClaimWindow : MonoBehaviour
         if (Static_RuntimeVariable.LockUserInput)
             return;
 
-        string TicketID = string.Empty;
         // Input is upper-cased before the barcode key character is stripped, so that character is
         // only removed in its upper-case form; surrounding spaces are trimmed after.
-        TicketID = _BarcodeField.text.ToUpper().Replace(Static_Keyboard.Key_Barcode.ToString(), string.Empty).Trim();
+        string TicketID = _BarcodeField.text.ToUpper().Replace(Static_Keyboard.Key_Barcode.ToString(), string.Empty).Trim();
         // An input that is empty or only the barcode key character leaves nothing, and no request
         // is sent.
         if (TicketID.Trim() == string.Empty)
@@ -122,8 +121,7 @@ public class ClaimWindow : MonoBehaviour
         if (Static_RuntimeVariable.LockUserInput)
             return;
 
-        string TicketID = string.Empty;
-        TicketID = _BarcodeField.text.ToUpper().Replace(Static_Keyboard.Key_Barcode.ToString(), string.Empty).Trim();
+        string TicketID = _BarcodeField.text.ToUpper().Replace(Static_Keyboard.Key_Barcode.ToString(), string.Empty).Trim();
         if (TicketID.Trim() == string.Empty)
         {
             _PopupMessageBox.ShowPopup(Static_FixedVariable.Message_InputBarcode, ErrorSeverity.Warning);

@@ -136,9 +136,9 @@ public class GameSett : MonoBehaviour
 
        var datas = new List<TMP_Dropdown.OptionData>();
        
-       foreach (var VARIABLE in _printerNameList)
+       foreach (var printer in _printerNameList)
        {
-           datas.Add(new TMP_Dropdown.OptionData { text = VARIABLE.Value});
+           datas.Add(new TMP_Dropdown.OptionData { text = printer.Value});
        }
        printerDropdown.options = datas;
     }

@@ -122,8 +122,7 @@ public class TicketDetails : MonoBehaviour
 
     public void ButtonClick_LoadDateWiseTicket()
     {
-        // The grid is cleared first because CollectTicketList only rebinds when rows come back.
-        // Without this, a date with no tickets would keep showing the previous date's rows.
+        // The grid is cleared first, so the last date's rows are gone while the new date loads.
         _TicketGrid.BindDataToGrid(new System.Collections.Generic.List<Models.RetailerTicketList_Response.RetailerTicketList>());
         StartCoroutine(CollectTicketList(false, _ticketDate.SelectedDate));
     }
