@@ -80,12 +80,11 @@ public class AdvanceController : MonoBehaviour
 
                 if (www.error == null)
                 {
-                    DrawTimeList_Response array_receivedResult;
-                    array_receivedResult = JsonConvert.DeserializeObject<DrawTimeList_Response>(www.downloadHandler.text);
+                    DrawTimeList_Response receivedResult = JsonConvert.DeserializeObject<DrawTimeList_Response>(www.downloadHandler.text);
 
-                    if (array_receivedResult.Status)
+                    if (receivedResult.Status)
                     {
-                        Static_RuntimeVariable.AdvanceDrawData = array_receivedResult.Datalist;
+                        Static_RuntimeVariable.AdvanceDrawData = receivedResult.Datalist;
                     }
                 }
             }
