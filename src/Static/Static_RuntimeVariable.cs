@@ -84,7 +84,8 @@ namespace Static
 
             /// <summary>
             /// The series in focus as the quiz keys it: the game scene's MultiSeries_FocusedChance,
-            /// which counts a series game's series from 1 while the quiz counts them from 0.
+            /// which counts a series game's series from 1 while the quiz counts them from 0; other
+            /// games have the quiz list's single entry, keyed 1.
             /// </summary>
             public int ActiveSeriesCnR
             {
@@ -93,7 +94,7 @@ namespace Static
                     var controller = UnityEngine.Object.FindObjectOfType<Assets.scripts.Games.GameController>();
                     if (controller == null) return 0;
                     bool series = SelectedGameType == GameType.G100D || SelectedGameType == GameType.G20D;
-                    return series ? controller.MultiSeries_FocusedChance - 1 : controller.MultiSeries_FocusedChance;
+                    return series ? controller.MultiSeries_FocusedChance - 1 : 1;
                 }
             }
         }

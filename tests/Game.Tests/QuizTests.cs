@@ -58,6 +58,7 @@ public class QuizTests : Harness
         Assert.StartsWith("Quiz No 1\n", Field<Text>(rows[0], "QuizTime").text.Replace("\r", ""));
         var draw = Static_RuntimeVariable.Draw_Data.GameID;
         Assert.Equal(draw, Field<int>(list, "_selectedDrawID"));
+        Assert.Equal(Static_RuntimeVariable.G100D.ActiveSeriesCnR, Field<int>(list, "_selectedSeriesID"));   // the viewer's series
         // The first round ended long before the draw: its answers are declared and marked.
         var marks = Field<List<GameObject>>(rows[0], "AnswerMarkA");
         Assert.Equal(1, marks.Count(m => m.activeSelf));
