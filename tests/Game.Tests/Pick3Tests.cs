@@ -105,7 +105,8 @@ public class Pick3Tests : Harness
         Player.Step(0.05f);
         Assert.Equal("N0001", Object.FindObjectsOfType<CardsKeyboardHandler20D>().Single(k => k.IsFocused).name);
         var hundred = Object.FindObjectOfType<GameController100D>();
-        Commands.Set("GameController100D/Board/Series01/N0001/txtCount", "30");
+        foreach (var key in new[] { KeyCode.Alpha3, KeyCode.Keypad0 }) { Input.PressKey(key); Player.Step(0.05f); }
+        Assert.Equal("30", Object.FindObjectsOfType<CardsKeyboardHandler20D>().Single(k => k.IsFocused).GetComponentInChildren<InputField>().text);
         Input.PressKey(Static_Keyboard.Key_Bet);
         Until(() => Server.Tickets.Count == 1, "the 100D ticket");
         Assert.Equal(30m, Server.Tickets[0].Total);
